@@ -1,0 +1,19 @@
+namespace Syrerio.Genesys.Connector.Excel.TableDefinition
+{
+	/// <summary>
+	/// Pairs one spreadsheet cell with its column definition; both are fixed at construction and
+	/// never reassigned.
+	/// </summary>
+	internal class TableDefinitionTargetInserter
+    {
+		public TableDefinitionTargetInserter(TableDefinitionExcelCell tableDefinitionExcel, TableDefinitionExcelColumn columnDef)
+		{
+			this.ExcelCell = tableDefinitionExcel;
+			this.ColumnDef = columnDef;
+		}
+
+		public TableDefinitionExcelCell ExcelCell { get; private set; }
+
+		public TableDefinitionExcelColumn ColumnDef { get; private set; }
+    }
+}
