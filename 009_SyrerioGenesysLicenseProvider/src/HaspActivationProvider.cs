@@ -199,7 +199,7 @@ namespace Syrerio.Genesys.License.Provider {
       if (node != null) {
         ActivateResponse activationResponse = GetActivationResponse(node);
         ActivationServiceStatus activationStatus = (ActivationServiceStatus)activationResponse.Status;
-        if (ActivationServiceStatus.StatusOk == activationStatus) {
+        if (ActivationServiceStatus.SUCCESS == activationStatus) {
           return GetV2c(node);
         } else {
           // The lookup is keyed by the status enum name. A null result means there is no such

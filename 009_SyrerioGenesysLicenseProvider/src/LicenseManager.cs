@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Syrerio.Genesys.Core.Constant.Name;
 using Syrerio.Genesys.Logging;
 
 namespace Syrerio.Genesys.License.Provider

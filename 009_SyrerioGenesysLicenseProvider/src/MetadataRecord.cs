@@ -1,5 +1,4 @@
 using System;
-using Syrerio.Genesys.Meta.Product;
 
 namespace Syrerio.Genesys.License.Provider
 {

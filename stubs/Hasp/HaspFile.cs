@@ -1,0 +1,48 @@
+// Stand-in for the protection key runtime (Aladdin.HASP): a memory file of the key. Without a key, no session
+// holds it: it is never logged in and every size, read or write is refused.
+using System;
+
+namespace Aladdin.HASP
+{
+    public enum HaspFileId
+    {
+        ReadOnly,
+        ReadWrite
+    }
+
+    public class HaspFile : IDisposable
+    {
+        internal HaspFile(HaspFileId fileId)
+        {
+            FileId = fileId;
+        }
+
+        public HaspFileId FileId { get; private set; }
+
+        public int FilePos { get; set; }
+
+        public bool IsLoggedIn()
+        {
+            return false;
+        }
+
+        public HaspStatus FileSize(ref int size)
+        {
+            return HaspStatus.BrokenSession;
+        }
+
+        public HaspStatus Read(byte[] buffer, int offset, int count)
+        {
+            return HaspStatus.BrokenSession;
+        }
+
+        public HaspStatus Write(byte[] buffer, int offset, int count)
+        {
+            return HaspStatus.BrokenSession;
+        }
+
+        public void Dispose()
+        {
+        }
+    }
+}
