@@ -1,0 +1,29 @@
+using System;
+using System.Configuration;
+using System.IO;
+using System.Windows.Forms;
+
+namespace Syrerio.Genesys.Windows.Common.Actions
+{
+    /// <summary>
+    /// Opens the product's help at the topic of a context key. The help file is the "HelpFile" setting, else the
+    /// product's name with .chm, beside the program; the system's help viewer shows it.
+    /// </summary>
+    public static class HelpAction
+    {
+        /// <summary>
+        /// The help topics that the programs open; the name is the help index keyword.
+        /// </summary>
+        public enum HelpContextKey
+        {
+            WhoAmI,
+            CommandLine
+        }
+
+        public static void Execute(HelpContextKey key)
+        {
+            string file = ConfigurationManager.AppSettings["HelpFile"] ?? ProductInfo.ProductName + ".chm";
+            Help.ShowHelp(null, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, file), HelpNavigator.KeywordIndex, key.ToString());
+        }
+    }
+}
