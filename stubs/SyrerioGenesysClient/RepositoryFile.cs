@@ -1,0 +1,254 @@
+// Stand-in for the repository server's store: reads a repository file (see SampleRepository.xml) into the memory
+// that the client API stand-in works on. The classes below are that memory: a project's schema (classes with their
+// attributes, relations with their inverse names), its folders, entities with attribute values, earlier versions,
+// audit entries and stamps, relationships, filters and sort blocks.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Xml.Linq;
+using Syrerio.Genesys.Common;
+
+namespace Syrerio.Genesys.Client
+{
+    internal static class RepositoryFile
+    {
+        public static Repository Load(string fileName, RepositoryConfiguration knownRepository)
+        {
+            XElement root = XDocument.Load(fileName).Root;
+            Repository repository = new Repository(knownRepository, (string)root.Attribute("name"), (int?)root.Attribute("minimumPasswordLength") ?? 1);
+            foreach (XElement user in root.Elements("User"))
+            {
+                repository.Users.Add(new User(repository, (string)user.Attribute("name"), (string)user.Attribute("password"), (bool?)user.Attribute("cannotChangePassword") ?? false));
+            }
+            foreach (XElement project in root.Elements("Project"))
+            {
+                repository.Projects.Add(LoadProject(project));
+            }
+            return repository;
+        }
+
+        private static Project LoadProject(XElement element)
+        {
+            XElement schema = element.Element("Schema");
+            Project project = new Project { Id = (Guid)element.Attribute("id"), Name = (string)element.Attribute("name"), SchemaVersion = (string)schema.Attribute("version") };
+            foreach (XElement cls in schema.Elements("Class"))
+            {
+                EntityDefinition definition = new EntityDefinition { Id = (Guid)cls.Attribute("id"), Name = (string)cls.Attribute("name"), ChildRelation = (string)cls.Attribute("children") };
+                definition.Attributes.AddRange(cls.Elements("Attribute").Select(a => new AttributeDefinition
+                {
+                    Id = (Guid)a.Attribute("id"),
+                    Name = (string)a.Attribute("name"),
+                    DataType = (DataType)Enum.Parse(typeof(DataType), (string)a.Attribute("type")),
+                    Values = ((string)a.Attribute("values"))?.Split(';').ToList() ?? new List<string>()
+                }));
+                project.Classes.Add(definition);
+            }
+            project.Relations.AddRange(schema.Elements("Relation").Select(r => new RelationDefinition { Id = (Guid)r.Attribute("id"), Name = (string)r.Attribute("name"), InverseName = (string)r.Attribute("inverse") }));
+            foreach (XElement folder in element.Elements("Folder"))
+            {
+                project.Folders.Add(LoadFolder(project, folder, null, project.Classes.Single(c => c.Name == (string)folder.Attribute("class"))));
+            }
+            foreach (XElement r in element.Elements("Relationship"))
+            {
+                Relationship relationship = new Relationship
+                {
+                    Id = (Guid)r.Attribute("id"),
+                    Definition = project.Relations.Single(d => d.Name == (string)r.Attribute("name")),
+                    Source = project.Entities[(Guid)r.Attribute("source")],
+                    Target = project.Entities[(Guid)r.Attribute("target")]
+                };
+                ReadValues(r, relationship.Values);
+                relationship.Source.Relationships.Add(relationship);
+                relationship.Target.Relationships.Add(relationship);
+                project.Relationships.Add(relationship);
+            }
+            project.Filters.AddRange(element.Elements("Filter").Select(f => new Filter
+            {
+                Id = (Guid)f.Attribute("id"),
+                Name = (string)f.Attribute("name"),
+                Class = project.Classes.Single(c => c.Name == (string)f.Attribute("class")),
+                Attribute = (string)f.Attribute("attribute"),
+                Value = (string)f.Attribute("value")
+            }));
+            project.SortBlocks.AddRange(element.Elements("SortBlock").Select(s => new SortBlock { Id = (Guid)s.Attribute("id"), Name = (string)s.Attribute("name"), Attribute = (string)s.Attribute("attribute") }));
+            return project;
+        }
+
+        /// <summary>
+        /// A root folder names the class of every entity below it.
+        /// </summary>
+        private static Folder LoadFolder(Project project, XElement element, Folder parent, EntityDefinition cls)
+        {
+            Folder folder = new Folder { Id = (Guid)element.Attribute("id"), Name = (string)element.Attribute("name"), Parent = parent, Class = cls };
+            foreach (XElement child in element.Elements("Folder"))
+            {
+                folder.Children.Add(LoadFolder(project, child, folder, cls));
+            }
+            foreach (XElement e in element.Elements("Entity"))
+            {
+                Entity entity = new Entity
+                {
+                    Id = (Guid)e.Attribute("id"),
+                    Name = (string)e.Attribute("name"),
+                    Class = cls,
+                    Folder = folder,
+                    CreationStamp = (DateTime)e.Attribute("created"),
+                    Creator = (string)e.Attribute("creator"),
+                    ModificationStamp = (DateTime)e.Attribute("modified"),
+                    LastModifier = (string)e.Attribute("modifier")
+                };
+                ReadValues(e, entity.Values);
+                entity.Versions.AddRange(e.Elements("Version").Select(v => new AttributeVersion { Attribute = (string)v.Attribute("name"), Created = (DateTime)v.Attribute("created"), Creator = (string)v.Attribute("by"), Value = v.Value }));
+                entity.AuditLog.AddRange(e.Elements("Audit").Select(a => new AuditEntry { Created = (DateTime)a.Attribute("created"), User = (string)a.Attribute("user"), Text = a.Value }));
+                folder.Entities.Add(entity);
+                project.Entities.Add(entity.Id, entity);
+            }
+            return folder;
+        }
+
+        private static void ReadValues(XElement element, Dictionary<string, string> values)
+        {
+            foreach (XElement value in element.Elements("Value"))
+            {
+                values[(string)value.Attribute("name")] = value.Value;
+            }
+        }
+    }
+
+    /// <summary>A class of the schema.</summary>
+    internal class EntityDefinition
+    {
+        public Guid Id { get; set; }
+
+        public string Name { get; set; }
+
+        /// <summary>The relation whose targets are an entity's children, if the class has any.</summary>
+        public string ChildRelation { get; set; }
+
+        public List<AttributeDefinition> Attributes { get; } = new List<AttributeDefinition>();
+    }
+
+    internal class AttributeDefinition
+    {
+        public Guid Id { get; set; }
+
+        public string Name { get; set; }
+
+        public DataType DataType { get; set; }
+
+        /// <summary>The choices of an enumeration.</summary>
+        public List<string> Values { get; set; }
+    }
+
+    /// <summary>A relation of the schema: its name read from source to target, its inverse from target to source.</summary>
+    internal class RelationDefinition
+    {
+        public Guid Id { get; set; }
+
+        public string Name { get; set; }
+
+        public string InverseName { get; set; }
+    }
+
+    internal class Folder
+    {
+        public Guid Id { get; set; }
+
+        public string Name { get; set; }
+
+        public Folder Parent { get; set; }
+
+        public EntityDefinition Class { get; set; }
+
+        public List<Folder> Children { get; } = new List<Folder>();
+
+        public List<Entity> Entities { get; } = new List<Entity>();
+    }
+
+    internal class Entity
+    {
+        public Guid Id { get; set; }
+
+        public string Name { get; set; }
+
+        public EntityDefinition Class { get; set; }
+
+        public Folder Folder { get; set; }
+
+        public DateTime CreationStamp { get; set; }
+
+        public string Creator { get; set; }
+
+        public DateTime ModificationStamp { get; set; }
+
+        public string LastModifier { get; set; }
+
+        /// <summary>The current attribute values by attribute name, as text.</summary>
+        public Dictionary<string, string> Values { get; } = new Dictionary<string, string>();
+
+        /// <summary>Earlier values of the attributes.</summary>
+        public List<AttributeVersion> Versions { get; } = new List<AttributeVersion>();
+
+        public List<AuditEntry> AuditLog { get; } = new List<AuditEntry>();
+
+        /// <summary>The relationships this entity is the source or the target of.</summary>
+        public List<Relationship> Relationships { get; } = new List<Relationship>();
+    }
+
+    internal class AttributeVersion
+    {
+        public string Attribute { get; set; }
+
+        public DateTime Created { get; set; }
+
+        public string Creator { get; set; }
+
+        public string Value { get; set; }
+    }
+
+    internal class AuditEntry
+    {
+        public DateTime Created { get; set; }
+
+        public string User { get; set; }
+
+        public string Text { get; set; }
+    }
+
+    internal class Relationship
+    {
+        public Guid Id { get; set; }
+
+        public RelationDefinition Definition { get; set; }
+
+        public Entity Source { get; set; }
+
+        public Entity Target { get; set; }
+
+        public Dictionary<string, string> Values { get; } = new Dictionary<string, string>();
+    }
+
+    /// <summary>A saved query: the entities of a class whose attribute has the value.</summary>
+    internal class Filter
+    {
+        public Guid Id { get; set; }
+
+        public string Name { get; set; }
+
+        public EntityDefinition Class { get; set; }
+
+        public string Attribute { get; set; }
+
+        public string Value { get; set; }
+    }
+
+    /// <summary>A saved ordering: by the text of one attribute.</summary>
+    internal class SortBlock
+    {
+        public Guid Id { get; set; }
+
+        public string Name { get; set; }
+
+        public string Attribute { get; set; }
+    }
+}
