@@ -4,11 +4,11 @@ using System.Linq;
 using Debug = System.Diagnostics.Debug;
 using System.Windows;
 
-using QWhale.Editor.TextSource;
+using Veldevik.Editor.TextSource;
 using Microsoft.Samples.Debugging.MdbgEngine;
 using Syrerio.Genesys.Script.Debug.Windows;
 using System.Diagnostics;
-using QWhale.Editor.Utility;
+using Veldevik.Editor;
 using Syrerio.Genesys.Script.Engine;
 
 

@@ -2,11 +2,11 @@ using System;
 using Debug = System.Diagnostics.Debug;
 using Microsoft.Samples.Debugging.MdbgEngine;
 
-using QWhale.Editor.TextSource;
+using Veldevik.Editor.TextSource;
 
 using Syrerio.Genesys.Script.Debug.Windows;
-using QWhale.Editor.Lexer;
-using QWhale.Editor.Syntax;
+using Veldevik.Syntax.Lexer;
+using Veldevik.Syntax;
 
 
 namespace Syrerio.Genesys.Script.Debug

@@ -1,8 +1,8 @@
 using System;
 using System.Threading;
 using System.Diagnostics;
-using QWhale.Common;
-using QWhale.Syntax.Parsers;
+using Veldevik.Common;
+using Veldevik.Syntax;
 
 using Microsoft.Samples.Debugging.MdbgEngine;
 

@@ -1,6 +1,6 @@
 // Stand-in for the editor component's text source (Veldevik.Editor.TextSource): the text of an edit, held by a
 // WinForms text box, with its file, its state (modified, read-only, overwrite), its lines, the caret position and
-// the undo and redo history.
+// the undo and redo history; and the styles marked on its lines.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -33,7 +33,15 @@ namespace Veldevik.Editor.TextSource
 
     public delegate void NotifyEvent(object sender, NotifyEventArgs e);
 
-    public class EditSource
+    /// <summary>
+    /// Moves the caret of a text.
+    /// </summary>
+    public interface INavigate
+    {
+        void MoveToLine(int line);
+    }
+
+    public class EditSource : INavigate
     {
         private readonly TextBox textBox;
         private readonly Stack<string> undoTexts = new Stack<string>();
@@ -54,6 +62,8 @@ namespace Veldevik.Editor.TextSource
         public string FileName { get; set; } = string.Empty;
 
         public EditLines Lines { get; }
+
+        public EditLineStyles LineStyles { get; } = new EditLineStyles();
 
         public bool Modified { get; set; }
 
@@ -270,6 +280,45 @@ namespace Veldevik.Editor.TextSource
                     lines[i] = lines[i].TrimEnd('\r');
             }
             return lines;
+        }
+    }
+
+    /// <summary>
+    /// The style marked on each zero-based line (a debugger's breakpoints and current line), by the style's number.
+    /// The text box of this stand-in keeps them but shows no colours.
+    /// </summary>
+    public class EditLineStyles
+    {
+        private readonly Dictionary<int, int> styles = new Dictionary<int, int>();
+
+        public void SetLineStyle(int line, int style)
+        {
+            styles[line] = style;
+        }
+
+        public void RemoveLineStyle(int line)
+        {
+            styles.Remove(line);
+        }
+
+        /// <summary>
+        /// Marks the line with the style, or takes the style off when the line has it.
+        /// </summary>
+        public void ToggleLineStyle(int line, int style)
+        {
+            if (GetLineStyle(line) == style)
+                RemoveLineStyle(line);
+            else
+                SetLineStyle(line, style);
+        }
+
+        /// <summary>
+        /// The line's style, or -1 when it has none.
+        /// </summary>
+        public int GetLineStyle(int line)
+        {
+            int style;
+            return styles.TryGetValue(line, out style) ? style : -1;
         }
     }
 }
