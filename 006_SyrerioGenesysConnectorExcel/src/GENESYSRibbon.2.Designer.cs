@@ -226,12 +226,4 @@ namespace Syrerio.Genesys.Connector.Excel
         internal Microsoft.Office.Tools.Ribbon.RibbonSeparator separator6;
         internal Microsoft.Office.Tools.Ribbon.RibbonButton btnTableDefSaveAll;
     }
-
-    partial class ThisRibbonCollection
-    {
-        internal GENESYSRibbon GENESYSRibbon
-        {
-            get { return this.GetRibbon<GENESYSRibbon>(); }
-        }
-    }
 }

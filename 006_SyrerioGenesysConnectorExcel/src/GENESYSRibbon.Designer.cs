@@ -252,4 +252,12 @@ namespace Syrerio.Genesys.Connector.Excel
         public Microsoft.Office.Tools.Ribbon.RibbonSeparator separator6;
         public Microsoft.Office.Tools.Ribbon.RibbonSeparator separator5;
     }
+
+    partial class ThisRibbonCollection
+    {
+        internal GENESYSRibbon GENESYSRibbon
+        {
+            get { return this.GetRibbon<GENESYSRibbon>(); }
+        }
+    }
 }

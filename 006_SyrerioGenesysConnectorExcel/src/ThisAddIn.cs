@@ -1,0 +1,97 @@
+using System;
+using System.Diagnostics;
+using System.Windows.Forms;
+using Microsoft.Office.Tools.Ribbon;
+using Syrerio.Genesys.Client;
+
+namespace Syrerio.Genesys.Connector.Excel
+{
+    /// <summary>
+    /// The add-in's ribbons; each ribbon's Designer adds its accessor.
+    /// </summary>
+    internal sealed partial class ThisRibbonCollection : RibbonCollectionBase
+    {
+    }
+}
+
+namespace Syrerio.Genesys.Connector.Excel.Globals
+{
+    /// <summary>
+    /// The add-in that the spreadsheet program starts, and the state of its repository session. The ribbon reads it
+    /// as ThisAddIn.X (it imports this namespace), the other files as Globals.ThisAddIn.X.
+    /// </summary>
+    public static class ThisAddIn
+    {
+        private static readonly ThisRibbonCollection Ribbons = new ThisRibbonCollection();
+
+        public static ClientModel GENESYSClientModel { get; set; }
+
+        public static RepositoryConfiguration SelectedRepositoryConfig { get; set; }
+
+        public static IRepository SelectedRepository
+        {
+            get { return SelectedRepositoryConfig?.GetRepository(); }
+        }
+
+        public static IProject SelectedProject { get; set; }
+
+        public static bool IsLoggedIn
+        {
+            get { return SelectedRepository != null && !SelectedRepository.IsLoggedOut; }
+        }
+
+        /// <summary>
+        /// The table definition of the session; cleared on log-out.
+        /// </summary>
+        internal static TableDefinition.TableDefinitionData SessionTableDefinition { get; private set; }
+
+        /// <summary>
+        /// Called by the spreadsheet program when it loads the add-in: creates the ribbon, logged out.
+        /// </summary>
+        public static void Startup()
+        {
+            new GENESYSRibbon();
+            Ribbons.GENESYSRibbon.SetRibbonState();
+        }
+
+        internal static void SetSessionTableDefinition(TableDefinition.TableDefinitionData tableDefinitionData)
+        {
+            SessionTableDefinition = tableDefinitionData;
+        }
+
+        /// <summary>
+        /// Writes an entry to the add-in's log, the trace listeners (the program's .config can add a file listener).
+        /// </summary>
+        public static void Log(string message, bool flush, EventLogEntryType entryType)
+        {
+            Trace.WriteLine(string.Format("{0:u} {1} [Excel] {2}", DateTime.Now, entryType, message));
+            if (flush)
+            {
+                Trace.Flush();
+            }
+        }
+
+        /// <summary>
+        /// The repository ended the session (the ribbon's own log-out detaches this first): the ribbon returns to its
+        /// logged-out state and the user is told.
+        /// </summary>
+        public static void ThisAddIn_SessionTerminated(object sender, EventArgs e)
+        {
+            Ribbons.GENESYSRibbon.btnLogout_Click(null, null);
+            MessageBox.Show(ConnectorExcelStrings.ExcelConnector_Error_SessionClosed_Text, ConnectorExcelStrings.ExcelConnector_Error_SessionClosed_Caption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+        }
+    }
+
+    /// <summary>
+    /// Creates the add-in's ribbon elements.
+    /// </summary>
+    public static class Factory
+    {
+        private static readonly RibbonFactory RibbonFactory = new RibbonFactory();
+
+        public static RibbonFactory GetRibbonFactory()
+        {
+            return RibbonFactory;
+        }
+    }
+}
