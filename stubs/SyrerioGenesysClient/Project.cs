@@ -1,13 +1,23 @@
 // Stand-in for a repository project of the client API (Syrerio.Genesys.Client.IProject): one project read from the
-// repository file, with its schema, folders, entities, relationships, filters and sort blocks held in memory.
+// repository file, with its schema, folders, entities, relationships, filters, sort blocks and diagnostics checkers
+// held in memory.
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using Syrerio.Genesys.Client.Schema;
+using Syrerio.Genesys.Common.FaultContracts;
 
 namespace Syrerio.Genesys.Client
 {
     public interface IProject
     {
+        Guid Id { get; }
+
         string Name { get; }
+
+        IRepository Repository { get; }
+
+        ISchema Schema { get; }
 
         bool IsOpen { get; }
 
@@ -18,13 +28,33 @@ namespace Syrerio.Genesys.Client
         void Refresh();
 
         void ReceiveUpdates(bool receive);
+
+        /// <summary>The root folder of that name (each class has one named after it); null if there is none.</summary>
+        IFolder GetFolder(string name);
+
+        /// <summary>The root folders.</summary>
+        IEnumerable<IFolder> GetFolders();
+
+        /// <exception cref="System.ServiceModel.FaultException{T}">EntityRetrievalFault: the project has no such entity.</exception>
+        IEntity GetEntity(Guid id);
+
+        /// <summary>The entities of the project with those ids, in that order; ids it does not hold are left out.</summary>
+        IEnumerable<IEntity> GetEntities(IEnumerable<Guid> ids);
+
+        /// <summary>The saved filter with that id; null if there is none.</summary>
+        IFilter GetFilter(Guid id);
+
+        /// <summary>The saved sort block with that id; null if there is none.</summary>
+        ISortBlock GetSortBlock(Guid id);
     }
 
-    internal class Project : IProject
+    internal class Project : IProject, ISchema
     {
         public Guid Id { get; set; }
 
         public string Name { get; set; }
+
+        public Repository Repository { get; set; }
 
         public string SchemaVersion { get; set; }
 
@@ -43,12 +73,31 @@ namespace Syrerio.Genesys.Client
 
         public List<SortBlock> SortBlocks { get; } = new List<SortBlock>();
 
+        /// <summary>The diagnostics checkers set for the project, at most one per checker type.</summary>
+        public List<Checker> Checkers { get; } = new List<Checker>();
+
         public bool IsOpen { get; private set; }
 
         /// <summary>
         /// Whether updates were asked for. Changes to this in-memory project are seen at once.
         /// </summary>
         public bool IsReceivingUpdates { get; private set; }
+
+        IRepository IProject.Repository
+        {
+            get { return Repository; }
+        }
+
+        /// <summary>The project holds its own schema: the classes and relations read from the file.</summary>
+        public ISchema Schema
+        {
+            get { return this; }
+        }
+
+        Version ISchema.BaseSchemaVersion
+        {
+            get { return new Version(SchemaVersion); }
+        }
 
         public void Open()
         {
@@ -70,6 +119,55 @@ namespace Syrerio.Genesys.Client
         public void ReceiveUpdates(bool receive)
         {
             IsReceivingUpdates = receive;
+        }
+
+        public IFolder GetFolder(string name)
+        {
+            return Folders.FirstOrDefault(f => f.Name == name);
+        }
+
+        public IEnumerable<IFolder> GetFolders()
+        {
+            return Folders.AsReadOnly();
+        }
+
+        public IEntity GetEntity(Guid id)
+        {
+            if (!Entities.TryGetValue(id, out Entity entity))
+            {
+                throw Client.Repository.Fault(new EntityRetrievalFault(), "The project {0} has no entity {1}.", Name, id);
+            }
+            return entity;
+        }
+
+        public IEnumerable<IEntity> GetEntities(IEnumerable<Guid> ids)
+        {
+            return ids.Where(Entities.ContainsKey).Select(id => Entities[id]).ToList();
+        }
+
+        public IFilter GetFilter(Guid id)
+        {
+            return Filters.FirstOrDefault(f => f.Id == id);
+        }
+
+        public ISortBlock GetSortBlock(Guid id)
+        {
+            return SortBlocks.FirstOrDefault(s => s.Id == id);
+        }
+
+        IEntityDefinition ISchema.GetEntityDefinition(string name)
+        {
+            return Classes.FirstOrDefault(c => c.Name == name);
+        }
+
+        IEntityDefinition ISchema.GetEntityDefinition(Guid id)
+        {
+            return Classes.FirstOrDefault(c => c.Id == id);
+        }
+
+        IRelationDefinition ISchema.GetRelationDefinition(string name)
+        {
+            return Relations.FirstOrDefault(r => r.Name == name);
         }
     }
 }

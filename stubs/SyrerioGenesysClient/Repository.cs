@@ -12,6 +12,8 @@ namespace Syrerio.Genesys.Client
     {
         RepositoryConfiguration KnownRepository { get; }
 
+        string Name { get; }
+
         bool IsLoggedOut { get; }
 
         /// <summary>Raised when the session ends.</summary>

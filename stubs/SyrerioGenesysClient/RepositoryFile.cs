@@ -1,11 +1,12 @@
 // Stand-in for the repository server's store: reads a repository file (see SampleRepository.xml) into the memory
 // that the client API stand-in works on. The classes below are that memory: a project's schema (classes with their
 // attributes, relations with their inverse names), its folders, entities with attribute values, earlier versions,
-// audit entries and stamps, relationships, filters and sort blocks.
+// audit entries, stamps and readers, relationships, filters, sort blocks and diagnostics checkers.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
+using Syrerio.Genesys.Client.Utilities;
 using Syrerio.Genesys.Common;
 
 namespace Syrerio.Genesys.Client
@@ -22,15 +23,15 @@ namespace Syrerio.Genesys.Client
             }
             foreach (XElement project in root.Elements("Project"))
             {
-                repository.Projects.Add(LoadProject(project));
+                repository.Projects.Add(LoadProject(project, repository));
             }
             return repository;
         }
 
-        private static Project LoadProject(XElement element)
+        private static Project LoadProject(XElement element, Repository repository)
         {
             XElement schema = element.Element("Schema");
-            Project project = new Project { Id = (Guid)element.Attribute("id"), Name = (string)element.Attribute("name"), SchemaVersion = (string)schema.Attribute("version") };
+            Project project = new Project { Id = (Guid)element.Attribute("id"), Name = (string)element.Attribute("name"), Repository = repository, SchemaVersion = (string)schema.Attribute("version") };
             foreach (XElement cls in schema.Elements("Class"))
             {
                 EntityDefinition definition = new EntityDefinition { Id = (Guid)cls.Attribute("id"), Name = (string)cls.Attribute("name"), ChildRelation = (string)cls.Attribute("children") };
@@ -71,6 +72,12 @@ namespace Syrerio.Genesys.Client
                 Value = (string)f.Attribute("value")
             }));
             project.SortBlocks.AddRange(element.Elements("SortBlock").Select(s => new SortBlock { Id = (Guid)s.Attribute("id"), Name = (string)s.Attribute("name"), Attribute = (string)s.Attribute("attribute") }));
+            foreach (XElement c in element.Elements("Checker"))
+            {
+                Checker checker = new Checker { Type = (DiagnosticsCheckerType)Enum.Parse(typeof(DiagnosticsCheckerType), (string)c.Attribute("type")), Name = (string)c.Attribute("name") };
+                checker.Rules.AddRange(c.Elements("Require").Select(r => new CheckerRule { Attribute = (string)r.Attribute("attribute"), Relation = (string)r.Attribute("relation") }));
+                project.Checkers.Add(checker);
+            }
             return project;
         }
 
@@ -90,6 +97,7 @@ namespace Syrerio.Genesys.Client
                 {
                     Id = (Guid)e.Attribute("id"),
                     Name = (string)e.Attribute("name"),
+                    Project = project,
                     Class = cls,
                     Folder = folder,
                     CreationStamp = (DateTime)e.Attribute("created"),
@@ -98,6 +106,7 @@ namespace Syrerio.Genesys.Client
                     LastModifier = (string)e.Attribute("modifier")
                 };
                 ReadValues(e, entity.Values);
+                entity.Readers.AddRange(((string)e.Attribute("readers"))?.Split(';') ?? new string[0]);
                 entity.Versions.AddRange(e.Elements("Version").Select(v => new AttributeVersion { Attribute = (string)v.Attribute("name"), Created = (DateTime)v.Attribute("created"), Creator = (string)v.Attribute("by"), Value = v.Value }));
                 entity.AuditLog.AddRange(e.Elements("Audit").Select(a => new AuditEntry { Created = (DateTime)a.Attribute("created"), User = (string)a.Attribute("user"), Text = a.Value }));
                 folder.Entities.Add(entity);
@@ -116,7 +125,7 @@ namespace Syrerio.Genesys.Client
     }
 
     /// <summary>A class of the schema.</summary>
-    internal class EntityDefinition
+    internal partial class EntityDefinition
     {
         public Guid Id { get; set; }
 
@@ -141,7 +150,7 @@ namespace Syrerio.Genesys.Client
     }
 
     /// <summary>A relation of the schema: its name read from source to target, its inverse from target to source.</summary>
-    internal class RelationDefinition
+    internal partial class RelationDefinition
     {
         public Guid Id { get; set; }
 
@@ -150,7 +159,7 @@ namespace Syrerio.Genesys.Client
         public string InverseName { get; set; }
     }
 
-    internal class Folder
+    internal partial class Folder
     {
         public Guid Id { get; set; }
 
@@ -165,11 +174,13 @@ namespace Syrerio.Genesys.Client
         public List<Entity> Entities { get; } = new List<Entity>();
     }
 
-    internal class Entity
+    internal partial class Entity
     {
         public Guid Id { get; set; }
 
         public string Name { get; set; }
+
+        public Project Project { get; set; }
 
         public EntityDefinition Class { get; set; }
 
@@ -191,11 +202,14 @@ namespace Syrerio.Genesys.Client
 
         public List<AuditEntry> AuditLog { get; } = new List<AuditEntry>();
 
+        /// <summary>The users who may read the entity; when empty, everyone may.</summary>
+        public List<string> Readers { get; } = new List<string>();
+
         /// <summary>The relationships this entity is the source or the target of.</summary>
         public List<Relationship> Relationships { get; } = new List<Relationship>();
     }
 
-    internal class AttributeVersion
+    internal partial class AttributeVersion
     {
         public string Attribute { get; set; }
 
@@ -215,7 +229,7 @@ namespace Syrerio.Genesys.Client
         public string Text { get; set; }
     }
 
-    internal class Relationship
+    internal partial class Relationship
     {
         public Guid Id { get; set; }
 
@@ -229,7 +243,7 @@ namespace Syrerio.Genesys.Client
     }
 
     /// <summary>A saved query: the entities of a class whose attribute has the value.</summary>
-    internal class Filter
+    internal partial class Filter
     {
         public Guid Id { get; set; }
 
@@ -243,12 +257,30 @@ namespace Syrerio.Genesys.Client
     }
 
     /// <summary>A saved ordering: by the text of one attribute.</summary>
-    internal class SortBlock
+    internal partial class SortBlock
     {
         public Guid Id { get; set; }
 
         public string Name { get; set; }
 
         public string Attribute { get; set; }
+    }
+
+    /// <summary>A diagnostics checker: the rules an entity must meet.</summary>
+    internal class Checker : IScript
+    {
+        public DiagnosticsCheckerType Type { get; set; }
+
+        public string Name { get; set; }
+
+        public List<CheckerRule> Rules { get; } = new List<CheckerRule>();
+    }
+
+    /// <summary>One rule: the attribute must have a value, or the relation (or inverse name) must lead to an entity.</summary>
+    internal class CheckerRule
+    {
+        public string Attribute { get; set; }
+
+        public string Relation { get; set; }
     }
 }
