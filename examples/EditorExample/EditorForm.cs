@@ -3,12 +3,14 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using Veldevik.Editor.Common;
+using Veldevik.Syntax.Parsers.XAML;
 
 namespace EditorExample
 {
     /// <summary>
     /// The script editor (ScriptCodeEdit) with its find results beneath it and its status text below: opens the file
-    /// given on the command line, edits, searches, prints, creates a project and asks to save changes on close.
+    /// given on the command line, edits, searches, prints, creates a project and asks to save changes on close. A .xaml
+    /// file is parsed by XAMLParser, which offers completion lists and smart indent.
     /// Usage: EditorExample.exe [file]
     /// </summary>
     internal class EditorForm : Form
@@ -25,6 +27,7 @@ namespace EditorExample
         [STAThread]
         private static void Main(string[] args)
         {
+            ScriptCodeEdit.Parsers[".xaml"] = typeof(XAMLParser);
             var form = new EditorForm();
             if (args.Length > 0)
                 form.edit.LoadFile(Path.GetFullPath(args[0]));

@@ -52,6 +52,22 @@ namespace Veldevik.Common
         public string SourceText { get; }
     }
 
+    /// <summary>
+    /// A range whose end is known once the text after its start is read.
+    /// </summary>
+    public class TextRange : IRange
+    {
+        public TextRange(Point startPoint, Point endPoint)
+        {
+            StartPoint = startPoint;
+            EndPoint = endPoint;
+        }
+
+        public Point StartPoint { get; set; }
+
+        public Point EndPoint { get; set; }
+    }
+
     public class RangeList : List<IRange>, IRangeList
     {
     }

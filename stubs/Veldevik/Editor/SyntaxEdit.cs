@@ -1,5 +1,6 @@
 // Stand-in for the editor component's code edit (Veldevik.Editor.SyntaxEdit): a control that hands editing on to a
-// WinForms text box, with its text source, selection, search, printing and code completion hand-off to the lexer.
+// WinForms text box, with its text source, selection, search, printing, and the lexer's code completion lists and
+// smart indent.
 using System;
 using System.Drawing;
 using System.Windows.Forms;
@@ -13,6 +14,7 @@ namespace Veldevik.Editor
     public class SyntaxEdit : UserControl, ISearch
     {
         private readonly EditBox textBox;
+        private readonly CompletionBox completion;
         private ILexer lexer;
         private int updateCount;
 
@@ -39,6 +41,11 @@ namespace Veldevik.Editor
             textBox.KeyUp += (sender, e) => Selection.Check();
             textBox.MouseUp += (sender, e) => Selection.Check();
             textBox.KeyPress += OnEditKeyPress;
+            completion = new CompletionBox(textBox, Source);
+            Controls.Add(completion);
+            textBox.TextChanged += OnEditTextChanged;
+            textBox.KeyUp += (sender, e) => completion.Follow();
+            textBox.MouseUp += (sender, e) => completion.Follow();
             DefaultMenu = CreateDefaultMenu();
             textBox.ContextMenuStrip = DefaultMenu;
             textBox.ContextMenu = null;
@@ -66,7 +73,12 @@ namespace Veldevik.Editor
         public virtual ILexer Lexer
         {
             get { return lexer; }
-            set { lexer = value; }
+            set
+            {
+                lexer = value;
+                if (value is ISyntaxParser parser)
+                    parser.Text = Text;
+            }
         }
 
         public Point Position
@@ -198,14 +210,33 @@ namespace Veldevik.Editor
         }
 
         /// <summary>
-        /// Hands the request on to the lexer when it is a parser, with the text of the requested line.
+        /// Hands the request on to the lexer when it is a parser, with the text of the requested line; the list that
+        /// the parser notifies is shown.
         /// </summary>
         public void ExecuteCodeCompletion(CodeCompletionArgs e)
         {
             ISyntaxParser parser = Lexer as ISyntaxParser;
             Point position = e.StartPosition;
+            e.Notified += (sender, args) => completion.Show(e);
             if (parser != null && position.Y >= 0 && position.Y < Lines.Count)
                 parser.CodeCompletion(Lines[position.Y], null, position, e);
+        }
+
+        /// <summary>
+        /// Asks the parser for a list at the caret, for a typed character or (with '\0') for the user.
+        /// </summary>
+        private void RequestCompletion(char keyChar)
+        {
+            var e = new CodeCompletionArgs { KeyChar = keyChar, NeedReparse = true };
+            e.Init(keyChar == '\0' ? CodeCompletionType.Explicit : CodeCompletionType.None, Position);
+            ExecuteCodeCompletion(e);
+        }
+
+        private void OnEditTextChanged(object sender, EventArgs e)
+        {
+            if (Lexer is ISyntaxParser parser)
+                parser.Text = Text;
+            completion.Follow();
         }
 
         private void OnEditKeyPress(object sender, KeyPressEventArgs e)
@@ -215,6 +246,12 @@ namespace Veldevik.Editor
             {
                 textBox.SelectionLength = 1;
             }
+            if (char.IsControl(e.KeyChar) || ReadOnly)
+                return;
+            if (!char.IsLetterOrDigit(e.KeyChar) && e.KeyChar != '_')
+                completion.Close(false);
+            if (Lexer is ISyntaxParser)
+                BeginInvoke((Action)(() => RequestCompletion(e.KeyChar)));
         }
 
         private ContextMenuStrip CreateDefaultMenu()
@@ -243,12 +280,26 @@ namespace Veldevik.Editor
 
         /// <summary>
         /// Toggles overwrite on Insert, sends undo and redo keys to the source instead of the text box's own
-        /// history, and types Tab as spaces when the lines use spaces.
+        /// history, and types Tab as spaces when the lines use spaces; keys of an open completion list go to it,
+        /// Ctrl+Space asks the parser for a list and Enter indents the new line as a smart-indenting parser says.
         /// </summary>
         private bool ProcessEditKey(Keys keyData)
         {
+            if (completion.ProcessKey(keyData))
+                return true;
+            ISyntaxParser parser = Lexer as ISyntaxParser;
             switch (keyData)
             {
+                case Keys.Control | Keys.Space:
+                    RequestCompletion('\0');
+                    return true;
+                case Keys.Enter:
+                    if (parser == null || ReadOnly || (parser.Options & SyntaxOptions.SmartIndent) == 0)
+                        return false;
+                    textBox.SelectedText = Environment.NewLine;
+                    textBox.SelectedText = parser.GetSmartIndentString(Position.Y, false, Lines.UseSpaces, 4);
+                    textBox.Invalidate();
+                    return true;
                 case Keys.Tab:
                     if (!Lines.UseSpaces || ReadOnly)
                         return false;

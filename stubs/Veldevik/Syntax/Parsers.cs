@@ -1,5 +1,5 @@
 // Stand-in for the editor component's lexers and parsers (Veldevik.Syntax, Veldevik.Syntax.Lexer): the interfaces
-// the edit hands its text to, and the XML parser in its plainest form (it keeps its file name and builds no tree).
+// the edit hands its text to.
 using System.Drawing;
 using Veldevik.Syntax.CodeCompletion;
 
@@ -32,30 +32,35 @@ namespace Veldevik.Syntax
         string FileName { get; set; }
 
         /// <summary>
+        /// The text the parser reads; the edit sets it whenever its text changes.
+        /// </summary>
+        string Text { get; set; }
+
+        /// <summary>
+        /// Characters that split the text into words.
+        /// </summary>
+        char[] Delimiters { get; }
+
+        SyntaxOptions Options { get; }
+
+        /// <summary>
         /// Parses lines first to last again; 0 to int.MaxValue is the whole text.
         /// </summary>
         void ReparseText(bool useThread, int first, int last);
 
         /// <summary>
+        /// The innermost node of the last parse at a position; the root when no other holds it.
+        /// </summary>
+        ISyntaxNode GetNodeAt(Point position);
+
+        /// <summary>
+        /// The text to put at the start of a zero-based line so that it is indented as the structure requires.
+        /// </summary>
+        string GetSmartIndentString(int index, bool autoIndent, bool useSpaces, int spacesInTab);
+
+        /// <summary>
         /// Fills e.Provider for the line text at position.
         /// </summary>
         void CodeCompletion(string text, StringItemInfo[] textData, Point position, CodeCompletionArgs e);
-    }
-
-    public class XmlParser : ISyntaxParser
-    {
-        public XmlParser()
-        {
-        }
-
-        public string FileName { get; set; } = string.Empty;
-
-        public virtual void ReparseText(bool useThread, int first, int last)
-        {
-        }
-
-        public virtual void CodeCompletion(string text, StringItemInfo[] textData, Point position, CodeCompletionArgs e)
-        {
-        }
     }
 }

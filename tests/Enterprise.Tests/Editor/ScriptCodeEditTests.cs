@@ -92,8 +92,24 @@ namespace Enterprise.Tests.Editor
 
             public string FileName { get; set; }
 
+            public string Text { get; set; }
+
+            public char[] Delimiters { get; }
+
+            public SyntaxOptions Options { get; }
+
             public void ReparseText(bool useThread, int first, int last)
             {
+            }
+
+            public ISyntaxNode GetNodeAt(Point position)
+            {
+                return null;
+            }
+
+            public string GetSmartIndentString(int index, bool autoIndent, bool useSpaces, int spacesInTab)
+            {
+                return string.Empty;
             }
 
             public void CodeCompletion(string text, StringItemInfo[] textData, Point position, CodeCompletionArgs e)

@@ -1,0 +1,155 @@
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using Veldevik.Editor.Common;
+using Veldevik.Syntax.CodeCompletion;
+using Veldevik.Syntax.Parsers.XAML;
+using Xunit;
+using StyleNames = Veldevik.Common.Drawing.StringConsts;
+
+namespace Enterprise.Tests.Xaml
+{
+    /// <summary>
+    /// The XAML parser on a small document: completion lists for typed characters and for the user's request, the
+    /// prefixes of the root's xmlns declarations, smart indent and token styles; and the code edit showing its list.
+    /// </summary>
+    [Collection("ScriptCodeEdit")]
+    public class XAMLParserTests
+    {
+        private const string Head = "<Window xmlns=\"http://schemas.microsoft.com/winfx/2006/xaml/presentation\"\r\n"
+            + "        xmlns:x=\"http://schemas.microsoft.com/winfx/2006/xaml\">\r\n"
+            + "    <Grid>\r\n";
+        private const string Tail = "\r\n    </Grid>\r\n</Window>\r\n";
+
+        [Fact]
+        public void LessThanListsElementsTemplatesAndPrefixes()
+        {
+            CodeCompletionArgs e = Complete(new XAMLParser(), "        <", 9, '<');
+            Assert.Equal(new Point(9, 3), e.StartPosition);
+            Assert.Superset(new HashSet<string> { "Button", "StackPanel", "!--", "x" }, new HashSet<string>(Names(e)));
+            Assert.DoesNotContain("Content", Names(e));
+        }
+
+        [Fact]
+        public void SpaceInTagListsAttributesAndNothingInContent()
+        {
+            var parser = new XAMLParser();
+            CodeCompletionArgs e = Complete(parser, "        <Button Content=\"OK\" ", 29, ' ');
+            Assert.Superset(new HashSet<string> { "Content", "HorizontalAlignment", "Click", "Grid" }, new HashSet<string>(Names(e)));
+            Assert.DoesNotContain("Button", Names(e));
+            Assert.Equal("Width=\"|\"", Members(e).Single(x => x.Name == "Width").InsertText);
+
+            Assert.Null(Complete(parser, "        Some text ", 18, ' ').Provider);
+        }
+
+        [Fact]
+        public void ExplicitRequestInQuotesListsEnumValues()
+        {
+            CodeCompletionArgs e = Complete(new XAMLParser(), "        <Button HorizontalAlignment=\"\" />", 37, '\0');
+            Assert.Equal(new[] { "Left", "Center", "Right", "Stretch" }, Names(e));
+        }
+
+        [Fact]
+        public void DotAfterTypeListsAttachedMembers()
+        {
+            CodeCompletionArgs e = Complete(new XAMLParser(), "        <Button Grid.", 21, '.');
+            Assert.Equal(new[] { "Row", "Column", "RowSpan", "ColumnSpan" }, Names(e));
+            Assert.Contains("Row=\"|\"", Members(e).Select(x => x.InsertText));
+        }
+
+        [Fact]
+        public void PrefixesComeFromTheRootOnly()
+        {
+            var parser = new XAMLParser();
+            Assert.Equal(new[] { "Array", "Code", "Null", "Static", "Type" }, Names(Complete(parser, "        <x:", 11, ':')));
+
+            string nested = "        <StackPanel xmlns:y=\"http://schemas.microsoft.com/winfx/2006/xaml\">\r\n            <y:";
+            Assert.Empty(Names(Complete(parser, nested, 15, ':', 4)));
+
+            parser.Text = "<Window>\r\n    <x:";
+            var again = new CodeCompletionArgs { KeyChar = ':', NeedReparse = true, Notify = false };
+            again.Init(CodeCompletionType.None, new Point(7, 1));
+            parser.CodeCompletion("    <x:", null, new Point(7, 1), again);
+            Assert.Empty(Names(again));
+        }
+
+        [Fact]
+        public void SmartIndentCountsEnclosingElements()
+        {
+            var parser = new XAMLParser
+            {
+                Text = "<Window>\r\n    <Grid>\r\n        <StackPanel\r\n            Orientation=\"Vertical\">\r\n\r\n"
+                    + "        </StackPanel>\r\n    </Grid>\r\n</Window>",
+            };
+            Assert.Equal(string.Empty, parser.GetSmartIndentString(0, false, true, 4));
+            Assert.Equal(new string(' ', 8), parser.GetSmartIndentString(2, false, true, 4));
+            Assert.Equal(new string(' ', 12), parser.GetSmartIndentString(3, false, true, 4));
+            Assert.Equal("\t\t\t", parser.GetSmartIndentString(4, false, false, 4));
+            Assert.Equal(new string(' ', 8), parser.GetSmartIndentString(5, false, true, 4));
+            Assert.Equal(new string(' ', 4), parser.GetSmartIndentString(6, false, true, 4));
+        }
+
+        [Fact]
+        public void TokensGetTheirStyles()
+        {
+            var parser = new XAMLParser { Text = "<Grid Width=\"5\"><!-- note --></Grid>" };
+            parser.ReparseText(false, 0, int.MaxValue);
+            Assert.Equal(StyleNames.ReswordsInternalName, parser.Styles[parser.GetStyle(new Point(2, 0))].Name);
+            Assert.Equal(StyleNames.SymbolsInternalName, parser.Styles[parser.GetStyle(new Point(11, 0))].Name);
+            Assert.Equal(StyleNames.CommentsInternalName, parser.Styles[parser.GetStyle(new Point(22, 0))].Name);
+        }
+
+        [Fact]
+        public void CodeEditShowsTheListOfAXamlFile()
+        {
+            ScriptCodeEdit.Parsers[".xaml"] = typeof(XAMLParser);
+            try
+            {
+                using (var form = new Form())
+                using (var edit = new ScriptCodeEdit { Dock = DockStyle.Fill })
+                {
+                    form.Controls.Add(edit);
+                    form.Show();
+                    edit.FileName = "Main.xaml";
+                    edit.Text = Head + "        <" + Tail;
+                    edit.Position = new Point(9, 3);
+                    var e = new CodeCompletionArgs { KeyChar = '<', NeedReparse = true };
+                    e.Init(CodeCompletionType.None, new Point(9, 3));
+                    edit.ExecuteCodeCompletion(e);
+                    ListBox list = edit.Controls.OfType<ListBox>().Single();
+                    Assert.True(list.Visible);
+                    Assert.Contains("Button", list.Items.Cast<string>());
+                }
+            }
+            finally
+            {
+                ScriptCodeEdit.Parsers.Remove(".xaml");
+            }
+        }
+
+        /// <summary>
+        /// Asks for completion at a column of a line (line 3 by default) inside the sample document's Grid.
+        /// </summary>
+        private static CodeCompletionArgs Complete(XAMLParser parser, string lines, int column, char keyChar, int line = 3)
+        {
+            parser.Text = Head + lines + Tail;
+            var e = new CodeCompletionArgs { KeyChar = keyChar, NeedReparse = true, Notify = false };
+            e.Init(keyChar == '\0' ? CodeCompletionType.Explicit : CodeCompletionType.None, new Point(column, line));
+            string text = parser.Text.Split('\n')[line].TrimEnd('\r');
+            parser.CodeCompletion(text, null, new Point(column, line), e);
+            return e;
+        }
+
+        private static ListMember[] Members(CodeCompletionArgs e)
+        {
+            var list = e.Provider as IListMembers;
+            return Enumerable.Range(0, list?.Count ?? 0).Select(i => list[i]).ToArray();
+        }
+
+        private static string[] Names(CodeCompletionArgs e)
+        {
+            return Members(e).Select(x => x.Name).ToArray();
+        }
+    }
+}
