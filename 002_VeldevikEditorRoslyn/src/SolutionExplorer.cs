@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using Veldevik.Editor;
+using Veldevik.Editor.Common;
 
 using WinForms = System.Windows.Forms;
 

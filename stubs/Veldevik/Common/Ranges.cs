@@ -31,6 +31,8 @@ namespace Veldevik.Common
     public interface IRangeList : IEnumerable<IRange>
     {
         int Count { get; }
+
+        void Add(IRange range);
     }
 
     public class FileRange : IFileRange
