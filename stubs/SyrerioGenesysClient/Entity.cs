@@ -74,6 +74,12 @@ namespace Syrerio.Genesys.Client
             get { return Name; }
         }
 
+        /// <summary>Lists show an entity by its name.</summary>
+        public override string ToString()
+        {
+            return DisplayName;
+        }
+
         public IEntityAttributeList Attributes
         {
             get { return this; }

@@ -8,7 +8,8 @@
 // - It shows every ribbon in AddInHost.Ribbons (each adds itself there when created) and raises its Load: buttons,
 //   drop-downs, check boxes and labels as WinForms controls, whose clicks and choices go to the ribbon's handlers.
 // - Below the ribbon it shows the document: the active sheet as a grid, with the sheet's charts listed (excel); the
-//   active project's tasks (project); the task panes in AddInHost.CustomTaskPanes beside a slide list (powerpoint).
+//   active project's tasks (project); the task panes in AddInHost.CustomTaskPanes beside the slides, each with its
+//   title and picture count, where choosing one goes to it (powerpoint).
 // - Whenever AddInHost.Changed is raised it redraws; on quitting it raises each ribbon's Close.
 using System;
 using System.Collections.Generic;
@@ -90,9 +91,12 @@ namespace OfficeHost
             }
             else
             {
-                // The slides of the active presentation are listed here (issue 8); the task panes fill the rest.
+                // The slides of the active presentation are listed, the current one selected; the task panes fill the rest.
                 list.Dock = DockStyle.Left;
-                list.Width = 250;
+                list.Width = 300;
+                list.SelectedIndexChanged += (s, e) => { if (!updating && list.SelectedIndex >= 0) ((PowerPoint.Application)AddInHost.Application).ActiveWindow.View.GotoSlide(list.SelectedIndex + 1); };
+                ribbon.Visible = AddInHost.Ribbons.Count > 0;
+                Height = 960;
                 Controls.Add(panes);
                 Controls.Add(list);
             }
@@ -141,6 +145,16 @@ namespace OfficeHost
                         task.Start.ToShortDateString(), task.Finish.ToShortDateString(), task.Predecessors);
                     grid.Rows[row].DefaultCellStyle.Font = Styled(task.Summary, false);
                 }
+            }
+            else if (AddInHost.Application is PowerPoint.Application slides)
+            {
+                list.Items.Clear();
+                foreach (PowerPoint.Slide slide in slides.ActivePresentation.Slides)
+                {
+                    list.Items.Add(string.Format("{0}. {1} ({2} pictures)", slide.SlideIndex, slide.Shapes.Title?.TextFrame.TextRange.Text,
+                        slide.Shapes.Count(shape => shape.Type == Microsoft.Office.Core.MsoShapeType.msoPicture)));
+                }
+                list.SelectedIndex = (slides.ActiveWindow.View.Slide?.SlideIndex ?? 0) - 1;
             }
             updating = false;
         }
