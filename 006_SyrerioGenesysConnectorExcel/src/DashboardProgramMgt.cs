@@ -7,6 +7,7 @@ using Microsoft.Office.Interop.Excel;
 using Microsoft.Office.Tools.Excel;
 using Syrerio.Genesys.Common;
 using Syrerio.Genesys.Client;
+using Syrerio.Genesys.Connector.Common;
 using Syrerio.Genesys.Connector.Excel.Dashboards;
 using Syrerio.Genesys.Windows.Common.Forms;
 
@@ -884,10 +885,10 @@ namespace Syrerio.Genesys.Connector.Excel
 			{
 				// The COM objects are released in finally so Excel references are dropped even
 				// when chart setup throws.
-				if (axis != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(axis);
-				if (legend != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(legend);
-				if (range1 != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(range1);
-				if (range2 != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(range2);
+				if (axis != null) Helpers.ReleaseComObject(axis);
+				if (legend != null) Helpers.ReleaseComObject(legend);
+				if (range1 != null) Helpers.ReleaseComObject(range1);
+				if (range2 != null) Helpers.ReleaseComObject(range2);
 			}
 		}
 
@@ -937,10 +938,10 @@ namespace Syrerio.Genesys.Connector.Excel
 			}
 			finally
 			{
-				if (axis != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(axis);
-				if (legend != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(legend);
-				if (range1 != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(range1);
-				if (range2 != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(range2);
+				if (axis != null) Helpers.ReleaseComObject(axis);
+				if (legend != null) Helpers.ReleaseComObject(legend);
+				if (range1 != null) Helpers.ReleaseComObject(range1);
+				if (range2 != null) Helpers.ReleaseComObject(range2);
 			}
 		}
 
@@ -978,10 +979,10 @@ namespace Syrerio.Genesys.Connector.Excel
 			}
 			finally
 			{
-				if (legend != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(legend);
-				if (axis != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(axis);
-				if (range1 != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(range1);
-				if (range2 != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(range2);
+				if (legend != null) Helpers.ReleaseComObject(legend);
+				if (axis != null) Helpers.ReleaseComObject(axis);
+				if (range1 != null) Helpers.ReleaseComObject(range1);
+				if (range2 != null) Helpers.ReleaseComObject(range2);
 			}
 		}
 		
@@ -1029,8 +1030,8 @@ namespace Syrerio.Genesys.Connector.Excel
 			}
 			finally
 			{
-				if (range1 != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(range1);
-				if (range2 != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(range2);
+				if (range1 != null) Helpers.ReleaseComObject(range1);
+				if (range2 != null) Helpers.ReleaseComObject(range2);
 			}
 		}
 
@@ -1050,7 +1051,7 @@ namespace Syrerio.Genesys.Connector.Excel
 				// block only releases the last object it holds.
 				if (font != null)
 				{
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(font);
+					Helpers.ReleaseComObject(font);
 				}
 
 				m_extendedWorksheet.Cells[19, 9] = string.Format(ConnectorExcelStrings.ExcelConnector_Increment, IncrementNowLabel);
@@ -1067,11 +1068,11 @@ namespace Syrerio.Genesys.Connector.Excel
 				font.Size = 10;
 				if (font != null)
 				{
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(font);
+					Helpers.ReleaseComObject(font);
 				}
 				if (range != null)
 				{
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(range);
+					Helpers.ReleaseComObject(range);
 				}
 
 				// Each list starts at row 20 and is incremented before each write, so the first
@@ -1136,8 +1137,8 @@ namespace Syrerio.Genesys.Connector.Excel
 			}
 			finally
 			{
-				if (font != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(font);
-				if (range != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(range);
+				if (font != null) Helpers.ReleaseComObject(font);
+				if (range != null) Helpers.ReleaseComObject(range);
 			}
 		}
 		
@@ -1226,8 +1227,8 @@ namespace Syrerio.Genesys.Connector.Excel
 			}
 			finally
 			{
-				if (range1 != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(range1);
-				if (range2 != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(range2);
+				if (range1 != null) Helpers.ReleaseComObject(range1);
+				if (range2 != null) Helpers.ReleaseComObject(range2);
 			}
 		}
 		
@@ -1272,10 +1273,10 @@ namespace Syrerio.Genesys.Connector.Excel
 			}
 			finally
 			{
-				if (axis != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(axis);
-				if (legend != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(legend);
-				if (range1 != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(range1);
-				if (range2 != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(range2);
+				if (axis != null) Helpers.ReleaseComObject(axis);
+				if (legend != null) Helpers.ReleaseComObject(legend);
+				if (range1 != null) Helpers.ReleaseComObject(range1);
+				if (range2 != null) Helpers.ReleaseComObject(range2);
 			}
 		}
 
@@ -1318,10 +1319,10 @@ namespace Syrerio.Genesys.Connector.Excel
 			}
 			finally
 			{
-				if (axis != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(axis);
-				if (legend != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(legend);
-				if (range1 != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(range1);
-				if (range2 != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(range2);
+				if (axis != null) Helpers.ReleaseComObject(axis);
+				if (legend != null) Helpers.ReleaseComObject(legend);
+				if (range1 != null) Helpers.ReleaseComObject(range1);
+				if (range2 != null) Helpers.ReleaseComObject(range2);
 			}
 		}
 
@@ -1372,10 +1373,10 @@ namespace Syrerio.Genesys.Connector.Excel
 			}
 			finally
 			{
-				if (axis != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(axis);
-				if (legend != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(legend);
-				if (range1 != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(range1);
-				if (range2 != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(range2);
+				if (axis != null) Helpers.ReleaseComObject(axis);
+				if (legend != null) Helpers.ReleaseComObject(legend);
+				if (range1 != null) Helpers.ReleaseComObject(range1);
+				if (range2 != null) Helpers.ReleaseComObject(range2);
 			}
 		}
 		

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Syrerio.Genesys.Client;
 using Syrerio.Genesys.Common;
+using Syrerio.Genesys.Connector.Common;
 using Syrerio.Genesys.Windows.Common.Forms;
 using Syrerio.Genesys.Client.Schema;
 using Syrerio.Genesys.Client.Utilities;
@@ -264,11 +265,11 @@ namespace Syrerio.Genesys.Connector.Excel
                 }
                 if (range != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(range);
+                    Helpers.ReleaseComObject(range);
                 }
                 if (range1 != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(range1);
+                    Helpers.ReleaseComObject(range1);
                 }
             }
         }
@@ -530,11 +531,11 @@ namespace Syrerio.Genesys.Connector.Excel
                 // Cleanup
                 if (range != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(range);
+                    Helpers.ReleaseComObject(range);
                 }
                 if (range1 != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(range1);
+                    Helpers.ReleaseComObject(range1);
                 }
             }
         }
@@ -579,11 +580,11 @@ namespace Syrerio.Genesys.Connector.Excel
                 // Cleanup
                 if (range != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(range);
+                    Helpers.ReleaseComObject(range);
                 }
                 if (range1 != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(range1);
+                    Helpers.ReleaseComObject(range1);
                 }
             }
         }
@@ -684,11 +685,11 @@ namespace Syrerio.Genesys.Connector.Excel
                 // Cleanup
                 if (dataRange != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(dataRange);
+                    Helpers.ReleaseComObject(dataRange);
                 }
                 if (areaRange != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(areaRange);
+                    Helpers.ReleaseComObject(areaRange);
                 }
             }
         }
@@ -749,11 +750,11 @@ namespace Syrerio.Genesys.Connector.Excel
                 // Cleanup
                 if (range != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(range);
+                    Helpers.ReleaseComObject(range);
                 }
                 if (range1 != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(range1);
+                    Helpers.ReleaseComObject(range1);
                 }
             }
         }
@@ -808,19 +809,19 @@ namespace Syrerio.Genesys.Connector.Excel
                 // Cleanup
                 if (excelAxis != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(excelAxis);
+                    Helpers.ReleaseComObject(excelAxis);
                 }
                 if (excelLegend != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(excelLegend);
+                    Helpers.ReleaseComObject(excelLegend);
                 }
                 if (range != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(range);
+                    Helpers.ReleaseComObject(range);
                 }
                 if (range1 != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(range1);
+                    Helpers.ReleaseComObject(range1);
                 }
             }
         }
@@ -859,11 +860,11 @@ namespace Syrerio.Genesys.Connector.Excel
                 // Cleanup
                 if (range != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(range);
+                    Helpers.ReleaseComObject(range);
                 }
                 if (range1 != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(range1);
+                    Helpers.ReleaseComObject(range1);
                 }
             }
         }
@@ -963,11 +964,11 @@ namespace Syrerio.Genesys.Connector.Excel
                 // Cleanup
                 if (range != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(range);
+                    Helpers.ReleaseComObject(range);
                 }
                 if (range1 != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(range1);
+                    Helpers.ReleaseComObject(range1);
                 }
             }
         }

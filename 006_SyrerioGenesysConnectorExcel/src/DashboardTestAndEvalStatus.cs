@@ -6,10 +6,10 @@ namespace Syrerio.Genesys.Connector.Excel
     using Microsoft.Office.Interop.Excel;
     using Syrerio.Genesys.Client;
     using Syrerio.Genesys.Common;
+    using Syrerio.Genesys.Connector.Common;
     using Syrerio.Genesys.Connector.Excel.Dashboards;
     using Syrerio.Genesys.Windows.Common.Forms;
     using Worksheet = Microsoft.Office.Interop.Excel.Worksheet;
-    using ToSheet = Syrerio.Genesys.Connector.Excel.ToSheet;
 
     /// <summary>
     /// Class that represents the Test and Evaluation dashboard
@@ -333,12 +333,12 @@ namespace Syrerio.Genesys.Connector.Excel
                 // lets Excel free the objects without waiting for garbage collection.
                 if (xlRange != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(xlRange);
+                    Helpers.ReleaseComObject(xlRange);
                 }
 
                 if (sortRange != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(sortRange);
+                    Helpers.ReleaseComObject(sortRange);
                 }
             }
         }

@@ -335,7 +335,7 @@ namespace Syrerio.Genesys.Connector.Excel
             ToSheet toSheet = ToSheet.Current;
             // The destination is chosen by comparing against the localized "Current" label. Any
             // other selection renders to a new sheet.
-            if (ddDashboardToSheet.SelectedItem.ToString() == ConnectorExcelStrings.GenesysRibbon_DropDownItem_Current)
+            if (ddDashboardToSheet.SelectedItem.Label == ConnectorExcelStrings.GenesysRibbon_DropDownItem_Current)
             {
                 toSheet = ToSheet.Current;
             }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Windows.Forms;
 using Microsoft.Office.Tools.Ribbon;
@@ -16,6 +17,8 @@ namespace Syrerio.Genesys.Connector.Excel
 
 namespace Syrerio.Genesys.Connector.Excel.Globals
 {
+    using Excel = Microsoft.Office.Interop.Excel;
+
     /// <summary>
     /// The add-in that the spreadsheet program starts, and the state of its repository session. The ribbon reads it
     /// as ThisAddIn.X (it imports this namespace), the other files as Globals.ThisAddIn.X.
@@ -23,6 +26,20 @@ namespace Syrerio.Genesys.Connector.Excel.Globals
     public static class ThisAddIn
     {
         private static readonly ThisRibbonCollection Ribbons = new ThisRibbonCollection();
+
+        /// <summary>
+        /// The handler that follows the edits of a sheet's table definition rows, by sheet.
+        /// </summary>
+        internal static readonly Dictionary<Excel.Worksheet, Excel.DocEvents_ChangeEventHandler> TableDefChangeEvents =
+            new Dictionary<Excel.Worksheet, Excel.DocEvents_ChangeEventHandler>();
+
+        /// <summary>
+        /// The spreadsheet program that loaded the add-in.
+        /// </summary>
+        public static Excel.Application Application
+        {
+            get { return (Excel.Application)Microsoft.Office.Tools.AddInHost.Application; }
+        }
 
         public static ClientModel GENESYSClientModel { get; set; }
 
@@ -52,6 +69,27 @@ namespace Syrerio.Genesys.Connector.Excel.Globals
         {
             new GENESYSRibbon();
             Ribbons.GENESYSRibbon.SetRibbonState();
+        }
+
+        /// <summary>
+        /// The sheet to fill: the active sheet of the active workbook, or a new sheet added to it (and activated).
+        /// </summary>
+        internal static Excel.Worksheet GetWorksheet(ToSheet toSheet)
+        {
+            Excel.Workbook workbook = Application.ActiveWorkbook;
+            return toSheet == ToSheet.New ? workbook.Worksheets.Add() : workbook.ActiveSheet;
+        }
+
+        /// <summary>
+        /// Stops following the edits of the sheet's table definition rows, before the sheet is filled anew.
+        /// </summary>
+        internal static void ClearTableDefChangeEvent(Microsoft.Office.Tools.Excel.Worksheet worksheet)
+        {
+            if (TableDefChangeEvents.TryGetValue(worksheet, out Excel.DocEvents_ChangeEventHandler handler))
+            {
+                worksheet.Change -= handler;
+                TableDefChangeEvents.Remove(worksheet);
+            }
         }
 
         internal static void SetSessionTableDefinition(TableDefinition.TableDefinitionData tableDefinitionData)
@@ -92,6 +130,14 @@ namespace Syrerio.Genesys.Connector.Excel.Globals
         public static RibbonFactory GetRibbonFactory()
         {
             return RibbonFactory;
+        }
+
+        /// <summary>
+        /// The add-in's side of a sheet: every sheet of the program is one already.
+        /// </summary>
+        internal static Microsoft.Office.Tools.Excel.Worksheet GetVstoObject(Excel.Worksheet worksheet)
+        {
+            return (Microsoft.Office.Tools.Excel.Worksheet)worksheet;
         }
     }
 }

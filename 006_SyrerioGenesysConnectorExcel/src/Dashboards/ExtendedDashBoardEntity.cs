@@ -202,14 +202,14 @@ namespace Syrerio.Genesys.Connector.Excel.Dashboards
             finally
 			{
 				// Interop references are released here, even when drawing fails part-way.
-				if (axis != null) { System.Runtime.InteropServices.Marshal.ReleaseComObject(axis); }
-                if (legend != null) { System.Runtime.InteropServices.Marshal.ReleaseComObject(legend); }
-                if (chartFormat != null) { System.Runtime.InteropServices.Marshal.ReleaseComObject(chartFormat); }
-                if (textFrame2 != null) { System.Runtime.InteropServices.Marshal.ReleaseComObject(textFrame2); }
-                if (textRange2 != null) { System.Runtime.InteropServices.Marshal.ReleaseComObject(textRange2); }
-                if (font2 != null) { System.Runtime.InteropServices.Marshal.ReleaseComObject(font2); }
-				if (dataRange != null) { System.Runtime.InteropServices.Marshal.ReleaseComObject(dataRange); }
-				if (chartRange != null) { System.Runtime.InteropServices.Marshal.ReleaseComObject(chartRange); }
+				if (axis != null) { Helpers.ReleaseComObject(axis); }
+                if (legend != null) { Helpers.ReleaseComObject(legend); }
+                if (chartFormat != null) { Helpers.ReleaseComObject(chartFormat); }
+                if (textFrame2 != null) { Helpers.ReleaseComObject(textFrame2); }
+                if (textRange2 != null) { Helpers.ReleaseComObject(textRange2); }
+                if (font2 != null) { Helpers.ReleaseComObject(font2); }
+				if (dataRange != null) { Helpers.ReleaseComObject(dataRange); }
+				if (chartRange != null) { Helpers.ReleaseComObject(chartRange); }
             }
 		}
 
@@ -258,9 +258,9 @@ namespace Syrerio.Genesys.Connector.Excel.Dashboards
 			}
 			finally
 			{
-				if (legend != null) { System.Runtime.InteropServices.Marshal.ReleaseComObject(legend); }
-				if (dataRange != null) { System.Runtime.InteropServices.Marshal.ReleaseComObject(dataRange); }
-				if (chartRange != null) { System.Runtime.InteropServices.Marshal.ReleaseComObject(chartRange); }
+				if (legend != null) { Helpers.ReleaseComObject(legend); }
+				if (dataRange != null) { Helpers.ReleaseComObject(dataRange); }
+				if (chartRange != null) { Helpers.ReleaseComObject(chartRange); }
 			}
 		}
 
@@ -294,8 +294,8 @@ namespace Syrerio.Genesys.Connector.Excel.Dashboards
 			}
 			finally
 			{
-				if (dataRange != null) { System.Runtime.InteropServices.Marshal.ReleaseComObject(dataRange); }
-				if (chartRange != null) { System.Runtime.InteropServices.Marshal.ReleaseComObject(chartRange); }
+				if (dataRange != null) { Helpers.ReleaseComObject(dataRange); }
+				if (chartRange != null) { Helpers.ReleaseComObject(chartRange); }
 			}
 		}
 
@@ -372,9 +372,9 @@ namespace Syrerio.Genesys.Connector.Excel.Dashboards
 			}
 			finally
 			{
-				if (axis != null) { System.Runtime.InteropServices.Marshal.ReleaseComObject(axis); }
-				if (dataRange != null) { System.Runtime.InteropServices.Marshal.ReleaseComObject(dataRange); }
-				if (chartRange != null) { System.Runtime.InteropServices.Marshal.ReleaseComObject(chartRange); }
+				if (axis != null) { Helpers.ReleaseComObject(axis); }
+				if (dataRange != null) { Helpers.ReleaseComObject(dataRange); }
+				if (chartRange != null) { Helpers.ReleaseComObject(chartRange); }
 			}
 		}
 
@@ -394,7 +394,7 @@ namespace Syrerio.Genesys.Connector.Excel.Dashboards
 				font.Size = 10;
 				// font is reused for another object below, so this one is released now; finally
 				// only frees the last.
-				System.Runtime.InteropServices.Marshal.ReleaseComObject(font);
+				Helpers.ReleaseComObject(font);
 
 				extendedWorksheet.Cells[76, 2] = ConnectorExcelStrings.DashboardTestAndEvalStatus_VerificationEvent;
 				extendedWorksheet.Cells[76, 5] = ConnectorExcelStrings.DashboardTestAndEvalStatus_StartDate;
@@ -402,8 +402,8 @@ namespace Syrerio.Genesys.Connector.Excel.Dashboards
 				font = range.Font;
 				font.Bold = true;
 				font.Size = 10;
-				System.Runtime.InteropServices.Marshal.ReleaseComObject(font);
-				System.Runtime.InteropServices.Marshal.ReleaseComObject(range);
+				Helpers.ReleaseComObject(font);
+				Helpers.ReleaseComObject(range);
 
 				// Entries start at row 77, sorted by start date ascending. An empty list writes
 				// one "None" row instead.
@@ -438,8 +438,8 @@ namespace Syrerio.Genesys.Connector.Excel.Dashboards
 			}
 			finally
 			{
-				if (font != null) { System.Runtime.InteropServices.Marshal.ReleaseComObject(font); }
-				if (range != null) { System.Runtime.InteropServices.Marshal.ReleaseComObject(range); }
+				if (font != null) { Helpers.ReleaseComObject(font); }
+				if (range != null) { Helpers.ReleaseComObject(range); }
 			}
 		}
 
@@ -456,7 +456,7 @@ namespace Syrerio.Genesys.Connector.Excel.Dashboards
 				font.Bold = true;
 				font.Underline = true;
 				font.Size = 10;
-				System.Runtime.InteropServices.Marshal.ReleaseComObject(font);
+				Helpers.ReleaseComObject(font);
 
 				extendedWorksheet.Cells[75, 7] = string.Format(ConnectorExcelStrings.ExcelConnector_Increment, this.IncrementNowLabel);
 				extendedWorksheet.Cells[76, 7] = ConnectorExcelStrings.DashboardTestAndEvalStatus_VerificationEvent;
@@ -469,8 +469,8 @@ namespace Syrerio.Genesys.Connector.Excel.Dashboards
 				font = range.Font;
 				font.Bold = true;
 				font.Size = 10;
-				System.Runtime.InteropServices.Marshal.ReleaseComObject(font);
-				System.Runtime.InteropServices.Marshal.ReleaseComObject(range);
+				Helpers.ReleaseComObject(font);
+				Helpers.ReleaseComObject(range);
 
 				int row = 76;
 				if (this.ThisIncrement.Count > 0)
@@ -519,8 +519,8 @@ namespace Syrerio.Genesys.Connector.Excel.Dashboards
 			}
 			finally
 			{
-				if (font != null) { System.Runtime.InteropServices.Marshal.ReleaseComObject(font); }
-				if (range != null) { System.Runtime.InteropServices.Marshal.ReleaseComObject(range); }
+				if (font != null) { Helpers.ReleaseComObject(font); }
+				if (range != null) { Helpers.ReleaseComObject(range); }
 			}
 		}
 	}

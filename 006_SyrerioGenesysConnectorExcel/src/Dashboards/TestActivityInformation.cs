@@ -245,20 +245,20 @@ namespace Syrerio.Genesys.Connector.Excel.Dashboards
             {
                 if (axis != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(axis);
+                    Helpers.ReleaseComObject(axis);
                 }
 
                 if (legend != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(legend);
+                    Helpers.ReleaseComObject(legend);
                 }
                 if (range != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(range);
+                    Helpers.ReleaseComObject(range);
                 }
                 if (chartrange != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(chartrange);
+                    Helpers.ReleaseComObject(chartrange);
                 }
             }
 

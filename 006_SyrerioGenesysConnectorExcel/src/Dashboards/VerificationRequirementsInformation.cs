@@ -289,19 +289,19 @@ namespace Syrerio.Genesys.Connector.Excel.Dashboards
             {
                 if (axis1 != null)
                 {
-                    Marshal.ReleaseComObject(axis1);
+                    Helpers.ReleaseComObject(axis1);
                 }
                 if (chartLegend1 != null)
                 {
-                    Marshal.ReleaseComObject(chartLegend1);
+                    Helpers.ReleaseComObject(chartLegend1);
                 }
                 if (chartRange != null)
                 {
-                    Marshal.ReleaseComObject(chartRange);
+                    Helpers.ReleaseComObject(chartRange);
                 }
                 if (chartLocation != null)
                 {
-                    Marshal.ReleaseComObject(chartLocation);
+                    Helpers.ReleaseComObject(chartLocation);
                 }
             }
         }
@@ -372,35 +372,35 @@ namespace Syrerio.Genesys.Connector.Excel.Dashboards
             {
                 if (axis1 != null)
                 { 
-                    Marshal.ReleaseComObject(axis1);
+                    Helpers.ReleaseComObject(axis1);
                 }
                 if (chartLegend1 != null)
                 {
-                    Marshal.ReleaseComObject(chartLegend1);
+                    Helpers.ReleaseComObject(chartLegend1);
                 }
                 if (chartFormat1 != null)
                 {
-                    Marshal.ReleaseComObject(chartFormat1);
+                    Helpers.ReleaseComObject(chartFormat1);
                 }
                 if (textFrame21 != null)
                 {
-                    Marshal.ReleaseComObject(textFrame21);
+                    Helpers.ReleaseComObject(textFrame21);
                 }
                 if (textrange21 != null)
                 {
-                    Marshal.ReleaseComObject(textrange21);
+                    Helpers.ReleaseComObject(textrange21);
                 }
                 if (font21 != null)
                 {
-                    Marshal.ReleaseComObject(font21);
+                    Helpers.ReleaseComObject(font21);
                 }
                 if (chartRange != null)
                 {
-                    Marshal.ReleaseComObject(chartRange);
+                    Helpers.ReleaseComObject(chartRange);
                 }
                 if (chartLocation != null)
                 {
-                    Marshal.ReleaseComObject(chartLocation);
+                    Helpers.ReleaseComObject(chartLocation);
                 }
             }
         }
@@ -453,19 +453,19 @@ namespace Syrerio.Genesys.Connector.Excel.Dashboards
             {
                 if (axis1 != null)
                 {
-                    Marshal.ReleaseComObject(axis1);
+                    Helpers.ReleaseComObject(axis1);
                 }
                 if (chartLegend1 != null)
                 {
-                    Marshal.ReleaseComObject(chartLegend1);
+                    Helpers.ReleaseComObject(chartLegend1);
                 }
                 if (chartRange != null)
                 {
-                    Marshal.ReleaseComObject(chartRange);
+                    Helpers.ReleaseComObject(chartRange);
                 }
                 if (chartLocation != null)
                 {
-                    Marshal.ReleaseComObject(chartLocation);
+                    Helpers.ReleaseComObject(chartLocation);
                 }
             }
         }
@@ -517,19 +517,19 @@ namespace Syrerio.Genesys.Connector.Excel.Dashboards
             {
                 if (axis1 != null)
                 {
-                    Marshal.ReleaseComObject(axis1);
+                    Helpers.ReleaseComObject(axis1);
                 }
                 if (chartLegend1 != null)
                 {
-                    Marshal.ReleaseComObject(chartLegend1);
+                    Helpers.ReleaseComObject(chartLegend1);
                 }
                 if (chartRange != null)
                 {
-                    Marshal.ReleaseComObject(chartRange);
+                    Helpers.ReleaseComObject(chartRange);
                 }
                 if (chartLocation != null)
                 {
-                    Marshal.ReleaseComObject(chartLocation);
+                    Helpers.ReleaseComObject(chartLocation);
                 }
             }
         }
@@ -581,19 +581,19 @@ namespace Syrerio.Genesys.Connector.Excel.Dashboards
             {
                 if (axis1 != null)
                 {
-                    Marshal.ReleaseComObject(axis1);
+                    Helpers.ReleaseComObject(axis1);
                 }
                 if (chartLegend1 != null)
                 {
-                    Marshal.ReleaseComObject(chartLegend1);
+                    Helpers.ReleaseComObject(chartLegend1);
                 }
                 if (chartRange != null)
                 {
-                    Marshal.ReleaseComObject(chartRange);
+                    Helpers.ReleaseComObject(chartRange);
                 }
                 if (chartLocation != null)
                 {
-                    Marshal.ReleaseComObject(chartLocation);
+                    Helpers.ReleaseComObject(chartLocation);
                 }
             }
         }
@@ -645,19 +645,19 @@ namespace Syrerio.Genesys.Connector.Excel.Dashboards
             {
                 if (axis1 != null)
                 {
-                    Marshal.ReleaseComObject(axis1);
+                    Helpers.ReleaseComObject(axis1);
                 }
                 if (chartLegend1 != null)
                 {
-                    Marshal.ReleaseComObject(chartLegend1);
+                    Helpers.ReleaseComObject(chartLegend1);
                 }
                 if (chartRange != null)
                 {
-                    Marshal.ReleaseComObject(chartRange);
+                    Helpers.ReleaseComObject(chartRange);
                 }
                 if (chartLocation != null)
                 {
-                    Marshal.ReleaseComObject(chartLocation);
+                    Helpers.ReleaseComObject(chartLocation);
                 }
             }
         }
