@@ -98,6 +98,37 @@ namespace Syrerio.Genesys.Connector.Excel.Globals
         }
 
         /// <summary>
+        /// The table definitions read from (or written to) the workbook's custom XML parts, by part id.
+        /// </summary>
+        internal static readonly Dictionary<string, TableDefinition.TableDefinitionXMLPart> TableDefParts =
+            new Dictionary<string, TableDefinition.TableDefinitionXMLPart>();
+
+        /// <summary>
+        /// The table definition the part holds, read from the part unless it is cached.
+        /// </summary>
+        internal static TableDefinition.TableDefinitionXMLPart GetCachedTableDefPart(Microsoft.Office.Core.CustomXMLPart xmlPart, IProject project)
+        {
+            if (!TableDefParts.TryGetValue(xmlPart.Id, out TableDefinition.TableDefinitionXMLPart tableDefinition))
+            {
+                TableDefParts[xmlPart.Id] = tableDefinition = new TableDefinition.TableDefinitionXMLPart(xmlPart, project);
+            }
+            return tableDefinition;
+        }
+
+        internal static void RemoveCachedTableDefPart(string xmlPartID)
+        {
+            TableDefParts.Remove(xmlPartID);
+        }
+
+        /// <summary>
+        /// A new, empty content for a cell of the column.
+        /// </summary>
+        internal static TableDefinition.TableDefinitionCellContent GetCellContent(TableDefinition.TableDefinitionExcelColumn column)
+        {
+            return new TableDefinition.TableDefinitionCellContent();
+        }
+
+        /// <summary>
         /// Writes an entry to the add-in's log, the trace listeners (the program's .config can add a file listener).
         /// </summary>
         public static void Log(string message, bool flush, EventLogEntryType entryType)

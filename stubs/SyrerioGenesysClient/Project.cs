@@ -41,6 +41,13 @@ namespace Syrerio.Genesys.Client
         /// <summary>The entities of the project with those ids, in that order; ids it does not hold are left out.</summary>
         IEnumerable<IEntity> GetEntities(IEnumerable<Guid> ids);
 
+        /// <summary>The entities of the class, in every folder.</summary>
+        IEntities GetEntities(IEntityDefinition entityDefinition);
+
+        IEnumerable<IFilter> GetFilters();
+
+        IEnumerable<ISortBlock> GetSortBlocks();
+
         /// <summary>The saved filter with that id; null if there is none.</summary>
         IFilter GetFilter(Guid id);
 
@@ -145,6 +152,21 @@ namespace Syrerio.Genesys.Client
             return ids.Where(Entities.ContainsKey).Select(id => Entities[id]).ToList();
         }
 
+        public IEntities GetEntities(IEntityDefinition entityDefinition)
+        {
+            return new EntityList(Entities.Values.Where(e => e.Class == entityDefinition));
+        }
+
+        public IEnumerable<IFilter> GetFilters()
+        {
+            return Filters.AsReadOnly();
+        }
+
+        public IEnumerable<ISortBlock> GetSortBlocks()
+        {
+            return SortBlocks.AsReadOnly();
+        }
+
         public IFilter GetFilter(Guid id)
         {
             return Filters.FirstOrDefault(f => f.Id == id);
@@ -168,6 +190,16 @@ namespace Syrerio.Genesys.Client
         IRelationDefinition ISchema.GetRelationDefinition(string name)
         {
             return Relations.FirstOrDefault(r => r.Name == name);
+        }
+
+        IEnumerable<IEntityDefinition> ISchema.GetEntityDefinitions()
+        {
+            return Classes.AsReadOnly();
+        }
+
+        IEnumerable<IRelationDefinition> ISchema.GetRelationDefinitions()
+        {
+            return Relations.AsReadOnly();
         }
     }
 }

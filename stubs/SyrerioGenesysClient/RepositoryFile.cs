@@ -137,7 +137,7 @@ namespace Syrerio.Genesys.Client
         public List<AttributeDefinition> Attributes { get; } = new List<AttributeDefinition>();
     }
 
-    internal class AttributeDefinition
+    internal partial class AttributeDefinition
     {
         public Guid Id { get; set; }
 

@@ -5,8 +5,8 @@ using Syrerio.Genesys.Client;
 namespace Syrerio.Genesys.Connector.Excel.TableDefinition
 {
 	/// <summary>
-	/// Only ID and ProjectName are stored in the XML. Project is never serialized, so it is null
-	/// after deserialization.
+	/// Only ID and ProjectName are stored in the XML. Project is never serialized: whoever reads the
+	/// definition back sets it.
 	/// </summary>
 	[Serializable]
 	public class TableDefinitionExcelProject
@@ -36,7 +36,7 @@ namespace Syrerio.Genesys.Connector.Excel.TableDefinition
 		#region Properties
 
 		[XmlIgnore()]
-		public IProject Project { get; }
+		public IProject Project { get; set; }
 
 		[XmlAttribute("ID")]
 		public string ID { get; set; }

@@ -108,6 +108,7 @@ namespace Syrerio.Genesys.Connector.Excel.TableDefinition
 
                     this.Repository = tableDefinitionData.Repository;
                     this.TableDefinitionExcelProject = tableDefinitionData.TableDefinitionExcelProject;
+                    this.TableDefinitionExcelProject.Project = project;
                     this.FilterId = tableDefinitionData.FilterId;
                     this.SortBlockId = tableDefinitionData.SortBlockId;
                     this.DefaultClass = tableDefinitionData.DefaultClass;
@@ -256,8 +257,8 @@ namespace Syrerio.Genesys.Connector.Excel.TableDefinition
             this.Repository = data.Project.Repository.Name;
             this.TableDefinitionExcelProject = new TableDefinitionExcelProject(data?.Project);
             this.QueryBy = data.QueryBy;
-            this.FilterId = data.Filter.Id;
-            this.SortBlockId = data.SortBlock.Id;
+            this.FilterId = data.Filter?.Id ?? Guid.Empty;
+            this.SortBlockId = data.SortBlock?.Id ?? Guid.Empty;
             this.DefaultClass = data.DefaultClass.Id;
             this.ToSheet = data.ToSheet;
             this.IsAutoFormat = data.IsAutoFormat;

@@ -32,23 +32,34 @@ namespace Enterprise.Tests.Excel
         /// <summary>
         /// Clicks the ribbon's log-in button and, once LoginDialog shows, types the credentials, logs in and clicks OK.
         /// </summary>
-        private void LogIn(string userName, string password)
+        internal static void LogIn(GENESYSRibbon ribbon, string userName, string password)
         {
-            EventHandler answer = null;
-            answer = (sender, e) =>
+            Answer<LoginDialog>(dialog =>
             {
-                LoginDialog dialog = Application.OpenForms.OfType<LoginDialog>().FirstOrDefault(d => d.Visible);
-                if (dialog != null)
+                dialog.Controls["txtUserName"].Text = userName;
+                dialog.Controls["txtPassword"].Text = password;
+                ((Button)dialog.Controls["btnLogin"]).PerformClick();
+                ((Button)dialog.Controls["btnOK"]).PerformClick();
+            });
+            ribbon.btnLogin.PerformClick();
+        }
+
+        /// <summary>
+        /// Answers the next form of that type that shows (a modal dialog the next action opens), once.
+        /// </summary>
+        internal static void Answer<T>(Action<T> answer) where T : Form
+        {
+            EventHandler idle = null;
+            idle = (sender, e) =>
+            {
+                T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                if (form != null)
                 {
-                    Application.Idle -= answer;
-                    dialog.Controls["txtUserName"].Text = userName;
-                    dialog.Controls["txtPassword"].Text = password;
-                    ((Button)dialog.Controls["btnLogin"]).PerformClick();
-                    ((Button)dialog.Controls["btnOK"]).PerformClick();
+                    Application.Idle -= idle;
+                    answer(form);
                 }
             };
-            Application.Idle += answer;
-            ribbon.btnLogin.PerformClick();
+            Application.Idle += idle;
         }
 
         private void AssertLoggedOut()
@@ -67,7 +78,7 @@ namespace Enterprise.Tests.Excel
         [Fact]
         public void LogInShowsTheRepositoryAndItsProjects()
         {
-            LogIn("alice", "survey-2026");
+            LogIn(ribbon, "alice", "survey-2026");
 
             Assert.True(ThisAddIn.IsLoggedIn);
             Assert.Equal("Repository: Sample Repository", ribbon.lblRepository.Label);
@@ -83,7 +94,7 @@ namespace Enterprise.Tests.Excel
         [Fact]
         public void ChoosingAProjectSelectsIt()
         {
-            LogIn("bob", "ground-2026");
+            LogIn(ribbon, "bob", "ground-2026");
 
             ribbon.ddProject.PerformSelection(ribbon.ddProject.Items[1]);
 
@@ -94,7 +105,7 @@ namespace Enterprise.Tests.Excel
         [Fact]
         public void LogOutEndsTheSessionAndResetsTheRibbon()
         {
-            LogIn("alice", "survey-2026");
+            LogIn(ribbon, "alice", "survey-2026");
             var repository = ThisAddIn.SelectedRepository;
 
             ribbon.btnLogout.PerformClick();
@@ -109,7 +120,7 @@ namespace Enterprise.Tests.Excel
         {
             AssertLoggedOut();
 
-            LogIn("alice", "survey-2025");
+            LogIn(ribbon, "alice", "survey-2025");
 
             AssertLoggedOut();
         }
