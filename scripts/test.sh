@@ -15,4 +15,4 @@ if [ ${#need[@]} -gt 0 ]; then
 fi
 export MONO_IOMAP=all
 dotnet build Enterprise.sln
-xvfb-run -a dotnet test tests/Enterprise.Tests/Enterprise.Tests.csproj --no-build
+xvfb-run -a dotnet test tests/Enterprise.Tests/Enterprise.Tests.csproj --no-build --blame-hang-timeout 5m
