@@ -21,12 +21,21 @@ namespace Enterprise.Tests.Excel
 
         public AddInTests()
         {
+            ribbon = Start(new Microsoft.Office.Interop.Excel.Application());
+        }
+
+        /// <summary>
+        /// Starts the add-in afresh in the given spreadsheet program, as the host does, and returns its ribbon.
+        /// </summary>
+        internal static GENESYSRibbon Start(Microsoft.Office.Interop.Excel.Application application)
+        {
             AddInHost.Ribbons.Clear();
+            AddInHost.Application = application;
             ThisAddIn.GENESYSClientModel = null;
             ThisAddIn.SelectedRepositoryConfig = null;
             ThisAddIn.SelectedProject = null;
             ThisAddIn.Startup();
-            ribbon = AddInHost.Ribbons.OfType<GENESYSRibbon>().Single();
+            return AddInHost.Ribbons.OfType<GENESYSRibbon>().Single();
         }
 
         /// <summary>

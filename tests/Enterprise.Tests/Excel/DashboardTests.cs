@@ -29,13 +29,7 @@ namespace Enterprise.Tests.Excel
 
         public DashboardTests()
         {
-            AddInHost.Ribbons.Clear();
-            AddInHost.Application = application;
-            ThisAddIn.GENESYSClientModel = null;
-            ThisAddIn.SelectedRepositoryConfig = null;
-            ThisAddIn.SelectedProject = null;
-            ThisAddIn.Startup();
-            ribbon = AddInHost.Ribbons.OfType<GENESYSRibbon>().Single();
+            ribbon = AddInTests.Start(application);
             Application.Idle += AnswerDialogs;
             ribbon.btnLogin.PerformClick();
         }

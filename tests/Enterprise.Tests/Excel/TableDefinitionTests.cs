@@ -26,13 +26,7 @@ namespace Enterprise.Tests.Excel
 
         public TableDefinitionTests()
         {
-            AddInHost.Ribbons.Clear();
-            AddInHost.Application = application;
-            ThisAddIn.GENESYSClientModel = null;
-            ThisAddIn.SelectedRepositoryConfig = null;
-            ThisAddIn.SelectedProject = null;
-            ThisAddIn.Startup();
-            ribbon = AddInHost.Ribbons.OfType<GENESYSRibbon>().Single();
+            ribbon = AddInTests.Start(application);
             AddInTests.LogIn(ribbon, "alice", "survey-2026");
         }
 
