@@ -7,12 +7,12 @@ namespace Syrerio.Genesys.Windows.Common.Actions
 {
     /// <summary>
     /// Opens the product's help at the topic of a context key. The help file is the "HelpFile" setting, else the
-    /// product's name with .chm, beside the program; the system's help viewer shows it.
+    /// product's name with .htm, beside the program; the system's browser shows it.
     /// </summary>
     public static class HelpAction
     {
         /// <summary>
-        /// The help topics that the programs open; the name is the help index keyword.
+        /// The help topics that the programs open; the name is the topic's anchor in the help file.
         /// </summary>
         public enum HelpContextKey
         {
@@ -22,8 +22,8 @@ namespace Syrerio.Genesys.Windows.Common.Actions
 
         public static void Execute(HelpContextKey key)
         {
-            string file = ConfigurationManager.AppSettings["HelpFile"] ?? ProductInfo.ProductName + ".chm";
-            Help.ShowHelp(null, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, file), HelpNavigator.KeywordIndex, key.ToString());
+            string file = ConfigurationManager.AppSettings["HelpFile"] ?? ProductInfo.ProductName + ".htm";
+            Help.ShowHelp(null, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, file), HelpNavigator.Topic, key.ToString());
         }
     }
 }

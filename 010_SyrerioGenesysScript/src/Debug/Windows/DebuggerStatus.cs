@@ -32,9 +32,7 @@ namespace Syrerio.Genesys.Script.Debug.Windows
             get { return m_isAttached; }
             set {
                 m_isAttached = value;
-                // Raised under the name "Attach", not the property name, so listeners must match
-                // that name.
-                OnPropertyChanged( "Attach" );
+                OnPropertyChanged( "IsAttached" );
             }
         }
 
@@ -43,7 +41,7 @@ namespace Syrerio.Genesys.Script.Debug.Windows
             get { return m_isStopped; }
             set { 
                 m_isStopped = value;
-                // IsStopped raises no change of its own; listeners see it through Status.
+                OnPropertyChanged( "IsStopped" );
                 Status = value ? m_stopped : m_running;
             }
         }

@@ -566,7 +566,7 @@ namespace Syrerio.Genesys.Script.Debug.Windows
 			{
 				case Key.F5:
 
-					if ((e.SystemKey == Key.RightShift) || (e.SystemKey == Key.LeftShift))
+					if ((Keyboard.Modifiers & ModifierKeys.Shift) != 0)
 						StopDebugging("kill");
 
 					else
@@ -582,7 +582,7 @@ namespace Syrerio.Genesys.Script.Debug.Windows
 
 				case Key.F11:
 
-					if ((e.SystemKey == Key.RightShift) || (e.SystemKey == Key.LeftShift))
+					if ((Keyboard.Modifiers & ModifierKeys.Shift) != 0)
 						ProcessDebugCommand("out");
 
 					else
