@@ -121,6 +121,8 @@ namespace Syrerio.Genesys.Connector.Excel
 
         int AllocatedToComponentCount { get; set; }
 
+        int UnallocatedCount { get; set; }
+
         DateTime MinimumRequirementCreationDate { get; set; }
 
         DateTime MaximumRequirementCreationDate { get; set; }
@@ -302,6 +304,7 @@ namespace Syrerio.Genesys.Connector.Excel
             TypeTestCount = 0;
             AllocatedToFunctionCount = 0;
             AllocatedToComponentCount = 0;
+            UnallocatedCount = 0;
             // The minimum starts far in the future and the maximum far in the past, so the first
             // requirement seen replaces both. With no requirements they keep these values, and the
             // additions section skips its columns because the creation dictionary is empty.
@@ -353,14 +356,17 @@ namespace Syrerio.Genesys.Connector.Excel
                 }
 
                 // Allocation
-                if (requirement.GetRelationshipTargets(basisOf, functionED).Any())
+                bool isAllocatedToFunction = requirement.GetRelationshipTargets(basisOf, functionED).Any();
+                bool isAllocatedToComponent = requirement.GetRelationshipTargets(specifies, componentED).Any();
+                if (isAllocatedToFunction)
                 {
                     this.AllocatedToFunctionCount++;
                 }
-                if (requirement.GetRelationshipTargets(specifies, componentED).Any())
+                if (isAllocatedToComponent)
                 {
                     this.AllocatedToComponentCount++;
                 }
+                if (!isAllocatedToFunction && !isAllocatedToComponent) UnallocatedCount++;
 
                 // Reqt Additions and Updates
                 if (requirement.CreationStamp < this.MinimumRequirementCreationDate)
@@ -555,9 +561,8 @@ namespace Syrerio.Genesys.Connector.Excel
                 m_extendedWorksheet.Cells[4, 10] = this.AllocatedToFunctionCount.ToString();
                 m_extendedWorksheet.Cells[5, 9] = string.Format("Component allocation ({0} / {1})", this.AllocatedToComponentCount.ToString(), Helpers.GetPercOfTotalStr(this.AllocatedToComponentCount, this.TotalRequirementsCount));
                 m_extendedWorksheet.Cells[5, 10] = this.AllocatedToComponentCount.ToString();
-                // Unallocated is the total minus both allocation counts. A requirement allocated
-                // to both a function and a component is subtracted twice.
-                int allocUnAllocatedCount = this.TotalRequirementsCount - this.AllocatedToFunctionCount - this.AllocatedToComponentCount;
+                // Unallocated counts the requirements allocated to neither a function nor a component.
+                int allocUnAllocatedCount = this.UnallocatedCount;
                 m_extendedWorksheet.Cells[6, 9] = string.Format("Unallocated ({0} / {1})", allocUnAllocatedCount.ToString(), Helpers.GetPercOfTotalStr(allocUnAllocatedCount, this.TotalRequirementsCount));
                 m_extendedWorksheet.Cells[6, 10] = allocUnAllocatedCount.ToString();
 
@@ -613,9 +618,9 @@ namespace Syrerio.Genesys.Connector.Excel
                 {
                     maxCreationDate = this.MaximumDescriptionChangeDate;
                 }
-                // With no requirements, or with all activity at one instant, no columns are
-                // written. colIndex stays 2, and the data range covers only the label column.
-                if (this.CreationCountPerIncrement.Count > 0 && maxCreationDate > minCreationDate)
+                // With no requirements no columns are written. colIndex stays 2, and the data
+                // range covers only the label column.
+                if (this.CreationCountPerIncrement.Count > 0 && maxCreationDate >= minCreationDate)
                 {
                     // Iterate through each month in each year starting with the minimum entity creation date and ending with the maximum entity creation or update date
                     string index;

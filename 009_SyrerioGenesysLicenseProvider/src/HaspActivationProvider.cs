@@ -213,7 +213,7 @@ namespace Syrerio.Genesys.License.Provider {
         }
       }
 
-      throw new LicenseActivationException(HaspLicenseProvider.ComposeResourceMessage(ActivationMessage.ActivationResponseFailedMsg.ToString()));
+      throw new LicenseActivationException(HaspLicenseProvider.ComposeResourceMessage(ActivationMessage.ActivationResponseFailedMsg.ToString(), "The activation server's response has no SOAP body"));
     }
 
     private static string GetV2c(XmlNode node) {

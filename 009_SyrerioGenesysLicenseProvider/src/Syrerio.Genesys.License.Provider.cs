@@ -1177,8 +1177,7 @@ namespace Syrerio.Genesys.License.Provider
       }
       
       string message = GetStringResource(messageResourceName);
-      // The resource text is a format string whose {0} receives the support contact. A placeholder
-      // beyond the supplied arguments makes string.Format throw FormatException.
+      // The resource text is a format string whose {0} receives the support contact.
       return string.Format(message, ProductInfo.ContactSyrerioSupport);
     }
     

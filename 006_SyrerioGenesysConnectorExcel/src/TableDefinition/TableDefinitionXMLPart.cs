@@ -134,6 +134,7 @@ namespace Syrerio.Genesys.Connector.Excel.TableDefinition
                     // attribute names.
                     this.TableDefinitionExcelProject = new TableDefinitionExcelProject(XMLPart.SelectSingleNode("GENESYSTableDefinition/Project").Attributes[1].Text,
                                                                                        XMLPart.SelectSingleNode("GENESYSTableDefinition/Project").Text);
+                    this.TableDefinitionExcelProject.Project = project;
 
                     var filterId = XMLPart.SelectSingleNode("GENESYSTableDefinition/Filter").Attributes[1].Text;
 

@@ -131,7 +131,8 @@ namespace Enterprise.Tests.Excel
             Assert.DoesNotContain(sheet.Controls.OfType<Chart>(), c => c.Name == "old");
             Assert.Equal("Requirements Management Dashboard: Aerial Survey System", sheet.Cells[2, 2].Text);
             Assert.Equal(new[] { "3", "3", "4", "1", "0" }, Column(sheet, 3, 4, 8));
-            Assert.Equal(new[] { "Function allocation (3 / 27%)", "Component allocation (4 / 36%)", "Unallocated (4 / 36%)" }, Column(sheet, 9, 4, 6));
+            // Ground Link is allocated to both a function and a component: it is not counted twice.
+            Assert.Equal(new[] { "Function allocation (3 / 27%)", "Component allocation (4 / 36%)", "Unallocated (5 / 45%)" }, Column(sheet, 9, 4, 6));
             // Requirements created and described per half-month, January to November 2026.
             Assert.Equal("$B$18:$X$20", Chart(sheet, "REQS_MGT_ReqsAdditions").SourceData.Address);
             Assert.Equal(new[] { "1", "2", "1", "1" }, Enumerable.Range(3, 4).Select(c => (string)sheet.Cells[19, c].Text));

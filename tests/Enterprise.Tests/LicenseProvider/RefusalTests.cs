@@ -1,6 +1,7 @@
 using System;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using Aladdin.HASP;
 using Syrerio.Genesys.License.Provider;
 using Xunit;
@@ -139,6 +140,20 @@ namespace Enterprise.Tests.LicenseProvider
                 () => HaspActivationProvider.Activate("1234567890123456789", "<hasp_info/>", "127.0.0.1", port, ref acknowledgement));
             Assert.StartsWith("The application could not send your request to the license activation server.", ex.Message);
             Assert.Null(acknowledgement);
+        }
+
+        /// <summary>
+        /// Activation speaks HTTPS and takes only certificates that validate, so a local listener's answer never gets
+        /// past the handshake (TrustFailure); the answer goes straight to the provider's reading of it.
+        /// </summary>
+        [Fact]
+        public void AnAnswerWithoutASoapBodyIsNotActivated()
+        {
+            MethodInfo read = typeof(HaspActivationProvider).GetMethod("GetV2CFromServerResponse", BindingFlags.NonPublic | BindingFlags.Static);
+            Exception ex = Assert.Throws<TargetInvocationException>(
+                () => read.Invoke(null, new object[] { "<soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"/>" })).InnerException;
+            Assert.IsType<LicenseActivationException>(ex);
+            Assert.StartsWith("Your license could not be activated.", ex.Message);
         }
     }
 }
