@@ -366,7 +366,10 @@ namespace Syrerio.Genesys.Connector.Excel
                 {
                     this.AllocatedToComponentCount++;
                 }
-                if (!isAllocatedToFunction && !isAllocatedToComponent) UnallocatedCount++;
+                if (!isAllocatedToFunction && !isAllocatedToComponent)
+                {
+                    this.UnallocatedCount++;
+                }
 
                 // Reqt Additions and Updates
                 if (requirement.CreationStamp < this.MinimumRequirementCreationDate)
