@@ -405,9 +405,7 @@ namespace Veldevik.Editor.Roslyn
                         var parameterNode = (ParameterSyntax)child;
                         string attString = string.Empty;
                         string paramTypeName = string.Empty;
-                        // GetText includes the type's trivia, so the text is shown as written in
-                        // the source.
-                        paramTypeName = parameterNode.Type.GetText().ToString();
+                        paramTypeName = parameterNode.Type.ToString();
                         string paramInfo = JoinWithSpace(new string[] {
                                         attString, paramTypeName, GetNodeName(child) });
                         paramList = paramList != string.Empty ? paramList + ", " + paramInfo : paramInfo;

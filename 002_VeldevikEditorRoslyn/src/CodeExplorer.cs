@@ -78,7 +78,7 @@ namespace Veldevik.Editor.Roslyn
             // Selection and scroll position are stored as FullPath strings, since the node objects
             // are discarded by the rebuild.
             topNode = explorer.TopNode != null ? explorer.TopNode.FullPath : string.Empty;
-            selectedNode = explorer.SelectedNode != null ? explorer.SelectedNode.FullPath : string.Empty;
+            selectedNode = explorer.SelectedNode != null && explorer.SelectedNode.TreeView != null ? explorer.SelectedNode.FullPath : string.Empty;
             list.Clear();
             BeforeRefresh(list, explorer.Nodes);
         }

@@ -398,8 +398,6 @@ namespace Veldevik.Editor.Roslyn
         /// <returns>Returns true, if the reference is located and there were no errors. Otherwise false.</returns>
         private static bool ResolvePath(Project project, string reference, out string path)
         {
-            // path is always the unchanged reference, even when it is resolved against the project
-            // folder; only the return value differs.
             path = reference;
 
             if (Path.IsPathRooted(reference))
@@ -408,7 +406,10 @@ namespace Veldevik.Editor.Roslyn
             // A relative hint path is taken relative to the folder of the project file.
             string combinedPath = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(project.ProjectFileName), reference));
             if (Path.IsPathRooted(combinedPath) && new FileInfo(combinedPath).Exists)
+            {
+                path = combinedPath;
                 return true;
+            }
             return false;
         }
 

@@ -99,7 +99,7 @@ namespace Veldevik.Editor.Roslyn
 		{
 			topNode = explorer.TopNode != null ?
 				explorer.TopNode.FullPath : string.Empty;
-			selectedNode = explorer.SelectedNode != null ?
+			selectedNode = explorer.SelectedNode != null && explorer.SelectedNode.TreeView != null ?
 				explorer.SelectedNode.FullPath : string.Empty;
 
 			list.Clear();

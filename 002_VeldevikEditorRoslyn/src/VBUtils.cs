@@ -273,9 +273,6 @@ namespace Veldevik.Editor.Roslyn
                     if (defField != null)
                     {
                         var varName = string.Empty;
-                        // Names within one declarator are joined with ", ", but separate
-                        // declarators are concatenated without a separator, so "Dim a, b As
-                        // Integer, c As String" yields "a, bc".
                         for (var i = 0; i < defField.Declarators.Count; i++)
                         {
                             var currVarName = string.Empty;
@@ -288,7 +285,7 @@ namespace Veldevik.Editor.Roslyn
                                     string.Format("{0}, {1}", currVarName, variable.Identifier.Text)
                                     : variable.Identifier.Text;
                             }
-                            varName += currVarName;
+                            varName += (i > 0 ? ", " : string.Empty) + currVarName;
                         }
                         return varName;
                     }

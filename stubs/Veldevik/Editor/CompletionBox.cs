@@ -17,6 +17,7 @@ namespace Veldevik.Editor
         private IListMembers members;
         private ListMember[] sorted;
         private CodeCompletionArgs args;
+        private string typed;
 
         public CompletionBox(TextBox textBox, EditSource source)
         {
@@ -50,6 +51,7 @@ namespace Veldevik.Editor
             Point location = textBox.GetPositionFromCharIndex(source.IndexOf(e.DisplayPosition));
             Location = new Point(textBox.Left + location.X, textBox.Top + location.Y + textBox.Font.Height + 2);
             SelectedIndex = 0;
+            typed = null;
             Visible = true;
             BringToFront();
             Follow();
@@ -84,8 +86,8 @@ namespace Veldevik.Editor
         }
 
         /// <summary>
-        /// After the caret moved or the text changed: closes the list when the caret left the completed text, else
-        /// selects the first member that starts with the text typed so far.
+        /// After the caret moved or the text changed: closes the list when the caret left the completed text, else,
+        /// when the text typed so far changed, selects the first member that starts with it.
         /// </summary>
         public void Follow()
         {
@@ -99,8 +101,9 @@ namespace Veldevik.Editor
             }
             string word = textBox.Text.Substring(source.IndexOf(args.StartPosition), caret.X - args.StartPosition.X);
             int index = Array.FindIndex(sorted, x => x.Name.StartsWith(word, StringComparison.OrdinalIgnoreCase));
-            if (index >= 0)
+            if (index >= 0 && word != typed)
                 SelectedIndex = index;
+            typed = word;
         }
 
         public void Close(bool accepted)

@@ -45,7 +45,7 @@ namespace Demo.Outline
 
 Namespace Demo
     Public Class Greeter
-        Private name, title As String
+        Private name, title As String, age As Integer
 
         Public Sub New(text As String)
             name = text
@@ -99,7 +99,7 @@ End Namespace
                     CodeUtils.FillMethods(members, edit.Document(), inAdd, classes);
                     Assert.Equal(new[] { "Demo.Outline.Counter", "Demo.Outline.Counter.Snapshot" }, Texts(classes));
                     Assert.Equal("Demo.Outline.Counter", CodeUtils.FormatText(classes.SelectedItem));
-                    Assert.Equal(new[] { "count, step", "Counter(int  start)", "~Counter()", "Changed", "Count", "Add(int  amount, string  reason)" }, Texts(members));
+                    Assert.Equal(new[] { "count, step", "Counter(int start)", "~Counter()", "Changed", "Count", "Add(int amount, string reason)" }, Texts(members));
                     Assert.Equal(5, members.SelectedIndex);
                     Assert.Equal(new Point(8, 18), CodeUtils.GetSelectedPosition(members, edit.Document()));
 
@@ -121,7 +121,7 @@ End Namespace
                     "CompilationUnit : ",
                     "  NamespaceBlock : ",
                     "    ClassBlock : Greeter",
-                    "      FieldDeclaration : name, title",
+                    "      FieldDeclaration : name, title, age",
                     "      ConstructorBlock : New",
                     "      PropertyBlock : Count",
                     "      FunctionBlock : Greet",
@@ -134,9 +134,27 @@ End Namespace
                     CodeUtils.FillClasses(classes, edit.Document(), inGreet);
                     CodeUtils.FillMethods(members, edit.Document(), inGreet, classes);
                     Assert.Equal(new[] { "Greeter" }, Texts(classes));
-                    Assert.Equal(new[] { "name, title", "New(String text)", "Count", "Greet(String other)" }, Texts(members));
+                    Assert.Equal(new[] { "name, title, age", "New(String text)", "Count", "Greet(String other)" }, Texts(members));
                     Assert.Equal(3, members.SelectedIndex);
                 }
+            }
+        }
+
+        [Fact]
+        public void OutlineSurvivesRebuildsWithANodeSelected()
+        {
+            using (var counter = new ScriptCodeEdit { FileName = "/outline/Counter.cs", Text = CSharpCode })
+            using (var greeter = new ScriptCodeEdit { FileName = "/outline/Greeter.vb", Text = VisualBasicCode })
+            using (var tree = new TreeView())
+            {
+                // A selected node is restored by each rebuild, and one that was not found survives the next.
+                var explorer = new CodeExplorer { ExplorerTree = tree };
+                explorer.UpdateExplorer(counter.Document());
+                tree.SelectedNode = tree.Nodes[0].Nodes[1].Nodes[0].Nodes[6];
+                explorer.UpdateExplorer(counter.Document());
+                Assert.Same(tree.Nodes[0].Nodes[1].Nodes[0].Nodes[6], tree.SelectedNode);
+                explorer.UpdateExplorer(greeter.Document());
+                explorer.UpdateExplorer(counter.Document());
             }
         }
 

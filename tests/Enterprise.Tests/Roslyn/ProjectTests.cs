@@ -86,13 +86,15 @@ namespace Enterprise.Tests.Roslyn
             Assert.True(project.UserSettings.StartExternalProgram);
             Assert.Equal("host.exe", project.UserSettings.StartProgram);
             Assert.Equal(new[] { "-v", "shop" }, project.UserSettings.CommandLineArgs);
+            Assert.Equal(Path.Combine(folder, "lib", "Pricing.dll"), project.References.Single(reference => reference.Name == "Pricing").FullName);
 
             var solution = new VSSolution { SolutionFileName = Path.Combine(folder, "Shop.sln") };
             solution.AddProject(project);
             Assert.Equal("Shop.csproj", project.RelativePath);
             using (var tree = new TreeView { ImageList = new ImageList() })
             {
-                new SolutionExplorer { ExplorerTree = tree }.UpdateExplorer(solution);
+                var explorer = new SolutionExplorer { ExplorerTree = tree };
+                explorer.UpdateExplorer(solution);
                 Assert.Equal(new[]
                 {
                     "Shop*",
@@ -113,6 +115,13 @@ namespace Enterprise.Tests.Roslyn
                 var design = Assert.IsType<FormNodeData>(form.Tag);
                 Assert.Equal(FormOpenMode.Design, design.OpenMode);
                 Assert.Equal(FormOpenMode.Code, ((FormNodeData)form.Nodes[0].Tag).OpenMode);
+
+                // A selected node is restored by each rebuild, and one that was not found survives the next.
+                tree.SelectedNode = form;
+                explorer.UpdateExplorer(solution);
+                Assert.Same(tree.Nodes[0].Nodes[0].Nodes[1].Nodes[0], tree.SelectedNode);
+                explorer.UpdateExplorer(new VSSolution());
+                explorer.UpdateExplorer(solution);
             }
         }
 
