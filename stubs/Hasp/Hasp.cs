@@ -16,10 +16,7 @@ namespace Aladdin.HASP
 
         public Hasp(HaspFeature feature)
         {
-            Feature = feature;
         }
-
-        public HaspFeature Feature { get; private set; }
 
         /// <summary>
         /// The refusal that logins and queries answer with: no key is found unless another refusal is set.
@@ -55,7 +52,7 @@ namespace Aladdin.HASP
 
         public HaspFile GetFile(HaspFileId fileId)
         {
-            return new HaspFile(fileId);
+            return new HaspFile();
         }
 
         public HaspStatus GetSessionInfo(string format, ref string info)

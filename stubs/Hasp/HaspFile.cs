@@ -12,14 +12,15 @@ namespace Aladdin.HASP
 
     public class HaspFile : IDisposable
     {
-        internal HaspFile(HaspFileId fileId)
+        internal HaspFile()
         {
-            FileId = fileId;
         }
 
-        public HaspFileId FileId { get; private set; }
-
-        public int FilePos { get; set; }
+        /// <summary>Where the next write would land; no write is accepted.</summary>
+        public int FilePos
+        {
+            set { }
+        }
 
         public bool IsLoggedIn()
         {

@@ -18,11 +18,11 @@ namespace Microsoft.Samples.Debugging.CorDebug
         }
 
         /// <summary>
-        /// Sends a request (continue, step, stop, detach, terminate) to an attached process.
+        /// The error of every request to an attached process, which the engine never has.
         /// </summary>
-        public static void Request(object process, string request)
+        internal static COMException Failure()
         {
-            throw new COMException(Unavailable);
+            return new COMException(Unavailable);
         }
     }
 }

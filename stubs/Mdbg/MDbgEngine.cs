@@ -19,7 +19,7 @@ namespace Microsoft.Samples.Debugging.MdbgEngine
         /// </summary>
         public MDbgProcess Attach(int processId)
         {
-            var process = new MDbgProcess(this, CorDebugger.DebugActiveProcess(processId));
+            var process = new MDbgProcess(CorDebugger.DebugActiveProcess(processId));
             Processes.Active = process;
             return process;
         }
@@ -43,12 +43,6 @@ namespace Microsoft.Samples.Debugging.MdbgEngine
                 return m_active;
             }
             internal set { m_active = value; }
-        }
-
-        internal void Remove(MDbgProcess process)
-        {
-            if (m_active == process)
-                m_active = null;
         }
     }
 }

@@ -1,57 +1,41 @@
 // Stand-in for the managed debugger engine (Microsoft.Samples.Debugging.MdbgEngine): what the engine reads from a
-// stopped process (threads, frames, functions, modules, source positions and values), held as plain data.
+// stopped process (threads, frames, functions, modules, source positions and values). No process is ever attached
+// (CorDebugger), so nothing is read; every member fails as attaching does.
 using System.Collections.Generic;
-using System.Linq;
+using Microsoft.Samples.Debugging.CorDebug;
 
 namespace Microsoft.Samples.Debugging.MdbgEngine
 {
     public class MDbgThread
     {
-        public MDbgThread()
-        {
-            Frames = new List<MDbgFrame>();
-        }
-
-        public int Id { get; internal set; }
+        public int Id { get { throw CorDebugger.Failure(); } }
 
         /// <summary>
         /// The thread's call stack, innermost frame first.
         /// </summary>
-        public List<MDbgFrame> Frames { get; private set; }
-
-        public MDbgFrame CurrentFrame
-        {
-            get { return Frames.FirstOrDefault(); }
-        }
-
-        public MDbgSourcePosition CurrentSourcePosition
-        {
-            get { return CurrentFrame == null ? null : CurrentFrame.SourcePosition; }
-        }
+        public List<MDbgFrame> Frames { get { throw CorDebugger.Failure(); } }
+        public MDbgFrame CurrentFrame { get { throw CorDebugger.Failure(); } }
+        public MDbgSourcePosition CurrentSourcePosition { get { throw CorDebugger.Failure(); } }
     }
 
     public class MDbgFrame
     {
-        internal readonly List<MDbgValue> Arguments = new List<MDbgValue>();
-        internal readonly List<MDbgValue> Locals = new List<MDbgValue>();
-
-        public MDbgFunction Function { get; internal set; }
-
-        public MDbgSourcePosition SourcePosition { get; internal set; }
+        public MDbgFunction Function { get { throw CorDebugger.Failure(); } }
+        public MDbgSourcePosition SourcePosition { get { throw CorDebugger.Failure(); } }
     }
 
     public class MDbgFunction
     {
-        public string FullName { get; internal set; }
+        public string FullName { get { throw CorDebugger.Failure(); } }
 
         public MDbgValue[] GetArguments(MDbgFrame frame)
         {
-            return frame.Arguments.ToArray();
+            throw CorDebugger.Failure();
         }
 
         public MDbgValue[] GetActiveLocalVars(MDbgFrame frame)
         {
-            return frame.Locals.ToArray();
+            throw CorDebugger.Failure();
         }
     }
 
@@ -60,61 +44,46 @@ namespace Microsoft.Samples.Debugging.MdbgEngine
         /// <summary>
         /// Path of the module's file.
         /// </summary>
-        public string Name { get; internal set; }
+        public string Name { get { throw CorDebugger.Failure(); } }
     }
 
     public class MDbgSourcePosition
     {
-        public string Path { get; internal set; }
+        public string Path { get { throw CorDebugger.Failure(); } }
 
         /// <summary>
         /// One-based first and last line of the statement.
         /// </summary>
-        public int Line { get; internal set; }
-
-        public int EndLine { get; internal set; }
+        public int Line { get { throw CorDebugger.Failure(); } }
+        public int EndLine { get { throw CorDebugger.Failure(); } }
     }
 
     public class MDbgValue
     {
-        internal readonly List<MDbgValue> Fields = new List<MDbgValue>();
-        internal readonly List<MDbgValue> Items = new List<MDbgValue>();
-        internal string Text;
-
-        public string Name { get; internal set; }
-
-        public string TypeName { get; internal set; }
-
-        public bool IsArrayType { get; internal set; }
-
-        public bool IsComplexType { get; internal set; }
-
-        public bool IsComplexOrArray
-        {
-            get { return IsComplexType || IsArrayType; }
-        }
+        public string Name { get { throw CorDebugger.Failure(); } }
+        public string TypeName { get { throw CorDebugger.Failure(); } }
+        public bool IsArrayType { get { throw CorDebugger.Failure(); } }
+        public bool IsComplexType { get { throw CorDebugger.Failure(); } }
+        public bool IsComplexOrArray { get { throw CorDebugger.Failure(); } }
 
         public MDbgValue[] GetArrayItems()
         {
-            return Items.ToArray();
+            throw CorDebugger.Failure();
         }
 
         public MDbgValue[] GetFields()
         {
-            return Fields.ToArray();
+            throw CorDebugger.Failure();
         }
 
         public string GetStringValue(bool expandObjects)
         {
-            return GetStringValue(expandObjects ? 1 : 0);
+            throw CorDebugger.Failure();
         }
 
-        /// <summary>
-        /// The value's text; expanded, an object shows as its type name with its text in angle brackets.
-        /// </summary>
         public string GetStringValue(int expandDepth)
         {
-            return expandDepth > 0 && IsComplexType ? TypeName + " <" + Text + ">" : Text;
+            throw CorDebugger.Failure();
         }
     }
 }

@@ -23,10 +23,6 @@ namespace Microsoft.Office.Core
     {
         internal readonly List<CustomXMLPart> List = new List<CustomXMLPart>();
 
-        public int Count => List.Count;
-
-        public CustomXMLPart this[object index] => List[Convert.ToInt32(index) - 1];
-
         public CustomXMLPart Add(string XML = "", object SchemaCollection = null)
         {
             var part = new CustomXMLPart(this, XML);
@@ -77,11 +73,7 @@ namespace Microsoft.Office.Core
         internal static CustomXMLNode Of(XmlNode node) => node == null ? null : new CustomXMLNode(node);
 
         /// <summary>An element's text content, or an attribute's value.</summary>
-        public string Text
-        {
-            get { return Node.InnerText; }
-            set { Node.InnerText = value; }
-        }
+        public string Text => Node.InnerText;
 
         public CustomXMLNodes Attributes => new CustomXMLNodes(Node.Attributes?.Cast<XmlNode>());
 

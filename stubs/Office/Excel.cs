@@ -27,7 +27,6 @@ namespace Microsoft.Office.Interop.Excel
     public class Application
     {
         public Workbook ActiveWorkbook { get; } = new Workbook();
-        public Worksheet ActiveSheet => ActiveWorkbook.ActiveSheet;
     }
 
     public class Workbook
@@ -53,8 +52,6 @@ namespace Microsoft.Office.Interop.Excel
         {
             this.workbook = workbook;
         }
-
-        public int Count => list.Count;
 
         /// <summary>A sheet by its 1-based position or its name.</summary>
         public Worksheet this[object index] => index is string name ? list.First(s => s.Name == name) : list[Convert.ToInt32(index) - 1];
@@ -139,7 +136,6 @@ namespace Microsoft.Office.Interop.Excel
         internal int LastRow { get; }
         internal int LastColumn { get; }
 
-        public Range Cells => new Range(Worksheet, Row, Column, LastRow, LastColumn);
         public Range Rows => new Range(Worksheet, Row, Column, LastRow, LastColumn, Kind.Rows);
         public Range Columns => new Range(Worksheet, Row, Column, LastRow, LastColumn, Kind.Columns);
 
@@ -186,12 +182,6 @@ namespace Microsoft.Office.Interop.Excel
                 }
                 Worksheet.OnChange(this);
             }
-        }
-
-        public object Value
-        {
-            get { return Value2; }
-            set { Value2 = value; }
         }
 
         public string Text => Convert.ToString(Value2) ?? "";

@@ -1,9 +1,8 @@
 // Stand-in for the scheduling program's object model (Microsoft.Office.Interop.MSProject): an application with one
-// project, a list of tasks in outline order. A task has a name, an outline level (its outline parent is the
-// nearest task above it on a lower level, its outline children the tasks right below it one level deeper), a start,
-// a duration in minutes (480 to a day) and a finish, predecessors and a GUID; task lists are 1-based. Dates are
-// plain calendar arithmetic (no working calendar), a summary task spans its children, and nothing is rescheduled
-// when links change: the scheduling engine is not rebuilt.
+// project, a list of tasks in outline order. A task has a name, an outline level (its outline children are the
+// tasks right below it one level deeper), a start, a duration in minutes (480 to a day) and a finish, predecessors
+// and a GUID; task lists are 1-based. Dates are plain calendar arithmetic (no working calendar), a summary task
+// spans its children, and nothing is rescheduled when links change: the scheduling engine is not rebuilt.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -22,7 +21,6 @@ namespace Microsoft.Office.Interop.MSProject
     public class Project
     {
         internal readonly List<Task> List = new List<Task>();
-        private int lastUniqueID;
 
         public Project()
         {
@@ -44,7 +42,7 @@ namespace Microsoft.Office.Interop.MSProject
         {
             int index = parent != null ? parent.ID + parent.Descendants().Count() : before != null ? Convert.ToInt32(before) - 1 : List.Count;
             int level = parent != null ? parent.OutlineLevel + 1 : index < List.Count ? List[index].OutlineLevel : List.LastOrDefault()?.OutlineLevel ?? 1;
-            var task = new Task(this, ++lastUniqueID) { Name = name, OutlineLevel = level, Start = ProjectStart, Duration = 480 };
+            var task = new Task(this) { Name = name, OutlineLevel = level, Start = ProjectStart, Duration = 480 };
             List.Insert(index, task);
             AddInHost.OnChanged();
             return task;
@@ -84,22 +82,19 @@ namespace Microsoft.Office.Interop.MSProject
         private int outlineLevel, duration;
         private DateTime start;
 
-        internal Task(Project project, int uniqueID)
+        internal Task(Project project)
         {
             this.project = project;
-            UniqueID = uniqueID;
         }
 
         /// <summary>The 1-based position in the project.</summary>
         public int ID => project.List.IndexOf(this) + 1;
-        public int UniqueID { get; }
         public string Guid { get; } = System.Guid.NewGuid().ToString("B").ToUpperInvariant();
         public string Name { get { return name; } set { Set(ref name, value); } }
         public string Text1 { get { return text1; } set { Set(ref text1, value); } }
         public string Text2 { get { return text2; } set { Set(ref text2, value); } }
         public int OutlineLevel { get { return outlineLevel; } set { Set(ref outlineLevel, value); } }
 
-        public Task OutlineParent => project.List.Take(ID - 1).LastOrDefault(t => t.OutlineLevel < OutlineLevel);
         public Tasks OutlineChildren => new Tasks(project, this, () => Descendants().Where(t => t.OutlineLevel == OutlineLevel + 1));
         public bool Summary => Descendants().Any();
 
@@ -138,17 +133,6 @@ namespace Microsoft.Office.Interop.MSProject
                 }
                 AddInHost.OnChanged();
             }
-        }
-
-        public void OutlineIndent() => OutlineLevel++;
-        public void OutlineOutdent() => OutlineLevel = Math.Max(1, OutlineLevel - 1);
-
-        /// <summary>Deletes the task with its outline children.</summary>
-        public void Delete()
-        {
-            project.List.RemoveAll(Descendants().ToList().Contains);
-            project.List.Remove(this);
-            AddInHost.OnChanged();
         }
 
         /// <summary>The tasks right below this one on deeper levels.</summary>

@@ -150,7 +150,7 @@ namespace Syrerio.Genesys.Client
 
         /// <summary>
         /// Sets the value as the repository does: as a new version of the attribute, made now by the user of the
-        /// session, noted in the audit log.
+        /// session.
         /// </summary>
         internal void SetValue(AttributeDefinition definition, string text)
         {
@@ -172,10 +172,7 @@ namespace Syrerio.Genesys.Client
             {
                 Values[definition.Name] = text;
             }
-            Versions.Add(new AttributeVersion { Attribute = definition.Name, Created = now, Creator = user.UserName, Value = text });
-            AuditLog.Add(new AuditEntry { Created = now, User = user.UserName, Text = "Changed " + definition.Name });
-            ModificationStamp = now;
-            LastModifier = user.UserName;
+            Versions.Add(new AttributeVersion { Attribute = definition.Name, Created = now });
         }
     }
 

@@ -85,11 +85,6 @@ namespace Syrerio.Genesys.Client
 
         public bool IsOpen { get; private set; }
 
-        /// <summary>
-        /// Whether updates were asked for. Changes to this in-memory project are seen at once.
-        /// </summary>
-        public bool IsReceivingUpdates { get; private set; }
-
         IRepository IProject.Repository
         {
             get { return Repository; }
@@ -123,9 +118,11 @@ namespace Syrerio.Genesys.Client
         {
         }
 
+        /// <summary>
+        /// Changes to this in-memory project are seen at once, so no update has to be sent.
+        /// </summary>
         public void ReceiveUpdates(bool receive)
         {
-            IsReceivingUpdates = receive;
         }
 
         public IFolder GetFolder(string name)

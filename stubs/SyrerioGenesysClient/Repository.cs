@@ -52,17 +52,13 @@ namespace Syrerio.Genesys.Client
             get { return CurrentUser == null; }
         }
 
-        /// <summary>
-        /// Whether the session asked for updates. Changes to this in-memory repository are seen at once, so no update
-        /// has to be sent.
-        /// </summary>
-        public bool IsReceivingUpdates { get; private set; }
-
         public event EventHandler SessionTerminated;
 
+        /// <summary>
+        /// Changes to this in-memory repository are seen at once, so no update has to be sent.
+        /// </summary>
         public void ReceiveUpdates(bool receive)
         {
-            IsReceivingUpdates = receive;
         }
 
         public IEnumerable<IProject> GetProjects()
@@ -94,7 +90,6 @@ namespace Syrerio.Genesys.Client
             if (CurrentUser != null)
             {
                 CurrentUser = null;
-                IsReceivingUpdates = false;
                 SessionTerminated?.Invoke(this, EventArgs.Empty);
             }
         }

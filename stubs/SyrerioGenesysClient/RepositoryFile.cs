@@ -1,7 +1,7 @@
 // Stand-in for the repository server's store: reads a repository file (see SampleRepository.xml) into the memory
 // that the client API stand-in works on. The classes below are that memory: a project's schema (classes with their
 // attributes, relations with their inverse names), its folders, entities with attribute values, earlier versions,
-// audit entries, stamps and readers, relationships, filters, sort blocks and diagnostics checkers.
+// creation stamps and readers, relationships, filters, sort blocks and diagnostics checkers.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -37,17 +37,16 @@ namespace Syrerio.Genesys.Client
                 EntityDefinition definition = new EntityDefinition { Id = (Guid)cls.Attribute("id"), Name = (string)cls.Attribute("name"), ChildRelation = (string)cls.Attribute("children") };
                 definition.Attributes.AddRange(cls.Elements("Attribute").Select(a => new AttributeDefinition
                 {
-                    Id = (Guid)a.Attribute("id"),
                     Name = (string)a.Attribute("name"),
                     DataType = (DataType)Enum.Parse(typeof(DataType), (string)a.Attribute("type")),
                     Values = ((string)a.Attribute("values"))?.Split(';').ToList() ?? new List<string>()
                 }));
                 project.Classes.Add(definition);
             }
-            project.Relations.AddRange(schema.Elements("Relation").Select(r => new RelationDefinition { Id = (Guid)r.Attribute("id"), Name = (string)r.Attribute("name"), InverseName = (string)r.Attribute("inverse") }));
+            project.Relations.AddRange(schema.Elements("Relation").Select(r => new RelationDefinition { Name = (string)r.Attribute("name"), InverseName = (string)r.Attribute("inverse") }));
             foreach (XElement folder in element.Elements("Folder"))
             {
-                project.Folders.Add(LoadFolder(project, folder, null, project.Classes.Single(c => c.Name == (string)folder.Attribute("class"))));
+                project.Folders.Add(LoadFolder(project, folder, project.Classes.Single(c => c.Name == (string)folder.Attribute("class"))));
             }
             foreach (XElement r in element.Elements("Relationship"))
             {
@@ -58,7 +57,6 @@ namespace Syrerio.Genesys.Client
                     Source = project.Entities[(Guid)r.Attribute("source")],
                     Target = project.Entities[(Guid)r.Attribute("target")]
                 };
-                ReadValues(r, relationship.Values);
                 relationship.Source.Relationships.Add(relationship);
                 relationship.Target.Relationships.Add(relationship);
                 project.Relationships.Add(relationship);
@@ -84,12 +82,12 @@ namespace Syrerio.Genesys.Client
         /// <summary>
         /// A root folder names the class of every entity below it.
         /// </summary>
-        private static Folder LoadFolder(Project project, XElement element, Folder parent, EntityDefinition cls)
+        private static Folder LoadFolder(Project project, XElement element, EntityDefinition cls)
         {
-            Folder folder = new Folder { Id = (Guid)element.Attribute("id"), Name = (string)element.Attribute("name"), Parent = parent, Class = cls };
+            Folder folder = new Folder { Id = (Guid)element.Attribute("id"), Name = (string)element.Attribute("name") };
             foreach (XElement child in element.Elements("Folder"))
             {
-                folder.Children.Add(LoadFolder(project, child, folder, cls));
+                folder.Children.Add(LoadFolder(project, child, cls));
             }
             foreach (XElement e in element.Elements("Entity"))
             {
@@ -100,15 +98,11 @@ namespace Syrerio.Genesys.Client
                     Project = project,
                     Class = cls,
                     Folder = folder,
-                    CreationStamp = (DateTime)e.Attribute("created"),
-                    Creator = (string)e.Attribute("creator"),
-                    ModificationStamp = (DateTime)e.Attribute("modified"),
-                    LastModifier = (string)e.Attribute("modifier")
+                    CreationStamp = (DateTime)e.Attribute("created")
                 };
                 ReadValues(e, entity.Values);
                 entity.Readers.AddRange(((string)e.Attribute("readers"))?.Split(';') ?? new string[0]);
-                entity.Versions.AddRange(e.Elements("Version").Select(v => new AttributeVersion { Attribute = (string)v.Attribute("name"), Created = (DateTime)v.Attribute("created"), Creator = (string)v.Attribute("by"), Value = v.Value }));
-                entity.AuditLog.AddRange(e.Elements("Audit").Select(a => new AuditEntry { Created = (DateTime)a.Attribute("created"), User = (string)a.Attribute("user"), Text = a.Value }));
+                entity.Versions.AddRange(e.Elements("Version").Select(v => new AttributeVersion { Attribute = (string)v.Attribute("name"), Created = (DateTime)v.Attribute("created") }));
                 folder.Entities.Add(entity);
                 project.Entities.Add(entity.Id, entity);
             }
@@ -139,8 +133,6 @@ namespace Syrerio.Genesys.Client
 
     internal partial class AttributeDefinition
     {
-        public Guid Id { get; set; }
-
         public string Name { get; set; }
 
         public DataType DataType { get; set; }
@@ -152,8 +144,6 @@ namespace Syrerio.Genesys.Client
     /// <summary>A relation of the schema: its name read from source to target, its inverse from target to source.</summary>
     internal partial class RelationDefinition
     {
-        public Guid Id { get; set; }
-
         public string Name { get; set; }
 
         public string InverseName { get; set; }
@@ -164,10 +154,6 @@ namespace Syrerio.Genesys.Client
         public Guid Id { get; set; }
 
         public string Name { get; set; }
-
-        public Folder Parent { get; set; }
-
-        public EntityDefinition Class { get; set; }
 
         public List<Folder> Children { get; } = new List<Folder>();
 
@@ -188,19 +174,11 @@ namespace Syrerio.Genesys.Client
 
         public DateTime CreationStamp { get; set; }
 
-        public string Creator { get; set; }
-
-        public DateTime ModificationStamp { get; set; }
-
-        public string LastModifier { get; set; }
-
         /// <summary>The current attribute values by attribute name, as text.</summary>
         public Dictionary<string, string> Values { get; } = new Dictionary<string, string>();
 
-        /// <summary>Earlier values of the attributes.</summary>
+        /// <summary>The versions of the attributes, each with the time its value was set.</summary>
         public List<AttributeVersion> Versions { get; } = new List<AttributeVersion>();
-
-        public List<AuditEntry> AuditLog { get; } = new List<AuditEntry>();
 
         /// <summary>The users who may read the entity; when empty, everyone may.</summary>
         public List<string> Readers { get; } = new List<string>();
@@ -214,19 +192,6 @@ namespace Syrerio.Genesys.Client
         public string Attribute { get; set; }
 
         public DateTime Created { get; set; }
-
-        public string Creator { get; set; }
-
-        public string Value { get; set; }
-    }
-
-    internal class AuditEntry
-    {
-        public DateTime Created { get; set; }
-
-        public string User { get; set; }
-
-        public string Text { get; set; }
     }
 
     internal partial class Relationship
@@ -238,8 +203,6 @@ namespace Syrerio.Genesys.Client
         public Entity Source { get; set; }
 
         public Entity Target { get; set; }
-
-        public Dictionary<string, string> Values { get; } = new Dictionary<string, string>();
     }
 
     /// <summary>A saved query: the entities of a class whose attribute has the value.</summary>

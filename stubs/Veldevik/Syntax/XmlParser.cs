@@ -1,12 +1,11 @@
-// Stand-in for the editor component's XML parser (Veldevik.Syntax.XmlParser): lexes the text into styled tokens and
-// parses it into a tree of elements (Tag), their attribute lists (Params) and attributes (Param) with positions and
-// ranges; the base of the parsers for XML languages, which override its lexing, styles, attribute parsing and code
-// completion.
+// Stand-in for the editor component's XML parser (Veldevik.Syntax.XmlParser): parses the text into a tree of
+// elements (Tag), their attribute lists (Params) and attributes (Param) with positions and ranges; the base of the
+// parsers for XML languages, which override its lexing, styles, attribute parsing and code completion. The edit
+// colours nothing, so no style is kept.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
 using Veldevik.Common;
-using Veldevik.Common.Drawing;
 using Veldevik.Syntax.CodeCompletion;
 using Veldevik.Syntax.Lexer;
 
@@ -27,7 +26,6 @@ namespace Veldevik.Syntax
         private readonly SyntaxTree syntaxTree = new SyntaxTree();
         private ICodeCompletionRepository repository;
         private List<int> lineStarts = new List<int> { 0 };
-        private int[] styles = new int[0];
 
         public XmlParser()
         {
@@ -66,11 +64,6 @@ namespace Veldevik.Syntax
         {
             get { return repository ?? (repository = CreateRepository()); }
         }
-
-        /// <summary>
-        /// The styles that token styles index.
-        /// </summary>
-        public IList<TextStyle> Styles { get; } = new List<TextStyle>();
 
         public virtual void ResetOptions()
         {
@@ -115,7 +108,6 @@ namespace Veldevik.Syntax
         public virtual void ReparseText()
         {
             source = Text ?? string.Empty;
-            styles = new int[source.Length];
             lineStarts = new List<int> { 0 };
             for (int i = source.IndexOf('\n'); i >= 0; i = source.IndexOf('\n', i + 1))
                 lineStarts.Add(i + 1);
@@ -131,41 +123,30 @@ namespace Veldevik.Syntax
                     currentPos = source.IndexOf('<', currentPos);
                     if (currentPos < 0)
                         currentPos = source.Length;
-                    SetStyle(start, XmlNodeType.Text);
                 }
                 else if (IsAt("<!--"))
                 {
                     currentPos += 4;
-                    SetStyle(start, XmlNodeType.CommentStartTag);
-                    SkipTo("-->", XmlNodeType.Comment);
+                    SkipTo("-->");
                     if (currentPos < source.Length)
-                    {
-                        start = currentPos;
                         currentPos += 3;
-                        SetStyle(start, XmlNodeType.CommentEndTag);
-                    }
                 }
                 else if (IsAt("<![CDATA["))
                 {
-                    SkipTo("]]>", XmlNodeType.XmlComment);
+                    SkipTo("]]>");
                     currentPos = Math.Min(currentPos + 3, source.Length);
-                    SetStyle(start, XmlNodeType.XmlComment);
                 }
                 else if (IsAt("<?") || IsAt("<!"))
                 {
-                    SkipTo(">", XmlNodeType.XmlComment);
+                    SkipTo(">");
                     currentPos = Math.Min(currentPos + 1, source.Length);
-                    SetStyle(start, XmlNodeType.XmlComment);
                 }
                 else if (IsAt("</"))
                 {
                     currentPos += 2;
-                    SetStyle(start, XmlNodeType.Symbol);
-                    string name = LexName(XmlNodeType.TagName);
+                    string name = LexName();
                     int end = source.IndexOfAny(new[] { '<', '>' }, currentPos);
-                    start = currentPos;
                     currentPos = end < 0 ? source.Length : source[end] == '>' ? end + 1 : end;
-                    SetStyle(start, XmlNodeType.Symbol);
                     int index = open.FindLastIndex(x => x.Name == name);
                     for (int i = open.Count - 1; i >= 0 && index >= 0; i--)
                     {
@@ -178,8 +159,7 @@ namespace Veldevik.Syntax
                 else
                 {
                     currentPos++;
-                    SetStyle(start, XmlNodeType.Symbol);
-                    var tag = new SyntaxNode(PointOf(start), LexName(XmlNodeType.TagName))
+                    var tag = new SyntaxNode(PointOf(start), LexName())
                     {
                         NodeType = (int)XmlNodeType.Tag,
                         Options = SyntaxNodeOptions.Exists,
@@ -222,15 +202,6 @@ namespace Veldevik.Syntax
                 }
             }
             return node;
-        }
-
-        /// <summary>
-        /// The index in SyntaxConsts' token styles (and in Styles) of the character at a position of the last parse.
-        /// </summary>
-        public int GetStyle(Point position)
-        {
-            int index = position.Y < lineStarts.Count ? lineStarts[position.Y] + position.X : styles.Length;
-            return index < styles.Length ? styles[index] : SyntaxConsts.WhiteSpaceToken;
         }
 
         /// <summary>
@@ -294,55 +265,30 @@ namespace Veldevik.Syntax
         }
 
         /// <summary>
-        /// The style (index in Styles) of a token type.
+        /// The style of a token type, for a parser to override; the edit colours nothing, so nothing asks for it.
         /// </summary>
         protected virtual int GetLexerStyle(int token)
         {
-            switch ((XmlNodeType)token)
-            {
-                case XmlNodeType.TagName:
-                    return SyntaxConsts.ResWordToken;
-                case XmlNodeType.Comment:
-                case XmlNodeType.CommentStartTag:
-                case XmlNodeType.CommentEndTag:
-                    return SyntaxConsts.CommentToken;
-                case XmlNodeType.XmlComment:
-                    return SyntaxConsts.XmlCommentToken;
-                case XmlNodeType.Equal:
-                case XmlNodeType.Symbol:
-                    return SyntaxConsts.SymbolToken;
-                default:
-                    return SyntaxConsts.IdentToken;
-            }
+            throw new NotSupportedException("The edit colours nothing.");
         }
 
         /// <summary>
-        /// Adds the styles in the order of SyntaxConsts' token styles.
+        /// Called once, for a parser to add its styles; the edit colours nothing, so no style is kept.
         /// </summary>
         protected virtual void InitDefaultStyles()
         {
-            AddStyle(StringConsts.IdentsInternalName, SyntaxConsts.DefaultIndentsForeColor);
-            AddStyle(StringConsts.NumbersInternalName, SyntaxConsts.DefaultNumbersForeColor);
-            AddStyle(StringConsts.ReswordsInternalName, SyntaxConsts.DefaultReswordForeColor);
-            AddStyle(StringConsts.CommentsInternalName, SyntaxConsts.DefaultCommentsForeColor, FontStyle.Regular, true);
-            AddStyle(StringConsts.XMLCommentsInternalName, SyntaxConsts.DefaultXmlCommentsForeColor, FontStyle.Regular, false);
-            AddStyle(StringConsts.SymbolsInternalName, SyntaxConsts.DefaultSymbolForeColor);
-            AddStyle(StringConsts.WhiteSpaceInternalName, Color.Empty);
         }
 
         protected void AddStyle(string name, Color foreColor)
         {
-            AddStyle(name, foreColor, Color.Empty, FontStyle.Regular, false);
         }
 
         protected void AddStyle(string name, Color foreColor, FontStyle fontStyle, bool plainText)
         {
-            AddStyle(name, foreColor, Color.Empty, fontStyle, plainText);
         }
 
         protected void AddStyle(string name, Color foreColor, Color backColor, FontStyle fontStyle, bool plainText)
         {
-            Styles.Add(new TextStyle(name, foreColor, backColor, fontStyle, plainText));
         }
 
         /// <summary>
@@ -362,13 +308,11 @@ namespace Veldevik.Syntax
                 if (ch == '>' || IsAt("/>"))
                 {
                     currentPos += ch == '>' ? 1 : 2;
-                    SetStyle(start, XmlNodeType.Symbol);
                     return ch == '/';
                 }
                 if (IsNameStart(ch))
                 {
                     LexIdent();
-                    SetStyle(start, XmlNodeType.Name);
                     param = new SyntaxNode(PointOf(start), source.Substring(start, currentPos - start))
                     {
                         NodeType = (int)XmlNodeType.Param,
@@ -382,16 +326,11 @@ namespace Veldevik.Syntax
                 {
                     int end = source.IndexOfAny(new[] { ch, '<' }, currentPos);
                     currentPos = end < 0 ? source.Length : source[end] == ch ? end + 1 : end;
-                    SetStyle(start, ch == '"' ? XmlNodeType.DoubleQuested : XmlNodeType.SingleQuested);
                     if (param != null && param.FindAttribute(XmlNodeType.Param.ToString()) == null)
                     {
                         param.EndPoint = PointOf(currentPos);
                         param.AddAttribute(new SyntaxAttribute(XmlNodeType.Param.ToString(), source.Substring(start, currentPos - start), PointOf(start), param.EndPoint));
                     }
-                }
-                else if (!char.IsWhiteSpace(ch))
-                {
-                    SetStyle(start, ch == '=' ? XmlNodeType.Equal : XmlNodeType.Unknown);
                 }
             }
             return false;
@@ -429,31 +368,19 @@ namespace Veldevik.Syntax
             return string.CompareOrdinal(source, currentPos, text, 0, text.Length) == 0;
         }
 
-        private void SkipTo(string text, XmlNodeType token)
+        private void SkipTo(string text)
         {
-            int start = currentPos;
             currentPos = source.IndexOf(text, currentPos, StringComparison.Ordinal);
             if (currentPos < 0)
                 currentPos = source.Length;
-            SetStyle(start, token);
         }
 
-        private string LexName(XmlNodeType token)
+        private string LexName()
         {
             int start = currentPos;
             if (currentPos < source.Length && IsNameStart(source[currentPos]))
-            {
                 LexIdent();
-                SetStyle(start, token);
-            }
             return source.Substring(start, currentPos - start);
-        }
-
-        private void SetStyle(int start, XmlNodeType token)
-        {
-            int style = GetLexerStyle((int)token);
-            for (int i = start; i < currentPos; i++)
-                styles[i] = style;
         }
 
         private Point PointOf(int index)

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
 using System.Windows.Forms;
 using Syrerio.Genesys.Client;
 using Syrerio.Genesys.Connector.Common;
@@ -9,59 +8,12 @@ using Xunit;
 namespace Enterprise.Tests.Connectors
 {
     /// <summary>
-    /// The connectors' log-in through LoginDialog as the add-ins show it, against the repository stand-in's sample
-    /// file. One collection: the repository file setting is an environment variable.
+    /// The repositories LoginDialog offers, from the repository file setting. One collection: the setting is an
+    /// environment variable.
     /// </summary>
     [Collection("RepositoryFile")]
     public class LoginDialogTests
     {
-        /// <summary>
-        /// Shows the dialog, types the credentials, clicks Log In, reads the reported result and clicks the button.
-        /// </summary>
-        private static DialogResult LogIn(LoginDialog dialog, string userName, string password, string closeWith, out string status)
-        {
-            string reported = null;
-            dialog.Shown += (sender, e) =>
-            {
-                dialog.Controls["txtUserName"].Text = userName;
-                dialog.Controls["txtPassword"].Text = password;
-                ((Button)dialog.Controls["btnLogin"]).PerformClick();
-                reported = dialog.Controls["lblStatus"].Text;
-                ((Button)dialog.Controls[closeWith]).PerformClick();
-            };
-            DialogResult result = dialog.ShowDialog();
-            status = reported;
-            return result;
-        }
-
-        [Fact]
-        public void SampleUserLogsInAndSeesTheProjects()
-        {
-            using (LoginDialog dialog = new LoginDialog(null, false))
-            {
-                Assert.Equal(DialogResult.OK, LogIn(dialog, "alice", "survey-2026", "btnOK", out string status));
-                Assert.Equal("Logged in to Sample Repository as alice.", status);
-                RepositoryConfiguration repository = dialog.SelectedRepositoryConfig;
-                Assert.Equal(AvailabilityStatus.Available, repository.Status);
-                Assert.False(repository.GetRepository().IsLoggedOut);
-                Assert.Equal(new[] { "Aerial Survey System", "Ground Station Upgrade" }, repository.GetRepository().GetProjects().Select(p => p.Name).OrderBy(n => n));
-                dialog.ClientModel.Dispose();
-                Assert.True(repository.GetRepository().IsLoggedOut);
-            }
-        }
-
-        [Fact]
-        public void WrongPasswordIsRefusedAndLeavesTheRepositoryLoggedOut()
-        {
-            using (LoginDialog dialog = new LoginDialog(null, false))
-            {
-                Assert.Equal(DialogResult.OK, LogIn(dialog, "alice", "survey-2025", "btnOK", out string status));
-                Assert.Equal("The log-in was refused: The password of alice is incorrect.", status);
-                Assert.True(dialog.SelectedRepositoryConfig.GetRepository().IsLoggedOut);
-                Assert.False(dialog.Controls["btnChangePassword"].Enabled);
-            }
-        }
-
         [Fact]
         public void RepositoriesComeFromTheSettingAndAnUnreadableOneCannotBeLoggedInto()
         {

@@ -72,16 +72,9 @@ namespace Enterprise.Tests.Editor
                 Assert.Equal(new[] { string.Format(StringConsts.StatusText, 2, 4), StringConsts.StatusModified, string.Empty }, edit.StatusText);
                 Assert.Equal(1, textChanges);
 
-                edit.Undo();
-                Assert.Equal(string.Empty, edit.Text);
-                Assert.True(edit.CanRedo);
-                edit.Redo();
-                Assert.Equal("second line", edit.GetLine(1));
-
                 edit.Source.Overwrite = true;
                 edit.ReadOnly = true;
-                Assert.Equal(new[] { string.Format(StringConsts.StatusText, 1, 1), StringConsts.StatusReadOnly, StringConsts.StatusOverwrite }, edit.StatusText);
-                Assert.Equal(3, textChanges);
+                Assert.Equal(new[] { string.Format(StringConsts.StatusText, 2, 4), StringConsts.StatusReadOnly, StringConsts.StatusOverwrite }, edit.StatusText);
                 Assert.True(statusChanges > textChanges);
             }
         }

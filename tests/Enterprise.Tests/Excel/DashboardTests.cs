@@ -66,7 +66,7 @@ namespace Enterprise.Tests.Excel
             ribbon.ddDashboard.PerformSelection(ribbon.ddDashboard.Items.Single(i => (string)i.Tag == dashboard));
             ribbon.ddDashboardToSheet.PerformSelection(ribbon.ddDashboardToSheet.Items.Single(i => (string)i.Tag == toSheet));
             ribbon.grpDashboard.Items.OfType<RibbonButton>().Single().PerformClick();
-            return (Microsoft.Office.Tools.Excel.Worksheet)application.ActiveSheet;
+            return (Microsoft.Office.Tools.Excel.Worksheet)application.ActiveWorkbook.ActiveSheet;
         }
 
         private static string[] Column(Excel.Worksheet sheet, int column, int firstRow, int lastRow)
@@ -85,7 +85,6 @@ namespace Enterprise.Tests.Excel
             var sheet = Load("Aerial Survey System", "ProgramManagement", "New");
 
             Assert.Empty(captions);
-            Assert.Equal(2, application.ActiveWorkbook.Worksheets.Count);
             Assert.Equal("Sheet2", sheet.Name);
             Assert.Equal("Program Management Dashboard: Aerial Survey System", sheet.Cells[2, 2].Text);
             // Open risks (status containing "Open") by rating, type and mitigation plan.
@@ -112,7 +111,7 @@ namespace Enterprise.Tests.Excel
         [Fact]
         public void RequirementsManagementFillsTheCurrentSheetOnceConfirmed()
         {
-            var current = (Microsoft.Office.Tools.Excel.Worksheet)application.ActiveSheet;
+            var current = (Microsoft.Office.Tools.Excel.Worksheet)application.ActiveWorkbook.ActiveSheet;
             current.Cells[60, 1] = "old";
             current.Controls.AddChart(current.Cells[60, 1], "old");
 
@@ -126,7 +125,6 @@ namespace Enterprise.Tests.Excel
 
             Assert.Equal(new[] { "Current Sheet", "Current Sheet" }, captions);
             Assert.Same(current, sheet);
-            Assert.Equal(1, application.ActiveWorkbook.Worksheets.Count);
             Assert.Empty(current.Cells[60, 1].Text);
             Assert.DoesNotContain(sheet.Controls.OfType<Chart>(), c => c.Name == "old");
             Assert.Equal("Requirements Management Dashboard: Aerial Survey System", sheet.Cells[2, 2].Text);

@@ -30,7 +30,7 @@ namespace Enterprise.Tests.Excel
             AddInTests.LogIn(ribbon, "alice", "survey-2026");
         }
 
-        private Excel.Worksheet Sheet => application.ActiveSheet;
+        private Excel.Worksheet Sheet => application.ActiveWorkbook.ActiveSheet;
 
         /// <summary>
         /// Opens the editor from the ribbon, chooses the class Risk with its name and attribute columns, and the filter

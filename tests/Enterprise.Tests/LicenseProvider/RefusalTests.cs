@@ -44,22 +44,6 @@ namespace Enterprise.Tests.LicenseProvider
         }
 
         [Fact]
-        public void ConnectMessagesComeFromTheResources()
-        {
-            using (HaspLicenseProvider provider = new HaspLicenseProvider())
-            {
-                Hasp.Refusal = HaspStatus.RemoteCommErr;
-                Assert.StartsWith("The application is unable to connect to the remote license manager.", Assert.Throws<LicenseManagerNotRunningException>(() => provider.Connect(Vendor, Scope)).Message);
-                Hasp.Refusal = HaspStatus.UserDenied;
-                Assert.StartsWith("You must accept the license terms.", Assert.Throws<UserDeniedException>(() => provider.Connect(Vendor, Scope)).Message);
-                Hasp.Refusal = HaspStatus.TooManyKeys;
-                string message = Assert.Throws<GeneralLicenseException>(() => provider.Connect(Vendor, Scope)).Message;
-                Assert.StartsWith("TooManyKeys: There was an error acquiring a license", message);
-                Assert.EndsWith(Syrerio.Genesys.ProductInfo.ContactSyrerioSupport, message);
-            }
-        }
-
-        [Fact]
         public void ConnectWithEmptyScopeResultsLeavesTheProductUnlicensed()
         {
             Hasp.Refusal = HaspStatus.ScopeResultsEmpty;

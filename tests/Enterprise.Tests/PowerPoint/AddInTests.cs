@@ -269,7 +269,7 @@ namespace Enterprise.Tests.PowerPoint
   <Project id='6b0b4c1e-0000-4000-8000-000000000001' name='Small'><Schema version='8.0'>
     <Class id='6b0b4c1e-0000-4000-8000-000000000002' name='Requirement' />
     <Class id='6b0b4c1e-0000-4000-8000-000000000003' name='Function' children='decomposed by' />
-    <Relation id='6b0b4c1e-0000-4000-8000-000000000004' name='decomposed by' inverse='decomposes' />
+    <Relation name='decomposed by' inverse='decomposes' />
   </Schema></Project></Repository>");
             Environment.SetEnvironmentVariable(ClientModel.RepositoryFileVariable, file);
             try

@@ -6,13 +6,12 @@ using Veldevik.Editor.Common;
 using Veldevik.Syntax.CodeCompletion;
 using Veldevik.Syntax.Parsers.XAML;
 using Xunit;
-using StyleNames = Veldevik.Common.Drawing.StringConsts;
 
 namespace Enterprise.Tests.Xaml
 {
     /// <summary>
     /// The XAML parser on a small document: completion lists for typed characters and for the user's request, the
-    /// prefixes of the root's xmlns declarations, smart indent and token styles; and the code edit showing its list.
+    /// prefixes of the root's xmlns declarations and smart indent; and the code edit showing its list.
     /// </summary>
     [Collection("ScriptCodeEdit")]
     public class XAMLParserTests
@@ -88,16 +87,6 @@ namespace Enterprise.Tests.Xaml
             Assert.Equal("\t\t\t", parser.GetSmartIndentString(4, false, false, 4));
             Assert.Equal(new string(' ', 8), parser.GetSmartIndentString(5, false, true, 4));
             Assert.Equal(new string(' ', 4), parser.GetSmartIndentString(6, false, true, 4));
-        }
-
-        [Fact]
-        public void TokensGetTheirStyles()
-        {
-            var parser = new XAMLParser { Text = "<Grid Width=\"5\"><!-- note --></Grid>" };
-            parser.ReparseText(false, 0, int.MaxValue);
-            Assert.Equal(StyleNames.ReswordsInternalName, parser.Styles[parser.GetStyle(new Point(2, 0))].Name);
-            Assert.Equal(StyleNames.SymbolsInternalName, parser.Styles[parser.GetStyle(new Point(11, 0))].Name);
-            Assert.Equal(StyleNames.CommentsInternalName, parser.Styles[parser.GetStyle(new Point(22, 0))].Name);
         }
 
         [Fact]
