@@ -37,7 +37,6 @@ namespace Microsoft.Office.Interop.Excel
             Worksheets.Add();
         }
 
-        public string Name { get; set; } = "Book1";
         public Sheets Worksheets { get; }
         public Worksheet ActiveSheet { get; internal set; }
         public CustomXMLParts CustomXMLParts { get; } = new CustomXMLParts();
@@ -53,8 +52,8 @@ namespace Microsoft.Office.Interop.Excel
             this.workbook = workbook;
         }
 
-        /// <summary>A sheet by its 1-based position or its name.</summary>
-        public Worksheet this[object index] => index is string name ? list.First(s => s.Name == name) : list[Convert.ToInt32(index) - 1];
+        /// <summary>A sheet by its 1-based position.</summary>
+        public Worksheet this[object index] => list[Convert.ToInt32(index) - 1];
 
         /// <summary>Adds a sheet at the end and activates it.</summary>
         public Worksheet Add()

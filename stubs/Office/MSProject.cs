@@ -27,7 +27,6 @@ namespace Microsoft.Office.Interop.MSProject
             Tasks = new Tasks(this, null, () => List);
         }
 
-        public string Name { get; set; } = "Project1";
         public Tasks Tasks { get; }
         public DateTime ProjectStart { get; set; } = DateTime.Today;
         public bool StartOnCurrentDate { get; set; }

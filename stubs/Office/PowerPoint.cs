@@ -47,8 +47,6 @@ namespace Microsoft.Office.Interop.PowerPoint
 
     public class Presentation
     {
-        public string Name { get; set; } = "Presentation1";
-
         public Slides Slides { get; } = new Slides();
 
         public PageSetup PageSetup { get; } = new PageSetup();
@@ -91,11 +89,9 @@ namespace Microsoft.Office.Interop.PowerPoint
     {
         private readonly List<Slide> list = new List<Slide>();
 
-        public int Count => list.Count;
-
         public Slide this[int index] => list[index - 1];
 
-        /// <summary>Makes a slide of that layout at that place (1 to Count + 1).</summary>
+        /// <summary>Makes a slide of that layout at that place (1 to the number of slides + 1).</summary>
         public Slide Add(int Index, PpSlideLayout Layout)
         {
             var slide = new Slide(this, Layout);
@@ -142,10 +138,6 @@ namespace Microsoft.Office.Interop.PowerPoint
             }
         }
 
-        public int Count => list.Count;
-
-        public Shape this[int index] => list[index - 1];
-
         /// <summary>The title placeholder; null when the slide's layout has none.</summary>
         public Shape Title { get; }
 
@@ -157,10 +149,6 @@ namespace Microsoft.Office.Interop.PowerPoint
             {
                 Type = MsoShapeType.msoPicture,
                 Name = "Picture " + (list.Count + 1),
-                Left = Left,
-                Top = Top,
-                Width = Width,
-                Height = Height,
                 PictureData = SaveWithDocument == MsoTriState.msoTrue ? data : null
             };
             list.Add(shape);
@@ -178,14 +166,6 @@ namespace Microsoft.Office.Interop.PowerPoint
         public MsoShapeType Type { get; internal set; }
 
         public string Name { get; set; }
-
-        public float Left { get; set; }
-
-        public float Top { get; set; }
-
-        public float Width { get; set; }
-
-        public float Height { get; set; }
 
         /// <summary>The text of a placeholder; null for a picture.</summary>
         public TextFrame TextFrame { get; internal set; }
