@@ -1,7 +1,31 @@
-// Stand-in for the editor component's drawing styles (Veldevik.Common.Drawing): the names of the default styles
-// that lexers add.
+// Stand-in for the editor component's drawing styles (Veldevik.Common.Drawing): the styles that lexers give their
+// tokens, and the names of the default ones.
+using System.Drawing;
+
 namespace Veldevik.Common.Drawing
 {
+    /// <summary>
+    /// How the text of one token style is drawn.
+    /// </summary>
+    public class TextStyle
+    {
+        public TextStyle(string name, Color foreColor, Color backColor, FontStyle fontStyle)
+        {
+            Name = name;
+            ForeColor = foreColor;
+            BackColor = backColor;
+            FontStyle = fontStyle;
+        }
+
+        public string Name { get; }
+
+        public Color ForeColor { get; }
+
+        public Color BackColor { get; }
+
+        public FontStyle FontStyle { get; }
+    }
+
     /// <summary>
     /// Names of the styles that lexers add.
     /// </summary>

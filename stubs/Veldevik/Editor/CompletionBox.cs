@@ -12,14 +12,14 @@ namespace Veldevik.Editor
 {
     internal class CompletionBox : ListBox
     {
-        private readonly TextBox textBox;
+        private readonly TextBoxBase textBox;
         private readonly EditSource source;
         private IListMembers members;
         private ListMember[] sorted;
         private CodeCompletionArgs args;
         private string typed;
 
-        public CompletionBox(TextBox textBox, EditSource source)
+        public CompletionBox(TextBoxBase textBox, EditSource source)
         {
             this.textBox = textBox;
             this.source = source;

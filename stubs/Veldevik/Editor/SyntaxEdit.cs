@@ -1,9 +1,10 @@
 // Stand-in for the editor component's code edit (Veldevik.Editor.SyntaxEdit): a control that hands editing on to a
-// WinForms text box, with its text source, selection, search, printing, and the lexer's code completion lists and
-// smart indent.
+// WinForms rich text box, with its text source, selection, search, printing, the token styles of an XML parser's
+// last parse, and the lexer's code completion lists and smart indent.
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using Veldevik.Common.Drawing;
 using Veldevik.Editor.TextSource;
 using Veldevik.Syntax;
 using Veldevik.Syntax.CodeCompletion;
@@ -17,18 +18,20 @@ namespace Veldevik.Editor
         private readonly CompletionBox completion;
         private ILexer lexer;
         private int updateCount;
+        private static readonly TextStyle Undrawn = new TextStyle(string.Empty, Color.Empty, Color.Empty, FontStyle.Regular);
+        private string drawnText = string.Empty;
+        private TextStyle[] drawnStyles = new TextStyle[0];
 
         public SyntaxEdit()
         {
             textBox = new EditBox(this)
             {
-                Multiline = true,
-                AcceptsReturn = true,
                 AcceptsTab = true,
                 WordWrap = false,
                 HideSelection = false,
+                DetectUrls = false,
                 MaxLength = int.MaxValue,
-                ScrollBars = ScrollBars.Both,
+                ScrollBars = RichTextBoxScrollBars.ForcedBoth,
                 Dock = DockStyle.Fill,
                 Font = new Font(FontFamily.GenericMonospace, 10f),
             };
@@ -44,6 +47,7 @@ namespace Veldevik.Editor
             completion = new CompletionBox(textBox, Source);
             Controls.Add(completion);
             textBox.TextChanged += OnEditTextChanged;
+            textBox.HandleCreated += (sender, e) => UpdateStyles();
             textBox.KeyUp += (sender, e) => completion.Follow();
             textBox.MouseUp += (sender, e) => completion.Follow();
             DefaultMenu = CreateDefaultMenu();
@@ -78,6 +82,7 @@ namespace Veldevik.Editor
                 lexer = value;
                 if (value is ISyntaxParser parser)
                     parser.Text = Text;
+                UpdateStyles();
             }
         }
 
@@ -236,7 +241,118 @@ namespace Veldevik.Editor
         {
             if (Lexer is ISyntaxParser parser)
                 parser.Text = Text;
+            if (Lexer is XmlParser)
+                UpdateStyles();
             completion.Follow();
+        }
+
+        /// <summary>
+        /// Has an XML parser parse the text again, and draws its styles once the text box is done with the edit in
+        /// hand: Mono's raises TextChanged in the middle of some edits.
+        /// </summary>
+        private void UpdateStyles()
+        {
+            (Lexer as XmlParser)?.ReparseText(true, 0, int.MaxValue);
+            if (textBox.IsHandleCreated)
+                BeginInvoke((Action)(() => DrawStyles(Lexer as XmlParser)));
+        }
+
+        /// <summary>
+        /// Draws each run of characters in the fore colour, back colour and font style of its token style in the
+        /// parser's last parse, or plain without a parser; text that looks so already is left alone, and the caret,
+        /// selection and scroll position stay. The text box draws nothing before its handle is created.
+        /// </summary>
+        private void DrawStyles(XmlParser parser)
+        {
+            if (!textBox.IsHandleCreated)
+                return;
+            string text = textBox.Text;
+            // The lines before and after the changed ones keep the styles drawn on them; the changed lines are drawn
+            // whole, as an edit may put back some of the text it replaced.
+            int prefix = 0;
+            while (prefix < text.Length && prefix < drawnText.Length && text[prefix] == drawnText[prefix])
+                prefix++;
+            int suffix = 0;
+            while (suffix < text.Length - prefix && suffix < drawnText.Length - prefix
+                && text[text.Length - 1 - suffix] == drawnText[drawnText.Length - 1 - suffix])
+            {
+                suffix++;
+            }
+            prefix = prefix == 0 ? 0 : text.LastIndexOf('\n', prefix - 1) + 1;
+            int next = text.IndexOf('\n', text.Length - suffix);
+            suffix = next < 0 ? 0 : text.Length - next;
+            var styles = new TextStyle[text.Length];
+            for (int i = 0; i < text.Length; i++)
+                styles[i] = i < prefix ? drawnStyles[i] : i >= text.Length - suffix ? drawnStyles[i - text.Length + drawnText.Length] : Undrawn;
+            int start = textBox.SelectionStart;
+            int length = textBox.SelectionLength;
+            int top = textBox.GetLineFromCharIndex(textBox.GetCharIndexFromPosition(new Point(1, 1)));
+            bool formatted = false;
+            for (int index = 0, end; index < text.Length; index = end)
+            {
+                // A run ends at a line break, which is not drawn.
+                TextStyle style = StyleAt(parser, index);
+                end = index + 1;
+                if (text[index] == '\r' || text[index] == '\n' || LooksAlike(styles[index], style))
+                    continue;
+                while (end < text.Length && text[end] != '\r' && text[end] != '\n' && StyleAt(parser, end) == style)
+                    end++;
+                formatted = true;
+                textBox.Select(index, end - index);
+                textBox.SelectionColor = ForeColorOf(style);
+                textBox.SelectionBackColor = BackColorOf(style);
+                textBox.SelectionFont = new Font(textBox.Font, style?.FontStyle ?? FontStyle.Regular);
+                for (int i = index; i < end; i++)
+                    styles[i] = style;
+            }
+            drawnText = text;
+            drawnStyles = styles;
+            if (!formatted)
+                return;
+            // Mono's text box takes its width, and so its horizontal scroll bar, from the lines it formatted last: the
+            // longest line is formatted again.
+            int longest = 0;
+            for (int line = 1; line < Lines.Count; line++)
+            {
+                if (Lines[line].Length > Lines[longest].Length)
+                    longest = line;
+            }
+            textBox.Select(Source.IndexOf(new Point(0, longest)), 1);
+            textBox.SelectionColor = textBox.SelectionColor;
+            // Each selection scrolls to its run: from the end of the text, the line that was at the top goes back
+            // there, and the caret's own selection scrolls no more than it needs.
+            textBox.Select(text.Length, 0);
+            textBox.Select(textBox.GetFirstCharIndexFromLine(top), 0);
+            textBox.Select(start, length);
+        }
+
+        /// <summary>
+        /// The style of the character at an index of the parser's last parse; null, plain, without a parser.
+        /// </summary>
+        private static TextStyle StyleAt(XmlParser parser, int index)
+        {
+            int style = parser?.GetStyle(index) ?? -1;
+            return style >= 0 && style < parser.Styles.Count ? parser.Styles[style] : null;
+        }
+
+        /// <summary>
+        /// Text drawn in one style looks as in the other: the same colours and font style.
+        /// </summary>
+        private bool LooksAlike(TextStyle drawn, TextStyle style)
+        {
+            return drawn != Undrawn && ForeColorOf(drawn).ToArgb() == ForeColorOf(style).ToArgb()
+                && BackColorOf(drawn).ToArgb() == BackColorOf(style).ToArgb()
+                && (drawn?.FontStyle ?? FontStyle.Regular) == (style?.FontStyle ?? FontStyle.Regular);
+        }
+
+        private Color ForeColorOf(TextStyle style)
+        {
+            return style == null || style.ForeColor.IsEmpty ? textBox.ForeColor : style.ForeColor;
+        }
+
+        private Color BackColorOf(TextStyle style)
+        {
+            return style == null || style.BackColor.IsEmpty ? textBox.BackColor : style.BackColor;
         }
 
         private void OnEditKeyPress(object sender, KeyPressEventArgs e)
@@ -318,7 +434,7 @@ namespace Veldevik.Editor
             return false;
         }
 
-        private class EditBox : TextBox
+        private class EditBox : RichTextBox
         {
             private readonly SyntaxEdit owner;
 
@@ -327,21 +443,46 @@ namespace Veldevik.Editor
                 this.owner = owner;
             }
 
+            /// <summary>
+            /// Text set as a whole is plain.
+            /// </summary>
+            public override string Text
+            {
+                get { return base.Text; }
+                set
+                {
+                    owner.drawnText = value ?? string.Empty;
+                    owner.drawnStyles = new TextStyle[owner.drawnText.Length];
+                    base.Text = value;
+                }
+            }
+
             protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
             {
                 return owner.ProcessEditKey(keyData) || base.ProcessCmdKey(ref msg, keyData);
+            }
+
+            /// <summary>
+            /// Mono's rich text box leaves a caret that a click put past the end of a drawn line where a line break
+            /// inserted there breaks it; the caret is put there again.
+            /// </summary>
+            protected override void OnMouseUp(MouseEventArgs mevent)
+            {
+                base.OnMouseUp(mevent);
+                if (SelectionLength == 0)
+                    Select(SelectionStart, 0);
             }
         }
     }
 
     public class EditSelection
     {
-        private readonly TextBox textBox;
+        private readonly TextBoxBase textBox;
         private readonly EditSource source;
         private int lastStart;
         private int lastLength;
 
-        public EditSelection(TextBox textBox, EditSource source)
+        public EditSelection(TextBoxBase textBox, EditSource source)
         {
             this.textBox = textBox;
             this.source = source;

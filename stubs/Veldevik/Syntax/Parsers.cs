@@ -6,7 +6,7 @@ using Veldevik.Syntax.CodeCompletion;
 namespace Veldevik.Syntax.Lexer
 {
     /// <summary>
-    /// Colours the text of an edit; the text box of this stand-in shows no colours.
+    /// Colours the text of an edit; the edit of this stand-in draws the token styles of an XML parser.
     /// </summary>
     public interface ILexer
     {

@@ -1,11 +1,12 @@
-// Stand-in for the editor component's XML parser (Veldevik.Syntax.XmlParser): parses the text into a tree of
-// elements (Tag), their attribute lists (Params) and attributes (Param) with positions and ranges; the base of the
-// parsers for XML languages, which override its lexing, styles, attribute parsing and code completion. The edit
-// colours nothing, so no style is kept.
+// Stand-in for the editor component's XML parser (Veldevik.Syntax.XmlParser): lexes the text into styled tokens and
+// parses it into a tree of elements (Tag), their attribute lists (Params) and attributes (Param) with positions and
+// ranges; the base of the parsers for XML languages, which override its lexing, styles, attribute parsing and code
+// completion.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
 using Veldevik.Common;
+using Veldevik.Common.Drawing;
 using Veldevik.Syntax.CodeCompletion;
 using Veldevik.Syntax.Lexer;
 
@@ -26,6 +27,7 @@ namespace Veldevik.Syntax
         private readonly SyntaxTree syntaxTree = new SyntaxTree();
         private ICodeCompletionRepository repository;
         private List<int> lineStarts = new List<int> { 0 };
+        private int[] styles = new int[0];
 
         public XmlParser()
         {
@@ -64,6 +66,11 @@ namespace Veldevik.Syntax
         {
             get { return repository ?? (repository = CreateRepository()); }
         }
+
+        /// <summary>
+        /// The styles that token styles index.
+        /// </summary>
+        public IList<TextStyle> Styles { get; } = new List<TextStyle>();
 
         public virtual void ResetOptions()
         {
@@ -108,6 +115,7 @@ namespace Veldevik.Syntax
         public virtual void ReparseText()
         {
             source = Text ?? string.Empty;
+            styles = new int[source.Length];
             lineStarts = new List<int> { 0 };
             for (int i = source.IndexOf('\n'); i >= 0; i = source.IndexOf('\n', i + 1))
                 lineStarts.Add(i + 1);
@@ -123,30 +131,41 @@ namespace Veldevik.Syntax
                     currentPos = source.IndexOf('<', currentPos);
                     if (currentPos < 0)
                         currentPos = source.Length;
+                    SetStyle(start, XmlNodeType.Text);
                 }
                 else if (IsAt("<!--"))
                 {
                     currentPos += 4;
-                    SkipTo("-->");
+                    SetStyle(start, XmlNodeType.CommentStartTag);
+                    SkipTo("-->", XmlNodeType.Comment);
                     if (currentPos < source.Length)
+                    {
+                        start = currentPos;
                         currentPos += 3;
+                        SetStyle(start, XmlNodeType.CommentEndTag);
+                    }
                 }
                 else if (IsAt("<![CDATA["))
                 {
-                    SkipTo("]]>");
+                    SkipTo("]]>", XmlNodeType.XmlComment);
                     currentPos = Math.Min(currentPos + 3, source.Length);
+                    SetStyle(start, XmlNodeType.XmlComment);
                 }
                 else if (IsAt("<?") || IsAt("<!"))
                 {
-                    SkipTo(">");
+                    SkipTo(">", XmlNodeType.XmlComment);
                     currentPos = Math.Min(currentPos + 1, source.Length);
+                    SetStyle(start, XmlNodeType.XmlComment);
                 }
                 else if (IsAt("</"))
                 {
                     currentPos += 2;
-                    string name = LexName();
+                    SetStyle(start, XmlNodeType.Symbol);
+                    string name = LexName(XmlNodeType.TagName);
                     int end = source.IndexOfAny(new[] { '<', '>' }, currentPos);
+                    start = currentPos;
                     currentPos = end < 0 ? source.Length : source[end] == '>' ? end + 1 : end;
+                    SetStyle(start, XmlNodeType.Symbol);
                     int index = open.FindLastIndex(x => x.Name == name);
                     for (int i = open.Count - 1; i >= 0 && index >= 0; i--)
                     {
@@ -159,7 +178,8 @@ namespace Veldevik.Syntax
                 else
                 {
                     currentPos++;
-                    var tag = new SyntaxNode(PointOf(start), LexName())
+                    SetStyle(start, XmlNodeType.Symbol);
+                    var tag = new SyntaxNode(PointOf(start), LexName(XmlNodeType.TagName))
                     {
                         NodeType = (int)XmlNodeType.Tag,
                         Options = SyntaxNodeOptions.Exists,
@@ -202,6 +222,15 @@ namespace Veldevik.Syntax
                 }
             }
             return node;
+        }
+
+        /// <summary>
+        /// The index in SyntaxConsts' token styles (and in Styles) of the character at an index of the last parse's
+        /// text.
+        /// </summary>
+        public int GetStyle(int index)
+        {
+            return index < styles.Length ? styles[index] : SyntaxConsts.WhiteSpaceToken;
         }
 
         /// <summary>
@@ -265,30 +294,55 @@ namespace Veldevik.Syntax
         }
 
         /// <summary>
-        /// The style of a token type, for a parser to override; the edit colours nothing, so nothing asks for it.
+        /// The style (index in Styles) of a token type.
         /// </summary>
         protected virtual int GetLexerStyle(int token)
         {
-            throw new NotSupportedException("The edit colours nothing.");
+            switch ((XmlNodeType)token)
+            {
+                case XmlNodeType.TagName:
+                    return SyntaxConsts.ResWordToken;
+                case XmlNodeType.Comment:
+                case XmlNodeType.CommentStartTag:
+                case XmlNodeType.CommentEndTag:
+                    return SyntaxConsts.CommentToken;
+                case XmlNodeType.XmlComment:
+                    return SyntaxConsts.XmlCommentToken;
+                case XmlNodeType.Equal:
+                case XmlNodeType.Symbol:
+                    return SyntaxConsts.SymbolToken;
+                default:
+                    return SyntaxConsts.IdentToken;
+            }
         }
 
         /// <summary>
-        /// Called once, for a parser to add its styles; the edit colours nothing, so no style is kept.
+        /// Adds the styles in the order of SyntaxConsts' token styles.
         /// </summary>
         protected virtual void InitDefaultStyles()
         {
+            AddStyle(StringConsts.IdentsInternalName, SyntaxConsts.DefaultIndentsForeColor);
+            AddStyle(StringConsts.NumbersInternalName, SyntaxConsts.DefaultNumbersForeColor);
+            AddStyle(StringConsts.ReswordsInternalName, SyntaxConsts.DefaultReswordForeColor);
+            AddStyle(StringConsts.CommentsInternalName, SyntaxConsts.DefaultCommentsForeColor, FontStyle.Regular, true);
+            AddStyle(StringConsts.XMLCommentsInternalName, SyntaxConsts.DefaultXmlCommentsForeColor, FontStyle.Regular, false);
+            AddStyle(StringConsts.SymbolsInternalName, SyntaxConsts.DefaultSymbolForeColor);
+            AddStyle(StringConsts.WhiteSpaceInternalName, Color.Empty);
         }
 
         protected void AddStyle(string name, Color foreColor)
         {
+            AddStyle(name, foreColor, Color.Empty, FontStyle.Regular, false);
         }
 
         protected void AddStyle(string name, Color foreColor, FontStyle fontStyle, bool plainText)
         {
+            AddStyle(name, foreColor, Color.Empty, fontStyle, plainText);
         }
 
         protected void AddStyle(string name, Color foreColor, Color backColor, FontStyle fontStyle, bool plainText)
         {
+            Styles.Add(new TextStyle(name, foreColor, backColor, fontStyle));
         }
 
         /// <summary>
@@ -308,11 +362,13 @@ namespace Veldevik.Syntax
                 if (ch == '>' || IsAt("/>"))
                 {
                     currentPos += ch == '>' ? 1 : 2;
+                    SetStyle(start, XmlNodeType.Symbol);
                     return ch == '/';
                 }
                 if (IsNameStart(ch))
                 {
                     LexIdent();
+                    SetStyle(start, XmlNodeType.Name);
                     param = new SyntaxNode(PointOf(start), source.Substring(start, currentPos - start))
                     {
                         NodeType = (int)XmlNodeType.Param,
@@ -326,11 +382,16 @@ namespace Veldevik.Syntax
                 {
                     int end = source.IndexOfAny(new[] { ch, '<' }, currentPos);
                     currentPos = end < 0 ? source.Length : source[end] == ch ? end + 1 : end;
+                    SetStyle(start, ch == '"' ? XmlNodeType.DoubleQuested : XmlNodeType.SingleQuested);
                     if (param != null && param.FindAttribute(XmlNodeType.Param.ToString()) == null)
                     {
                         param.EndPoint = PointOf(currentPos);
                         param.AddAttribute(new SyntaxAttribute(XmlNodeType.Param.ToString(), source.Substring(start, currentPos - start), PointOf(start), param.EndPoint));
                     }
+                }
+                else if (!char.IsWhiteSpace(ch))
+                {
+                    SetStyle(start, ch == '=' ? XmlNodeType.Equal : XmlNodeType.Unknown);
                 }
             }
             return false;
@@ -368,19 +429,31 @@ namespace Veldevik.Syntax
             return string.CompareOrdinal(source, currentPos, text, 0, text.Length) == 0;
         }
 
-        private void SkipTo(string text)
+        private void SkipTo(string text, XmlNodeType token)
         {
+            int start = currentPos;
             currentPos = source.IndexOf(text, currentPos, StringComparison.Ordinal);
             if (currentPos < 0)
                 currentPos = source.Length;
+            SetStyle(start, token);
         }
 
-        private string LexName()
+        private string LexName(XmlNodeType token)
         {
             int start = currentPos;
             if (currentPos < source.Length && IsNameStart(source[currentPos]))
+            {
                 LexIdent();
+                SetStyle(start, token);
+            }
             return source.Substring(start, currentPos - start);
+        }
+
+        private void SetStyle(int start, XmlNodeType token)
+        {
+            int style = GetLexerStyle((int)token);
+            for (int i = start; i < currentPos; i++)
+                styles[i] = style;
         }
 
         private Point PointOf(int index)

@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Veldevik.Editor.Common;
+using Veldevik.Syntax;
 using Veldevik.Syntax.CodeCompletion;
 using Veldevik.Syntax.Parsers.XAML;
 using Xunit;
@@ -11,7 +12,7 @@ namespace Enterprise.Tests.Xaml
 {
     /// <summary>
     /// The XAML parser on a small document: completion lists for typed characters and for the user's request, the
-    /// prefixes of the root's xmlns declarations and smart indent; and the code edit showing its list.
+    /// prefixes of the root's xmlns declarations and smart indent; and the code edit showing its list and its styles.
     /// </summary>
     [Collection("ScriptCodeEdit")]
     public class XAMLParserTests
@@ -109,6 +110,35 @@ namespace Enterprise.Tests.Xaml
                     ListBox list = edit.Controls.OfType<ListBox>().Single();
                     Assert.True(list.Visible);
                     Assert.Contains("Button", list.Items.Cast<string>());
+                }
+            }
+            finally
+            {
+                ScriptCodeEdit.Parsers.Remove(".xaml");
+            }
+        }
+
+        [Fact]
+        public void CodeEditDrawsTheTokenStyles()
+        {
+            ScriptCodeEdit.Parsers[".xaml"] = typeof(XAMLParser);
+            try
+            {
+                using (var form = new Form())
+                using (var edit = new ScriptCodeEdit { Dock = DockStyle.Fill })
+                {
+                    form.Controls.Add(edit);
+                    form.Show();
+                    edit.FileName = "Main.xaml";
+                    edit.Text = "<Grid Width=\"80\">\r\n    <!-- note -->\r\n</Grid>\r\n";
+                    Application.DoEvents();
+                    RichTextBox box = edit.Controls.OfType<RichTextBox>().Single();
+                    box.Select(1, 1);
+                    Assert.Equal(SyntaxConsts.DefaultReswordForeColor.ToArgb(), box.SelectionColor.ToArgb());
+                    box.Select(11, 1);
+                    Assert.Equal(SyntaxConsts.DefaultSymbolForeColor.ToArgb(), box.SelectionColor.ToArgb());
+                    box.Select(28, 1);
+                    Assert.Equal(SyntaxConsts.DefaultCommentsForeColor.ToArgb(), box.SelectionColor.ToArgb());
                 }
             }
             finally

@@ -43,14 +43,14 @@ namespace Veldevik.Editor.TextSource
 
     public class EditSource : INavigate
     {
-        private readonly TextBox textBox;
+        private readonly TextBoxBase textBox;
         private readonly Stack<string> undoTexts = new Stack<string>();
         private readonly Stack<string> redoTexts = new Stack<string>();
         private string lastText = string.Empty;
         private bool restoring;
         private bool overwrite;
 
-        public EditSource(TextBox textBox)
+        public EditSource(TextBoxBase textBox)
         {
             this.textBox = textBox;
             Lines = new EditLines(textBox);
@@ -243,10 +243,10 @@ namespace Veldevik.Editor.TextSource
     /// </summary>
     public class EditLines
     {
-        private readonly TextBox textBox;
+        private readonly TextBoxBase textBox;
         private string[] lines;
 
-        public EditLines(TextBox textBox)
+        public EditLines(TextBoxBase textBox)
         {
             this.textBox = textBox;
         }
@@ -285,7 +285,7 @@ namespace Veldevik.Editor.TextSource
 
     /// <summary>
     /// The style marked on each zero-based line (a debugger's breakpoints and current line), by the style's number.
-    /// The text box of this stand-in keeps them but shows no colours.
+    /// The edit of this stand-in keeps them but does not draw them.
     /// </summary>
     public class EditLineStyles
     {
