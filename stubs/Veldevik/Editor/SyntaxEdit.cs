@@ -14,11 +14,11 @@ namespace Veldevik.Editor
 {
     public class SyntaxEdit : UserControl, ISearch
     {
+        private static readonly TextStyle Undrawn = new TextStyle(string.Empty, Color.Empty, Color.Empty, FontStyle.Regular);
         private readonly EditBox textBox;
         private readonly CompletionBox completion;
         private ILexer lexer;
         private int updateCount;
-        private static readonly TextStyle Undrawn = new TextStyle(string.Empty, Color.Empty, Color.Empty, FontStyle.Regular);
         private string drawnText = string.Empty;
         private TextStyle[] drawnStyles = new TextStyle[0];
 
@@ -460,6 +460,15 @@ namespace Veldevik.Editor
             protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
             {
                 return owner.ProcessEditKey(keyData) || base.ProcessCmdKey(ref msg, keyData);
+            }
+
+            /// <summary>
+            /// Mono's rich text box takes no focus from a click once a modal dialog has closed.
+            /// </summary>
+            protected override void OnMouseDown(MouseEventArgs mevent)
+            {
+                Focus();
+                base.OnMouseDown(mevent);
             }
 
             /// <summary>
