@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
@@ -93,33 +94,40 @@ namespace Enterprise.Tests.Xaml
         [Fact]
         public void CodeEditShowsTheListOfAXamlFile()
         {
-            ScriptCodeEdit.Parsers[".xaml"] = typeof(XAMLParser);
-            try
+            WithXamlEdit(edit =>
             {
-                using (var form = new Form())
-                using (var edit = new ScriptCodeEdit { Dock = DockStyle.Fill })
-                {
-                    form.Controls.Add(edit);
-                    form.Show();
-                    edit.FileName = "Main.xaml";
-                    edit.Text = Head + "        <" + Tail;
-                    edit.Position = new Point(9, 3);
-                    var e = new CodeCompletionArgs { KeyChar = '<', NeedReparse = true };
-                    e.Init(CodeCompletionType.None, new Point(9, 3));
-                    edit.ExecuteCodeCompletion(e);
-                    ListBox list = edit.Controls.OfType<ListBox>().Single();
-                    Assert.True(list.Visible);
-                    Assert.Contains("Button", list.Items.Cast<string>());
-                }
-            }
-            finally
-            {
-                ScriptCodeEdit.Parsers.Remove(".xaml");
-            }
+                edit.Text = Head + "        <" + Tail;
+                edit.Position = new Point(9, 3);
+                var e = new CodeCompletionArgs { KeyChar = '<', NeedReparse = true };
+                e.Init(CodeCompletionType.None, new Point(9, 3));
+                edit.ExecuteCodeCompletion(e);
+                ListBox list = edit.Controls.OfType<ListBox>().Single();
+                Assert.True(list.Visible);
+                Assert.Contains("Button", list.Items.Cast<string>());
+            });
         }
 
         [Fact]
         public void CodeEditDrawsTheTokenStyles()
+        {
+            WithXamlEdit(edit =>
+            {
+                edit.Text = "<Grid Width=\"80\">\r\n    <!-- note -->\r\n</Grid>\r\n";
+                Application.DoEvents();
+                RichTextBox box = edit.Controls.OfType<RichTextBox>().Single();
+                box.Select(1, 1);
+                Assert.Equal(SyntaxConsts.DefaultReswordForeColor.ToArgb(), box.SelectionColor.ToArgb());
+                box.Select(11, 1);
+                Assert.Equal(SyntaxConsts.DefaultSymbolForeColor.ToArgb(), box.SelectionColor.ToArgb());
+                box.Select(28, 1);
+                Assert.Equal(SyntaxConsts.DefaultCommentsForeColor.ToArgb(), box.SelectionColor.ToArgb());
+            });
+        }
+
+        /// <summary>
+        /// Runs a test on a shown code edit of a .xaml file, which XAMLParser parses as the example joins them.
+        /// </summary>
+        private static void WithXamlEdit(Action<ScriptCodeEdit> test)
         {
             ScriptCodeEdit.Parsers[".xaml"] = typeof(XAMLParser);
             try
@@ -130,15 +138,7 @@ namespace Enterprise.Tests.Xaml
                     form.Controls.Add(edit);
                     form.Show();
                     edit.FileName = "Main.xaml";
-                    edit.Text = "<Grid Width=\"80\">\r\n    <!-- note -->\r\n</Grid>\r\n";
-                    Application.DoEvents();
-                    RichTextBox box = edit.Controls.OfType<RichTextBox>().Single();
-                    box.Select(1, 1);
-                    Assert.Equal(SyntaxConsts.DefaultReswordForeColor.ToArgb(), box.SelectionColor.ToArgb());
-                    box.Select(11, 1);
-                    Assert.Equal(SyntaxConsts.DefaultSymbolForeColor.ToArgb(), box.SelectionColor.ToArgb());
-                    box.Select(28, 1);
-                    Assert.Equal(SyntaxConsts.DefaultCommentsForeColor.ToArgb(), box.SelectionColor.ToArgb());
+                    test(edit);
                 }
             }
             finally
