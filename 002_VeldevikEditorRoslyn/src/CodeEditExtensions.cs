@@ -19,8 +19,7 @@ namespace Veldevik.Editor.Roslyn
             ScriptCodeEdit.Parsers[".cs"] = typeof(CsParser);
             ScriptCodeEdit.Parsers[".csx"] = typeof(CsScriptParser);
             ScriptCodeEdit.Parsers[".vb"] = typeof(VbParser);
-            // .vbx maps to VbScriptParser, which derives from CsParser but is built on the VB
-            // script solution.
+            // .vbx maps to VbScriptParser, the VbParser built on the VB script solution.
             ScriptCodeEdit.Parsers[".vbx"] = typeof(VbScriptParser);
             ScriptCodeEdit.Parsers[".xaml"] = typeof(XAMLParser);
         }
@@ -454,7 +453,7 @@ namespace Veldevik.Editor.Roslyn
             }
         }
 
-        public class VbScriptParser : CsParser
+        public class VbScriptParser : VbParser
         {
             public VbScriptParser()
                 : base(VbSolution.DefaultScriptSolution)

@@ -558,11 +558,11 @@ namespace Veldevik.Editor.Roslyn
         /// <param name="source">What to update with.</param>
         private static void UpdateProject(Microsoft.Build.Evaluation.Project dest, Project source)
         {
-            // Compile items are added before removals are computed, and each removal list is built
-            // from dest.Items as it is at that moment.
+            // Source files are added (.xaml as Page, others as Compile) before removals are computed,
+            // and each removal list is built from dest.Items as it is at that moment.
             foreach (string file in GetAddedFiles(dest, source))
             {
-                AddProjectItem(dest, file, "Compile");
+                AddProjectItem(dest, file, file.EndsWith(".xaml", StringComparison.OrdinalIgnoreCase) ? "Page" : "Compile");
             }
 
             foreach (ProjectItem item in GetRemovedFiles(dest, source))
@@ -939,9 +939,9 @@ namespace Veldevik.Editor.Roslyn
             {
                 bool found = false;
 
-                // A reference loaded from a resolved hint path carries a full path as FullName, so
-                // it matches only an Include that reduces to the same key.
-                string include = ExtractReferenceName(asmRef.FullName);
+                // A reference is matched by its Include text (Name); FullName is the resolved hint
+                // path when one was found.
+                string include = ExtractReferenceName(asmRef.Name);
 
                 foreach (ProjectItem item in dest.Items)
                 {
@@ -986,7 +986,7 @@ namespace Veldevik.Editor.Roslyn
 
                     foreach (Project.AssemblyReference asmRef in source.References)
                     {
-                        if (String.Compare(ExtractReferenceName(asmRef.FullName), include) == 0)
+                        if (String.Compare(ExtractReferenceName(asmRef.Name), include) == 0)
                         {
                             found = true;
                             break;
@@ -1070,11 +1070,13 @@ namespace Veldevik.Editor.Roslyn
 
                 try
                 {
-                    // Files are copied as text with the name replaced in their content; any
-                    // failing file is skipped without notice.
+                    // Text files are copied with the name replaced in their content, binary files
+                    // (holding a NUL) byte for byte; any failing file is skipped without notice.
                     string text = File.ReadAllText(file.FullName);
-                    text = text.Replace(oldName, newName);
-                    File.WriteAllText(destFileName, text);
+                    if (text.IndexOf('\0') >= 0)
+                        File.Copy(file.FullName, destFileName, true);
+                    else
+                        File.WriteAllText(destFileName, text.Replace(oldName, newName));
                 }
                 catch
                 {

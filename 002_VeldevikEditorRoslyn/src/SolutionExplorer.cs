@@ -108,9 +108,8 @@ namespace Veldevik.Editor.Roslyn
 		}
 
 		/// <summary>
-		/// Restores selection and scroll position by matching full paths; the first match wins.
-		/// Every node with children is expanded, so the collected list is not used for matching
-		/// here.
+		/// Restores expansion, selection and scroll position by matching full paths; the first
+		/// match wins.
 		/// </summary>
 		void AfterRefresh(
 			IList<string> list,
@@ -127,7 +126,7 @@ namespace Veldevik.Editor.Roslyn
 				if (topNode == null && path == this.topNode)
 					topNode = node;
 
-				if (node.Nodes.Count > 0)
+				if (node.Nodes.Count > 0 && list.IndexOf(path) >= 0)
 					node.Expand();
 
 				AfterRefresh(list, node.Nodes, ref selNode, ref topNode);

@@ -156,7 +156,7 @@ namespace Veldevik.Editor.Roslyn
                     || kind == VB.SyntaxKind.FunctionBlock
                     || kind == VB.SyntaxKind.ConstructorBlock)
                 {
-                    var children = currParent.ChildNodes();
+                    var children = ((MethodBlockBaseSyntax)currParent).BlockStatement.ChildNodes();
                     foreach (SyntaxNode child in children)
                     {
                         if (child.Kind() == VB.SyntaxKind.ParameterList)

@@ -21,9 +21,9 @@ namespace Veldevik.Editor.Roslyn
         {
             get
             {
-                // With no explicit default, the first project is used, or null when the solution
-                // has none.
-                if (defaultProject == null)
+                // With no explicit default, or one no longer in the solution, the first project is
+                // used, or null when the solution has none.
+                if (defaultProject == null || !Projects.Contains(defaultProject))
                 {
                     return Projects.FirstOrDefault();
                 }

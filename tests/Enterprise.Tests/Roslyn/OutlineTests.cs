@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
+using Microsoft.CodeAnalysis.VisualBasic;
+using Microsoft.CodeAnalysis.VisualBasic.Syntax;
 using Veldevik.Editor.Common;
 using Veldevik.Editor.Roslyn;
 using Xunit;
@@ -137,6 +139,13 @@ End Namespace
                     Assert.Equal(new[] { "name, title, age", "New(String text)", "Count", "Greet(String other)" }, Texts(members));
                     Assert.Equal(3, members.SelectedIndex);
                 }
+
+                var types = new List<string>();
+                var names = new List<string>();
+                var inGreetBody = VisualBasicSyntaxTree.ParseText(VisualBasicCode).GetRoot().DescendantNodes().OfType<ReturnStatementSyntax>().Last();
+                VBUtils.ProcessMethodParams(inGreetBody, types, names);
+                Assert.Equal(new[] { "other" }, names);
+                Assert.Equal(new[] { "String" }, types);
             }
         }
 

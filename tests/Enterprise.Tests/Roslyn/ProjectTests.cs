@@ -123,6 +123,10 @@ namespace Enterprise.Tests.Roslyn
                 explorer.UpdateExplorer(new VSSolution());
                 explorer.UpdateExplorer(solution);
             }
+
+            solution.DefaultProject = project;
+            solution.RemoveProject(project);
+            Assert.Null(solution.DefaultProject);
         }
 
         [Fact]
@@ -132,17 +136,20 @@ namespace Enterprise.Tests.Roslyn
             project.Load(projectFile, "Shop");
             string added = Path.Combine(folder, "Forms", "About.cs");
             project.Files.Add(added);
+            project.Files.Add(Path.Combine(folder, "Forms", "Help.xaml"));
             project.Files.Remove(project.Files.Single(file => file.EndsWith("Program.cs")));
             project.References.Add(new Project.AssemblyReference { Name = "System.Xml", FullName = "System.Xml" });
             project.IsModified = true;
             project.Save();
             Assert.False(project.IsModified);
+            Assert.Matches(@"<Page Include=""Forms.Help\.xaml"" />", File.ReadAllText(projectFile));
 
             var saved = new Project();
             saved.Load(projectFile, "Shop");
-            Assert.Equal(new[] { "About.cs", "MainForm.Designer.cs", "MainForm.cs" }, saved.Files.Select(Path.GetFileName).OrderBy(name => name, StringComparer.Ordinal));
+            Assert.Equal(new[] { "About.cs", "Help.xaml", "MainForm.Designer.cs", "MainForm.cs" }, saved.Files.Select(Path.GetFileName).OrderBy(name => name, StringComparer.Ordinal));
             Assert.Equal(new[] { "System", "System.Xml" }, saved.References.Where(reference => reference.HintPath == string.Empty).Select(reference => reference.Name));
             Assert.Equal(@"lib\Pricing.dll", saved.References.Single(reference => reference.HintPath != string.Empty).HintPath);
+            Assert.Equal("Pricing", saved.References.Single(reference => reference.HintPath != string.Empty).Name);
             Assert.Equal(new[] { "App.config", "MainForm.resx" }, saved.OtherFiles.Concat(saved.Resources).Select(Path.GetFileName));
 
             saved.UserSettings.StartExternalProgram = false;
@@ -159,7 +166,13 @@ namespace Enterprise.Tests.Roslyn
         [Fact]
         public void NewProjectIsCreatedFromTheTemplate()
         {
-            string templates = Path.Combine(RepositoryFolder(), "examples", "EditorExample", "Templates");
+            string templates = Path.Combine(folder, "Templates");
+            string template = Path.Combine(templates, "C#", "ConsoleApp1");
+            Directory.CreateDirectory(template);
+            foreach (string file in Directory.GetFiles(Path.Combine(RepositoryFolder(), "examples", "EditorExample", "Templates", "C#", "ConsoleApp1")))
+                File.Copy(file, Path.Combine(template, Path.GetFileName(file)));
+            byte[] icon = { 0, 0, 1, 0, 0x89, 0xFF };
+            File.WriteAllBytes(Path.Combine(template, "App.ico"), icon);
             var data = new ProjectCreationData("C#", "ConsoleApp", "Inventory", folder, null, ProjectTypes.ProjectItems[1].TemplatePath);
 
             string created = new Project().Create(data, templates);
@@ -170,6 +183,7 @@ namespace Enterprise.Tests.Roslyn
             Assert.Equal("Inventory", project.RootNamespace);
             string program = Assert.Single(project.Files);
             Assert.Contains("namespace Inventory", File.ReadAllText(program));
+            Assert.Equal(icon, File.ReadAllBytes(Path.Combine(folder, "Inventory", "App.ico")));
             data.Language = "TypeScript";
             Assert.Equal(string.Empty, new Project().Create(data, templates));
         }
