@@ -217,7 +217,7 @@ namespace Veldevik.Syntax.Parsers.XAML {
                     // Empty and skip-empty nodes can become the parent but add no indent level.
                     if((root.Options & SyntaxNodeOptions.EmptyNode) == 0 &&
                         (root.Options & SyntaxNodeOptions.SkipEmpty) == 0)
-                        if(root.Range.EndPoint.Y > index)
+                        if(root.Range.EndPoint.Y > index && (root.Position.Y != index || root == SyntaxTree.Root))
                             res = res < 0 ? 1 : res + 1;
 
                     oParent = root;

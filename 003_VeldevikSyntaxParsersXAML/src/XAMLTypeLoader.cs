@@ -194,9 +194,13 @@ namespace Veldevik.Syntax.Parsers.XAML {
 
                         // This returns the first assembly that has any type in the namespace, so
                         // when several assemblies contribute types to the same namespace the
-                        // choice depends on load order.
-                        if(myAssembly.GetTypes().FirstOrDefault(t => t.Namespace == namespaceName) != null)
-                            return myAssembly;
+                        // choice depends on load order. An assembly whose types cannot all be
+                        // loaded is skipped.
+                        try {
+                            if(myAssembly.GetTypes().FirstOrDefault(t => t.Namespace == namespaceName) != null)
+                                return myAssembly;
+                        } catch(ReflectionTypeLoadException) {
+                        }
                     }
                 }
             }

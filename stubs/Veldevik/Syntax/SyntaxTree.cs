@@ -204,16 +204,10 @@ namespace Veldevik.Syntax
         }
 
         /// <summary>
-        /// A block does not indent its own first line: when it starts on the line and was counted, one level less.
+        /// The parser has counted the levels that enclose the line; a node keeps them.
         /// </summary>
         public int GetIndent(int index, int indent, ref bool actualPosition)
         {
-            if (Position.Y == index && EndPoint.Y > index && (Options & SyntaxNodeOptions.Exists) != 0
-                && (Options & (SyntaxNodeOptions.EmptyNode | SyntaxNodeOptions.SkipEmpty)) == 0)
-            {
-                actualPosition = true;
-                return indent - 1;
-            }
             return indent;
         }
     }

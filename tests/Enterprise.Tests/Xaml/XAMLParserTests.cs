@@ -1,8 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
+using Microsoft.CodeAnalysis;
+using Microsoft.CodeAnalysis.CSharp;
 using Veldevik.Editor.Common;
 using Veldevik.Syntax;
 using Veldevik.Syntax.CodeCompletion;
@@ -76,6 +80,19 @@ namespace Enterprise.Tests.Xaml
         }
 
         [Fact]
+        public void UnknownClrNamespaceSkipsAssembliesWhoseTypesFailToLoad()
+        {
+            // Its class derives from a class of an assembly that is never loaded.
+            Assembly.Load(Compile("Derived", "public class D : B { }", MetadataReference.CreateFromImage(Compile("Base", "public class B { }"))));
+
+            var parser = new XAMLParser { Text = "<Window xmlns:local=\"clr-namespace:Nowhere\">\r\n    <local:" };
+            var e = new CodeCompletionArgs { KeyChar = ':', NeedReparse = true, Notify = false };
+            e.Init(CodeCompletionType.None, new Point(11, 1));
+            parser.CodeCompletion("    <local:", null, new Point(11, 1), e);
+            Assert.Empty(Names(e));
+        }
+
+        [Fact]
         public void SmartIndentCountsEnclosingElements()
         {
             var parser = new XAMLParser
@@ -85,6 +102,7 @@ namespace Enterprise.Tests.Xaml
             };
             Assert.Equal(string.Empty, parser.GetSmartIndentString(0, false, true, 4));
             Assert.Equal(new string(' ', 8), parser.GetSmartIndentString(2, false, true, 4));
+            Assert.Equal(new string(' ', 8), parser.GetSmartIndentString(2, true, true, 4));
             Assert.Equal(new string(' ', 12), parser.GetSmartIndentString(3, false, true, 4));
             Assert.Equal("\t\t\t", parser.GetSmartIndentString(4, false, false, 4));
             Assert.Equal(new string(' ', 8), parser.GetSmartIndentString(5, false, true, 4));
@@ -158,6 +176,17 @@ namespace Enterprise.Tests.Xaml
             string text = parser.Text.Split('\n')[line].TrimEnd('\r');
             parser.CodeCompletion(text, null, new Point(column, line), e);
             return e;
+        }
+
+        private static byte[] Compile(string name, string code, params MetadataReference[] references)
+        {
+            using (var stream = new MemoryStream())
+            {
+                CSharpCompilation.Create(name, new[] { CSharpSyntaxTree.ParseText(code) },
+                    references.Concat(new[] { MetadataReference.CreateFromFile(typeof(object).Assembly.Location) }),
+                    new CSharpCompilationOptions(OutputKind.DynamicallyLinkedLibrary)).Emit(stream);
+                return stream.ToArray();
+            }
         }
 
         private static ListMember[] Members(CodeCompletionArgs e)
