@@ -102,10 +102,11 @@ namespace Syrerio.Genesys.License.Utility
 
         private void PerformActivation()
         {
-            // Starting one wizard clears the other's busy flag, because AddWizardControl replaces
+            // Starting one wizard clears the others' busy flags, because AddWizardControl replaces
             // whatever panel was open.
             m_isActivating = true;
             m_isDeactivating = false;
+            m_isSwitchingMode = false;
 
             LicenseActivationWizardControl control = new LicenseActivationWizardControl(this, LicensingMode);
             control.ActivationSucceedEvent += OnActivationSucceedEvent;
@@ -188,6 +189,7 @@ namespace Syrerio.Genesys.License.Utility
         private void PerformLicenseModeSwitch()
         {
             m_isSwitchingMode = true;
+            m_isActivating = false;
 
             // The control starts from the mode that is currently active, not from the
             // LicensingMode property.

@@ -156,10 +156,11 @@ namespace Syrerio.Genesys.Script.Debug
             if (breakpoint != null)
             {
                 Viewer.CommandProcessor.DeleteBreakpoint(breakpoint.BreakPointNumber);
+                // Forgets the saved style of the current line, if this is it, so the next step does
+                // not put back the breakpoint style that was just removed.
+                if (breakpoint.SourcePointPosition == m_linePosition)
+                    m_currentLineStyle = -1;
                 ClearVisualBreakPoint(breakpoint);
-                // Forgets the saved style so the next step does not put back the breakpoint style
-                // that was just removed.
-                m_currentLineStyle = -1;
                 RemoveBreakPoint(breakpoint);
             }
             else

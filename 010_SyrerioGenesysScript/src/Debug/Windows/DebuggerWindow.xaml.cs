@@ -53,6 +53,7 @@ namespace Syrerio.Genesys.Script.Debug.Windows
 
 		private EventWaitHandle m_scriptAbort;
 		private EventWaitHandle m_debuggerBreakWaitHandle;
+		private ManualResetEvent m_windowClosed = new ManualResetEvent(false);
         private bool m_isInitialWindowPositionSet;
 
 		#endregion
@@ -121,9 +122,10 @@ namespace Syrerio.Genesys.Script.Debug.Windows
 			}
 			catch (Exception ex)
 			{
-				// The constructor can throw before the server is assigned. In that case
-				// m_debugServer is still null here and this call throws NullReferenceException.
-				m_debugServer.Dispose();
+				// The constructor can throw before the server is assigned, so m_debugServer may
+				// still be null here.
+				if (m_debugServer != null)
+					m_debugServer.Dispose();
 				System.Windows.MessageBox.Show(this, "The Debugger could not attach: " + ex.Message, "Attach Failure", MessageBoxButton.OK, MessageBoxImage.Hand);
 			}
 		}
@@ -545,8 +547,10 @@ namespace Syrerio.Genesys.Script.Debug.Windows
 
 		private void OnDebuggerClosed(object sender, EventArgs e)
 		{
-            m_debugServer.Dispose();
+            if (m_debugServer != null)
+                m_debugServer.Dispose();
 			EndDebugSession();
+			m_windowClosed.Set();
 		}
 
 		#endregion
@@ -682,8 +686,10 @@ namespace Syrerio.Genesys.Script.Debug.Windows
 		/// </summary>
 		internal void UpdateSourceLocation(object state)
 		{
-			if(HasProcess)
-				Process.StopEvent.WaitOne();
+			// Read once, since the UI thread may clear Process between the check and the wait.
+			MDbgProcess process = Process;
+			if(process != null)
+				process.StopEvent.WaitOne();
 
 			this.Dispatcher.BeginInvoke(
 				System.Windows.Threading.DispatcherPriority.Send,
@@ -1085,7 +1091,13 @@ namespace Syrerio.Genesys.Script.Debug.Windows
 		/// </summary>
 		private void DebuggerBreak(object state)
 		{
-			m_debuggerBreakWaitHandle.WaitOne();
+			// Closing the window ends the wait instead, and the named handles are closed with it.
+			if (WaitHandle.WaitAny(new WaitHandle[] { m_debuggerBreakWaitHandle, m_windowClosed }) == 1)
+			{
+				m_debuggerBreakWaitHandle.Close();
+				m_scriptAbort.Close();
+				return;
+			}
 
 			// Dispatch the break back to the command processor
 			this.Dispatcher.BeginInvoke(
