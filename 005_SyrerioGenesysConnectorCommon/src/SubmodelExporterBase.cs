@@ -149,8 +149,7 @@ namespace Syrerio.Genesys.Connector.Common
         {
             get
             {
-                // Cached once and not cleared when Package changes, so context entities keep
-                // reflecting the first package.
+                // Cached once and cleared with ContainedEntities when Package changes.
                 if (m_contextEntities == null)
                 {
                     m_contextEntities = new HashSet<IEntity>();
@@ -209,8 +208,8 @@ namespace Syrerio.Genesys.Connector.Common
         protected IEntity Package
         {
             get { return _Package; }
-            // Changing the package drops the cached contained and combined sets so they are
-            // rebuilt for the new scope.
+            // Changing the package drops the cached contained, context and combined sets so they
+            // are rebuilt for the new scope.
             set { _Package = value; ClearContainedEntities(); }
         }
 
@@ -218,6 +217,7 @@ namespace Syrerio.Genesys.Connector.Common
         {
             m_allEntities = null;
             m_containedEntities = null;
+            m_contextEntities = null;
         }
 
         /// <summary>
@@ -413,10 +413,7 @@ namespace Syrerio.Genesys.Connector.Common
             throw new System.NotImplementedException();
         }
 
-        /// <summary>
-        /// Not virtual, unlike the other members, so derived classes cannot override this overload.
-        /// </summary>
-        public void Pull(BusyDialog bd)
+        public virtual void Pull(BusyDialog bd)
         {
             throw new System.NotImplementedException();
         }

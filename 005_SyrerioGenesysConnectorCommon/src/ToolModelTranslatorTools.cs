@@ -39,9 +39,9 @@ namespace Syrerio.Genesys.Connector.Common
                     tuple = new Tuple<object, DataType>(((ISystemProperties) entity).LastModifier, DataType.String);
                     break;
                 case ViewpointEntityProperty.FolderName:
-                    // Throws if the entity has no folder, since the folder's Name is read without
-                    // a null check.
-                    tuple = new Tuple<object, DataType>(((ICommonProperties) entity.GetFolder()).Name, DataType.String);
+                    // An entity that is not in any folder has no folder name and yields null.
+                    if (entity.GetFolder() != null)
+                        tuple = new Tuple<object, DataType>(((ICommonProperties) entity.GetFolder()).Name, DataType.String);
                     break;
                 case ViewpointEntityProperty.FillColor:
                     // Colors are exported as their string form, and only when the template style

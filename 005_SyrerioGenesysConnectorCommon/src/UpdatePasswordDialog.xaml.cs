@@ -57,7 +57,7 @@ namespace Syrerio.Genesys.Connector.Common
                 // Refresh runs after the new login so user data is reloaded under the new
                 // credentials.
                 m_user.Refresh();
-                MessageBox.Show(this, ConnectorCommonStrings.Administration_MessageBox_UpdatePassword_Text, ConnectorCommonStrings.Administration_MessageBox_UpdatePassword_Text, MessageBoxButton.OK);
+                MessageBox.Show(this, ConnectorCommonStrings.Administration_MessageBox_UpdatePassword_Text, ConnectorCommonStrings.Administration_Error_Password_Caption, MessageBoxButton.OK);
                 this.DialogResult = true;
                 Close();
             }

@@ -42,7 +42,7 @@ namespace Syrerio.Genesys.Connector.Excel
             try
             {
                 //  show the login dialog
-                LoginDialog logDlg =
+                using LoginDialog logDlg =
                     new LoginDialog(Globals.ThisAddIn.GENESYSClientModel, false);
                 // The dialog must return OK and a client model; a cancelled dialog or a null model
                 // leaves the current session and ribbon state unchanged.
@@ -315,8 +315,7 @@ namespace Syrerio.Genesys.Connector.Excel
         /// </summary>
         private void btnShowTableDefinitions_Click(object sender, RibbonControlEventArgs e)
         {
-            // The form is not disposed after ShowDialog.
-            TableDefinitionEditor frm =
+            using TableDefinitionEditor frm =
                 new TableDefinitionEditor(
                     Globals.ThisAddIn.SelectedProject, false);
 
@@ -370,7 +369,7 @@ namespace Syrerio.Genesys.Connector.Excel
         }
 
         /// <summary>
-        /// The target sheet is chosen by matching the selected item's text against the literal
+        /// The target sheet is chosen by matching the selected item's label against the literal
         /// "(current)". Any other item, including a renamed one, loads into a new sheet.
         /// </summary>
         private void btnDashboardLoad_Click(object sender, RibbonControlEventArgs e)
@@ -379,7 +378,7 @@ namespace Syrerio.Genesys.Connector.Excel
             ToSheet toSheet;
 
             //  if the current sheet was specified
-            if (this.ddDashboardToSheet.SelectedItem.ToString() == "(current)")
+            if (this.ddDashboardToSheet.SelectedItem.Label == "(current)")
             {
                 //  set the target sheet to the current sheet
                 toSheet = ToSheet.Current;

@@ -54,7 +54,7 @@ namespace Syrerio.Genesys.Connector.Excel
         {
             try
             {
-                var loginDialog = new LoginDialog(ThisAddIn.GENESYSClientModel, false);
+                using var loginDialog = new LoginDialog(ThisAddIn.GENESYSClientModel, false);
                 var result = loginDialog.ShowDialog();
                 // A cancelled dialog or one without a client model leaves the existing session
                 // state untouched.
@@ -282,7 +282,7 @@ namespace Syrerio.Genesys.Connector.Excel
         private void btnShowTableDefinitions_Click(object sender, Microsoft.Office.Tools.Ribbon.RibbonControlEventArgs e)
         {
             // The editor is opened against the currently selected project, which may be null.
-            var tableDefinitionEditor = new TableDefinitionEditor(ThisAddIn.SelectedProject, false);
+            using var tableDefinitionEditor = new TableDefinitionEditor(ThisAddIn.SelectedProject, false);
             tableDefinitionEditor.ShowDialog();
             // Only an OK result applies the edited definition. Any other result discards it.
             if (tableDefinitionEditor.DialogResult == DialogResult.OK)

@@ -98,12 +98,12 @@ namespace Syrerio.Genesys.Connector.Excel.TableDefinition
             // Reads the full text of the part, including its root element.
             using (TextReader reader = new StringReader(XMLPart.XML))
             {
+                TableDefinitionXMLPart tableDefinitionData = null;
                 try
                 {
                     XmlSerializer serializer = new XmlSerializer(typeof(TableDefinitionXMLPart));
-                    TableDefinitionXMLPart tableDefinitionData = null;
-                    // Any exception in this block, including a root element or layout the
-                    // serializer rejects, sends parsing to the legacy path below.
+                    // Only a part the serializer cannot read (a root element or layout it rejects)
+                    // sends parsing to the legacy path below; a later error is thrown as it is.
                     tableDefinitionData = serializer.Deserialize(reader) as TableDefinitionXMLPart;
 
                     this.Repository = tableDefinitionData.Repository;
@@ -123,7 +123,7 @@ namespace Syrerio.Genesys.Connector.Excel.TableDefinition
 
                     this.SetTableDefinitionData(tableDefinitionData);
                 }
-                catch
+                catch when (tableDefinitionData == null)
                 {
                     // fall back to legacy deserializer
 
@@ -612,9 +612,9 @@ namespace Syrerio.Genesys.Connector.Excel.TableDefinition
             {
                 // Cells are paired by column number, so the other row needs a cell for every
                 // column this row has.
-                var excelCellContent = excelRow.RowCells.Where(cell => cell.ColumnNumber == excelCell.ColumnNumber).FirstOrDefault().CellContent;
+                var excelCellMatch = excelRow.RowCells.Where(cell => cell.ColumnNumber == excelCell.ColumnNumber).FirstOrDefault();
 
-                if (!excelCell.CellContent.IsContentEqual(excelCellContent))
+                if (excelCellMatch == null || !excelCell.CellContent.IsContentEqual(excelCellMatch.CellContent))
                 {
                     return false;
                 }
