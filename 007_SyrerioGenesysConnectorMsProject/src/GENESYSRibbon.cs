@@ -136,19 +136,20 @@ namespace Syrerio.Genesys.Connector.MsProject
             }
             catch (Exception ex)
             {
-                string strExceptionMessage = ex.Message;
+                ExceptionHandler.HandleExpectedException(ex.Message, ConnectorMsProjectStrings.GenesysRibbon_Error_Caption);
             }
         }
 
         private void ddProject_SelectionChanged(object sender, RibbonControlEventArgs e)
         {
-            // Each selection change closes and reopens the project so Refresh sees current
-            // repository data, and closes it again at the end so it is not left open between
-            // ribbon actions.
+            // Each selection change closes the earlier project and opens the chosen one so Refresh
+            // sees current repository data, and closes it again at the end so it is not left open
+            // between ribbon actions.
             if (Globals.ThisAddIn.SelectedGenesysProject.IsOpen)
             {
                 Globals.ThisAddIn.SelectedGenesysProject.Close();
             }
+            Globals.ThisAddIn.SelectedGenesysProject = (IProject)ddProject.SelectedItem.Tag;
             Globals.ThisAddIn.SelectedGenesysProject.Open();
             Globals.ThisAddIn.SelectedGenesysProject.Refresh();
 
@@ -337,8 +338,10 @@ namespace Syrerio.Genesys.Connector.MsProject
                 //The plan needs some massaging to look more like a Gantt chart.  Make things pretty.
                 PrettyTasks(msProject);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                strError += ex.Message;
+                ExceptionHandler.HandleExpectedException(strError, ConnectorMsProjectStrings.GenesysRibbon_Error_Caption);
             }
             genesysProject.Close();
         }
@@ -431,6 +434,11 @@ namespace Syrerio.Genesys.Connector.MsProject
                     ddProject.SelectedItem = item;
                 }
             }
+            if (Globals.ThisAddIn.SelectedGenesysProject == null && ddProject.Items.Count > 0)
+            {
+                ddProject.SelectedItem = ddProject.Items[0];
+                Globals.ThisAddIn.SelectedGenesysProject = (IProject)ddProject.Items[0].Tag;
+            }
         }
 
         private void LoadFolderDropDown(string strRootFolder)
@@ -460,16 +468,15 @@ namespace Syrerio.Genesys.Connector.MsProject
 
             int nLevelProgress = nLevel + 1;
 
-            SortedList<string, IFolder> sortedChildren = new SortedList<string, IFolder>();
+            List<IFolder> sortedChildren = new List<IFolder>();
 
             foreach(IFolder child in folder.Children)
             {
-                // SortedList.Add throws on a duplicate key, so two sibling folders with the same
-                // name make the folder list fail to load.
-                sortedChildren.Add(child.Name, child);
+                // Sorted by name below; two sibling folders with the same name are both listed.
+                sortedChildren.Add(child);
             }
 
-            foreach (IFolder child in sortedChildren.Values)
+            foreach (IFolder child in sortedChildren.OrderBy(c => c.Name))
             {
                 item = Globals.Factory.GetRibbonFactory().CreateRibbonDropDownItem();
                 // Each level adds three spaces of indentation: a child at depth 2 named "Req" is

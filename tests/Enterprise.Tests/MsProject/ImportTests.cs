@@ -1,5 +1,7 @@
 using System;
+using System.Collections;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Microsoft.Office.Tools;
 using Syrerio.Genesys.Client;
@@ -66,6 +68,27 @@ namespace Enterprise.Tests.MsProject
             dropDown.PerformSelection(dropDown.Items.Single(i => i.Label.Trim() == label));
         }
 
+        /// <summary>Runs the action and closes the message box it shows; returns the box's text (null if none showed).</summary>
+        private static string MessageOf(Action action)
+        {
+            string text = null;
+            EventHandler answer = null;
+            answer = (sender, e) =>
+            {
+                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm" && f.Visible);
+                if (box != null)
+                {
+                    Application.Idle -= answer;
+                    text = (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
+                    box.Close();
+                }
+            };
+            Application.Idle += answer;
+            action();
+            Application.Idle -= answer;
+            return text;
+        }
+
         /// <summary>The plan's tasks, each indented by two spaces a level below the top.</summary>
         private static string[] Outline()
         {
@@ -99,6 +122,21 @@ namespace Enterprise.Tests.MsProject
             Assert.Equal(new DateTime(2026, 9, 25), Task("Qualify").Start);
             Assert.Equal(new DateTime(2026, 6, 1), Task("Manufacture").Start);
             Assert.Equal(new DateTime(2026, 9, 25), Task("Manufacture").Finish);
+        }
+
+        [Fact]
+        public void AFailedImportTellsTheUserWhy()
+        {
+            EventHandler refuse = (sender, e) => throw new InvalidOperationException("The plan is read-only.");
+            AddInHost.Changed += refuse;
+            try
+            {
+                Assert.Contains("The plan is read-only.", MessageOf(ribbon.btnDashboardLoad.PerformClick));
+            }
+            finally
+            {
+                AddInHost.Changed -= refuse;
+            }
         }
 
         [Fact]
@@ -169,6 +207,20 @@ namespace Enterprise.Tests.MsProject
         }
 
         [Fact]
+        public void TwoFoldersOfTheSameNameAreBothListed()
+        {
+            IFolder activities = ThisAddIn.SelectedGenesysProject.GetFolder("ProgramActivity");
+            IList children = (IList)activities.GetType().GetProperty("Children").GetValue(activities);
+            object twin = Activator.CreateInstance(children[0].GetType());
+            twin.GetType().GetProperty("Name").SetValue(twin, "Design Phase");
+            children.Add(twin);
+
+            ChooseSource("Activities In Folder");
+
+            Assert.Equal(new[] { "ProgramActivity", "   Design Phase", "   Design Phase" }, ribbon.ddFolder.Items.Select(i => i.Label));
+        }
+
+        [Fact]
         public void ElementsInAFolderWithRelatedActivitiesImportTheActivitiesBelowTheElements()
         {
             ChooseSource("Elements In Folder");
@@ -200,8 +252,22 @@ namespace Enterprise.Tests.MsProject
         public void ChoosingAnotherProjectListsItsPackages()
         {
             ChooseSource("Packages");
+            IProject previous = ThisAddIn.SelectedGenesysProject;
 
             Choose(ribbon.ddProject, "Ground Station Upgrade");
+
+            Assert.Equal("Ground Station Upgrade", ThisAddIn.SelectedGenesysProject.Name);
+            Assert.Equal(new[] { "Upgrade Release" }, ribbon.ddPackage.Items.Select(i => i.Label));
+            Assert.False(previous.IsOpen);
+        }
+
+        [Fact]
+        public void AProjectRenamedElsewhereGivesWayToTheFirstProject()
+        {
+            IProject renamed = ThisAddIn.SelectedGenesysProject;
+            renamed.GetType().GetProperty("Name").SetValue(renamed, "Zephyr Survey");
+
+            ChooseSource("Packages");
 
             Assert.Equal("Ground Station Upgrade", ThisAddIn.SelectedGenesysProject.Name);
             Assert.Equal(new[] { "Upgrade Release" }, ribbon.ddPackage.Items.Select(i => i.Label));
