@@ -117,20 +117,20 @@ namespace Veldevik.Editor.Common
                 this.tbLocation.Text = this.projectData.ProjectLocation;
             }
 
-            if (!string.IsNullOrEmpty(this.projectData.ProjectName))
-            {
-                this.tbProjectName.Text = this.projectData.ProjectName;
-            }
-
             if (!string.IsNullOrEmpty(this.projectData.ProjectType))
             {
-                // A changed index raises SelectedIndexChanged, which replaces the name set above
-                // with a numbered base name. A type not in projectItems gives IndexOf -1, which
+                // A changed index raises SelectedIndexChanged, which sets a numbered base name, so
+                // a saved name is set after it. A type not in projectItems gives IndexOf -1, which
                 // clears the selection.
                 this.cbProjectType.SelectedIndex = this.projectItems.IndexOf(this.projectItems.Where(x =>
                 {
                     return x.ProjectType == this.projectData.ProjectType;
                 }).FirstOrDefault());
+            }
+
+            if (!string.IsNullOrEmpty(this.projectData.ProjectName))
+            {
+                this.tbProjectName.Text = this.projectData.ProjectName;
             }
         }
 
@@ -214,9 +214,8 @@ namespace Veldevik.Editor.Common
             {
                 foreach (string directory in Directory.GetDirectories(path))
                 {
-                    // A subfolder counts as taken when its full path ends with the name, compared
-                    // case-sensitively.
-                    if (directory.EndsWith(name))
+                    // A subfolder counts as taken when its name is the name, in any letter case.
+                    if (string.Equals(Path.GetFileName(directory), name, StringComparison.OrdinalIgnoreCase))
                     {
                         return false;
                     }

@@ -95,6 +95,7 @@ namespace Veldevik.Editor.Common
 		public void Clear()
 		{
 			lvFindResults.Items.Clear();
+			UpdateButtonText(0);
 		}
 
 		public void Localize()

@@ -25,6 +25,13 @@ namespace Enterprise.Tests.Editor
                     Assert.Equal(location, project.ProjectLocation);
                     Assert.Equal("{0}\\ClassLibrary1", project.TemplatePath);
                 }
+
+                data.ProjectName = "Inventory";
+                using (var dialog = new DlgNewProject(data, ProjectTypes.SupportedLanguages, ProjectTypes.SupportedProjectTypes))
+                {
+                    dialog.Show();
+                    Assert.Equal("Inventory", dialog.ProjectData.ProjectName);
+                }
             }
             finally
             {
