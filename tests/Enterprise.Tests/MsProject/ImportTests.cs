@@ -68,27 +68,6 @@ namespace Enterprise.Tests.MsProject
             dropDown.PerformSelection(dropDown.Items.Single(i => i.Label.Trim() == label));
         }
 
-        /// <summary>Runs the action and closes the message box it shows; returns the box's text (null if none showed).</summary>
-        private static string MessageOf(Action action)
-        {
-            string text = null;
-            EventHandler answer = null;
-            answer = (sender, e) =>
-            {
-                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm" && f.Visible);
-                if (box != null)
-                {
-                    Application.Idle -= answer;
-                    text = (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
-                    box.Close();
-                }
-            };
-            Application.Idle += answer;
-            action();
-            Application.Idle -= answer;
-            return text;
-        }
-
         /// <summary>The plan's tasks, each indented by two spaces a level below the top.</summary>
         private static string[] Outline()
         {
@@ -131,7 +110,7 @@ namespace Enterprise.Tests.MsProject
             AddInHost.Changed += refuse;
             try
             {
-                Assert.Contains("The plan is read-only.", MessageOf(ribbon.btnDashboardLoad.PerformClick));
+                Assert.Contains("The plan is read-only.", MessageBoxes.MessageOf(ribbon.btnDashboardLoad.PerformClick));
             }
             finally
             {

@@ -74,29 +74,6 @@ namespace Enterprise.Tests.PowerPoint
             Find<Button>("btnLogin").PerformClick();
         }
 
-        /// <summary>
-        /// Runs the action and closes the message box it shows; returns the box's text (null if none showed).
-        /// </summary>
-        private static string MessageOf(Action action)
-        {
-            string text = null;
-            EventHandler answer = null;
-            answer = (sender, e) =>
-            {
-                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm" && f.Visible);
-                if (box != null)
-                {
-                    Application.Idle -= answer;
-                    text = (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
-                    box.Close();
-                }
-            };
-            Application.Idle += answer;
-            action();
-            Application.Idle -= answer;
-            return text;
-        }
-
         private TreeNode Node(string tree, string path)
         {
             TreeNodeCollection nodes = Find<TreeView>(tree).Nodes;
@@ -252,12 +229,12 @@ namespace Enterprise.Tests.PowerPoint
             LogIn("alice", "survey-2026");
             SelectDiagrams("Spider");
 
-            Assert.Equal("Check a folder or a package, or select an entity.", MessageOf(Insert));
+            Assert.Equal("Check a folder or a package, or select an entity.", MessageBoxes.MessageOf(Insert));
 
             Node("treeFolder", "Function").Checked = true;
             SelectDiagrams();
 
-            Assert.Equal("Select at least one diagram type.", MessageOf(Insert));
+            Assert.Equal("Select at least one diagram type.", MessageBoxes.MessageOf(Insert));
             Assert.Empty(Slides);
         }
 
