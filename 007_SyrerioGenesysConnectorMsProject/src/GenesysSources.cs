@@ -692,9 +692,9 @@ namespace Syrerio.Genesys.Connector.MsProject
         {
             Boolean ret = false;
             {
-                foreach (Guid ID in list)
+                foreach (Guid listedId in list)
                 {
-                    if (ID == id)
+                    if (listedId == id)
                     {
                         ret = true;
                         break;
