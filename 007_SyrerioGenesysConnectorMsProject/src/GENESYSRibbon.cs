@@ -574,7 +574,7 @@ namespace Syrerio.Genesys.Connector.MsProject
 
             // Project task collections are 1-based, so index 1 is the first task, and the loop
             // begins by comparing each task with it.
-            Task root = project.Tasks[1];
+            Task previous = project.Tasks[1];
 
             foreach (Task task in project.Tasks)
             {
@@ -583,7 +583,7 @@ namespace Syrerio.Genesys.Connector.MsProject
                 if (!String.IsNullOrEmpty(task.Text2) && task.OutlineChildren.Count == 0)
                 {
                     bool bIsSuccessor = false;
-                    foreach (Task successor in root.SuccessorTasks)
+                    foreach (Task successor in previous.SuccessorTasks)
                     {
                         if (successor.Guid == task.Guid)
                             bIsSuccessor = true;
@@ -593,9 +593,9 @@ namespace Syrerio.Genesys.Connector.MsProject
                     // for the next one.
                     if (bIsSuccessor)
                     {
-                        task.Start = root.Finish;
+                        task.Start = previous.Finish;
                     }
-                    root = task;
+                    previous = task;
                 }
             }
         }
