@@ -89,18 +89,18 @@ namespace Syrerio.Genesys.Script.Debugger
 
         private void RegisterChannel(string name)
         {
-            IDictionary d = new Hashtable();
-            d.Add("name", name);
-            d.Add("portName", name);
-            d.Add("secure", true);
-            d["tokenImpersonationLevel"] = TokenImpersonationLevel.Impersonation;
-            d.Add("typeFilterLevel", "Low");
-            d.Add("authorizedGroup", "Everyone");
+            IDictionary properties = new Hashtable();
+            properties.Add("name", name);
+            properties.Add("portName", name);
+            properties.Add("secure", true);
+            properties["tokenImpersonationLevel"] = TokenImpersonationLevel.Impersonation;
+            properties.Add("typeFilterLevel", "Low");
+            properties.Add("authorizedGroup", "Everyone");
 
             m_channel = new IpcChannel(
-                d,
-                new BinaryClientFormatterSinkProvider(d, null),
-                new BinaryServerFormatterSinkProvider(d, null)
+                properties,
+                new BinaryClientFormatterSinkProvider(properties, null),
+                new BinaryServerFormatterSinkProvider(properties, null)
             );
             ChannelServices.RegisterChannel(m_channel, /*ensureSecurity*/true);
         }
