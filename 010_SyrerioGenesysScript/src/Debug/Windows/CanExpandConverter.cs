@@ -7,17 +7,17 @@ namespace Syrerio.Genesys.Script.Debug.Windows
 {
     public class CanExpandConverter : IValueConverter
     {
-        public object Convert(object obj, Type type, object parameter, CultureInfo culture)
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             // Hidden keeps the arrow's space, so rows with and without children stay aligned. A
             // non-bool value throws on the cast.
-            if ((bool)obj)
+            if ((bool)value)
                 return Visibility.Visible;
             else
                 return Visibility.Hidden;
         }
 
-        public object ConvertBack(object obj, Type type, object parameter, CultureInfo culture)
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
             // One-way binding only; converting back throws.
             throw new NotSupportedException();

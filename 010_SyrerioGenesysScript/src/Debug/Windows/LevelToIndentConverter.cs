@@ -9,14 +9,14 @@ namespace Syrerio.Genesys.Script.Debug.Windows
     {
         private const double IndentSize = 19.0;
 
-        public object Convert(object obj, Type type, object parameter, CultureInfo culture)
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             // Each nesting level shifts the row right by 19 units, so level 2 gives a left margin
             // of 38. The value must be a boxed int, or the cast throws.
-            return new Thickness((int)obj * IndentSize, 0, 0, 0);
+            return new Thickness((int)value * IndentSize, 0, 0, 0);
         }
 
-        public object ConvertBack(object obj, Type type, object parameter, CultureInfo culture)
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
             throw new NotSupportedException();
         }
