@@ -69,8 +69,7 @@ namespace Syrerio.Genesys.Script.Debug.Windows
 
         protected override List<MDbgValue> FrameValues()
         {
-            var variables = Processor.GetAutos();
-            return variables;
+            return Processor.GetAutos();
         }
     }
 }
