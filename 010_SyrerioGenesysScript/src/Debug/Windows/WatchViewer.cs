@@ -39,12 +39,12 @@ namespace Syrerio.Genesys.Script.Debug.Windows
 		/// </summary>
 		protected override void CollectViewData()
 		{
-			foreach (var w in m_watches)
+			foreach (var watch in m_watches)
 			{
 				// Old trees are cleared before evaluating again, so each watch shows only results
 				// from the current pause.
-				w.Watches.Clear();
-				EvaluateWatch(w);
+				watch.Watches.Clear();
+				EvaluateWatch(watch);
 			}
 		}
 
@@ -79,12 +79,12 @@ namespace Syrerio.Genesys.Script.Debug.Windows
 		/// </summary>
 		private void OnWatchPropertyChanged(object sender, PropertyChangedEventArgs e)
 		{
-			Watch w = sender as Watch;
-			if (w != null)
+			Watch watch = sender as Watch;
+			if (watch != null)
 			{
 				// Any property change on a watch rebuilds its tree from the current expression.
-				w.Watches.Clear();
-				EvaluateWatch(w);
+				watch.Watches.Clear();
+				EvaluateWatch(watch);
 			}
 		}
 
