@@ -83,21 +83,21 @@ namespace Veldevik.Editor.Roslyn
             BeforeRefresh(list, explorer.Nodes);
         }
         private void AfterRefresh(System.Collections.Generic.IList<string> list, TreeNodeCollection nodes, 
-            ref TreeNode selNode, ref TreeNode treeNode)
+            ref TreeNode selNode, ref TreeNode top)
         {
             foreach (TreeNode node in nodes)
             {
-                string tmp = node.FullPath;
+                string path = node.FullPath;
                 // The first node whose path matches wins, so nodes with the same text path restore
                 // to the first occurrence.
-                if (selNode == null && tmp == selectedNode)
+                if (selNode == null && path == selectedNode)
                     selNode = node;
-                if (treeNode == null && tmp == topNode)
-                    treeNode = node;
+                if (top == null && path == topNode)
+                    top = node;
                 // Only nodes that have children are expanded.
-                if (node.Nodes.Count > 0 && list.IndexOf(tmp) >= 0)
+                if (node.Nodes.Count > 0 && list.IndexOf(path) >= 0)
                     node.Expand();
-                AfterRefresh(list, node.Nodes, ref selNode, ref treeNode);
+                AfterRefresh(list, node.Nodes, ref selNode, ref top);
             }
         }
 

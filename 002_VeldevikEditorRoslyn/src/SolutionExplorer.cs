@@ -234,11 +234,11 @@ namespace Veldevik.Editor.Roslyn
 		{
 			if (!System.IO.Path.IsPathRooted(reference))
 			{
-				System.Reflection.AssemblyName aN =
+				System.Reflection.AssemblyName assemblyName =
 					new System.Reflection.AssemblyName(System.IO.Path.GetFileName(reference));
 
-				if (aN.Version != null)
-					return aN.Name;
+				if (assemblyName.Version != null)
+					return assemblyName.Name;
 			}
 
 			if (reference.EndsWith(".dll"))
@@ -256,20 +256,20 @@ namespace Veldevik.Editor.Roslyn
 
 			if (project.IsFolder)
 			{
-				string fName = project.ProjectName;
+				string folderName = project.ProjectName;
 
 				// add folder node:
-				WinForms.TreeNode fNode = BuildNode(
-					nodes, string.Empty, fName, ProjectImage);
+				WinForms.TreeNode folderNode = BuildNode(
+					nodes, string.Empty, folderName, ProjectImage);
 
 				if (isDefault)
-					fNode.NodeFont = new System.Drawing.Font(
+					folderNode.NodeFont = new System.Drawing.Font(
 						explorer.Font.Name, explorer.Font.Size, System.Drawing.FontStyle.Bold);
 
-				fNode.Tag = project;
+				folderNode.Tag = project;
 
 				foreach (Project node in project.SolutionSettings.Nodes)
-					BuildProjectNode(fNode.Nodes, node, false);
+					BuildProjectNode(folderNode.Nodes, node, false);
 			}
 			else
 			{
@@ -325,9 +325,9 @@ namespace Veldevik.Editor.Roslyn
 					string directory = GetFilePath(file);
 
 					// Calculate relative directory:
-					Uri uri1 = new Uri(baseDir);
-					Uri uri2 = new Uri(directory);
-					directory = Uri.UnescapeDataString(uri1.MakeRelativeUri(uri2).ToString());
+					Uri baseUri = new Uri(baseDir);
+					Uri directoryUri = new Uri(directory);
+					directory = Uri.UnescapeDataString(baseUri.MakeRelativeUri(directoryUri).ToString());
 					// Paths outside the project directory are flattened to the project root
 					// instead of producing "../" folder nodes.
 					if (directory.Contains("../"))
@@ -350,9 +350,9 @@ namespace Veldevik.Editor.Roslyn
 					string directory = GetFilePath(file);
 
 					// Calculate relative directory:
-					Uri uri1 = new Uri(baseDir);
-					Uri uri2 = new Uri(directory);
-					directory = Uri.UnescapeDataString(uri1.MakeRelativeUri(uri2).ToString());
+					Uri baseUri = new Uri(baseDir);
+					Uri directoryUri = new Uri(directory);
+					directory = Uri.UnescapeDataString(baseUri.MakeRelativeUri(directoryUri).ToString());
 					if (directory.Contains("../"))
 					{
 						// .cs, .vb files that are not in project dir or it's sub-dirs.
@@ -373,9 +373,9 @@ namespace Veldevik.Editor.Roslyn
 					string directory = GetFilePath(resource);
 
 					// Calculate relative directory:
-					Uri uri1 = new Uri(baseDir);
-					Uri uri2 = new Uri(directory);
-					directory = Uri.UnescapeDataString(uri1.MakeRelativeUri(uri2).ToString());
+					Uri baseUri = new Uri(baseDir);
+					Uri directoryUri = new Uri(directory);
+					directory = Uri.UnescapeDataString(baseUri.MakeRelativeUri(directoryUri).ToString());
 					if (directory.Contains("../"))
 					{
 						// .cs, etc,. files that are not in project dir or it's sub-dirs.
@@ -390,9 +390,9 @@ namespace Veldevik.Editor.Roslyn
 		// C#: Roslyn based.
 		void BuildSyntaxTree(WinForms.TreeView treeView)
 		{
-			IList<string> exp = new List<string>();
+			IList<string> expandedNodes = new List<string>();
 			treeView.BeginUpdate();
-			BeforeRefresh(exp);
+			BeforeRefresh(expandedNodes);
 
 			try
 			{
@@ -417,7 +417,7 @@ namespace Veldevik.Editor.Roslyn
 			}
 			finally
 			{
-				AfterRefresh(exp);
+				AfterRefresh(expandedNodes);
 
 				// Sorting happens after the state is restored. Matching is path-based, so the new
 				// order does not affect it.
@@ -514,17 +514,17 @@ namespace Veldevik.Editor.Roslyn
 			const bool processed = false;
 			if (nodeName.Equals("Resources.resx"))
 			{
-				var ct = FindNode(nodes, string.Format("Resources.Designer.{0}", langExt));
-				if (ct != null)
+				var designerNode = FindNode(nodes, string.Format("Resources.Designer.{0}", langExt));
+				if (designerNode != null)
 				{
-					ct.Remove();
+					designerNode.Remove();
 					node = nodes.Add(nodeName);
 					node.Name = nodeName;
 					node.ImageIndex = ResourcesImage;
 					node.SelectedImageIndex = ResourcesImage;
-					node.Nodes.Add(ct);
-					ct.ImageIndex = FormResourceImage;
-					ct.SelectedImageIndex = FormResourceImage;
+					node.Nodes.Add(designerNode);
+					designerNode.ImageIndex = FormResourceImage;
+					designerNode.SelectedImageIndex = FormResourceImage;
 
 					return true;
 				}
@@ -542,11 +542,11 @@ namespace Veldevik.Editor.Roslyn
 				!node.Name.Contains("Designer"))
 			{
 				string nodeName = System.IO.Path.GetFileNameWithoutExtension(node.Name);
-				var ct = FindNode(nodes, string.Format("{0}.Designer.{1}", nodeName, langExt));
-				if (ct != null)
+				var designerNode = FindNode(nodes, string.Format("{0}.Designer.{1}", nodeName, langExt));
+				if (designerNode != null)
 				{
-					ct.Remove();
-					node.Nodes.Add(ct);
+					designerNode.Remove();
+					node.Nodes.Add(designerNode);
 				}
 			}
 		}
@@ -559,11 +559,11 @@ namespace Veldevik.Editor.Roslyn
 		{
 			if (xamlNode.Name.EndsWith(".xaml"))
 			{
-				var ct = FindNode(nodes, string.Format("{0}.{1}", xamlNode.Name, langExt));
-				if (ct != null)
+				var codeBehindNode = FindNode(nodes, string.Format("{0}.{1}", xamlNode.Name, langExt));
+				if (codeBehindNode != null)
 				{
-					ct.Remove();
-					xamlNode.Nodes.Add(ct);
+					codeBehindNode.Remove();
+					xamlNode.Nodes.Add(codeBehindNode);
 				}
 			}
 		}
@@ -572,8 +572,8 @@ namespace Veldevik.Editor.Roslyn
 		{
 			if (nodeName.EndsWith(langExt) && nodeName.Contains(".xaml"))
 			{
-				var ct = System.IO.Path.GetFileNameWithoutExtension(nodeName);
-				var prn = FindNode(nodes, ct);
+				var xamlName = System.IO.Path.GetFileNameWithoutExtension(nodeName);
+				var prn = FindNode(nodes, xamlName);
 				if (prn != null)
 				{
 					prn.ImageIndex = WpfFormClassImage;
