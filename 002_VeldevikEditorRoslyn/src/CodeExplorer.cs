@@ -153,7 +153,7 @@ namespace Veldevik.Editor.Roslyn
                 node.Text = txt;
                 // Images above index 2 are treated as scoped and offset by ImageDelta, for example
                 // 5 becomes 15.
-                img = img + ScopeImageIndex(snode, img > 2);
+                img = img + ScopeImageIndex(snode, img > NameSpaceImage);
                 node.ImageIndex = img;
                 node.SelectedImageIndex = img;
                 node.Tag = snode;
