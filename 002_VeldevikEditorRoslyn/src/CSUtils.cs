@@ -384,21 +384,21 @@ namespace Veldevik.Editor.Roslyn
         /// <returns></returns>
         private static string GetParamText(SyntaxNode node)
         {
-            string paramList = string.Empty;
-            SyntaxNode snode = null;
+            string paramText = string.Empty;
+            SyntaxNode paramList = null;
             // Parameters are in parameter list
             foreach (SyntaxNode cnode in node.ChildNodes())
             {
                 if (cnode.Kind() == SyntaxKind.ParameterList)
                 {
-                    snode = cnode;
+                    paramList = cnode;
                     break; // Parameters found
                 }
             }
 
-            if (snode != null)
+            if (paramList != null)
             {
-                foreach (SyntaxNode child in snode.ChildNodes())
+                foreach (SyntaxNode child in paramList.ChildNodes())
                 {
                     if (child.Kind() == SyntaxKind.Parameter)
                     {
@@ -408,12 +408,12 @@ namespace Veldevik.Editor.Roslyn
                         paramTypeName = parameterNode.Type.ToString();
                         string paramInfo = JoinWithSpace(new string[] {
                                         attString, paramTypeName, GetNodeName(child) });
-                        paramList = paramList != string.Empty ? paramList + ", " + paramInfo : paramInfo;
+                        paramText = paramText != string.Empty ? paramText + ", " + paramInfo : paramInfo;
                     }
                 }
             }
             // Always wrapped in parentheses, so a parameterless method shows "Name()".
-            return "(" + paramList + ")";
+            return "(" + paramText + ")";
         }
 
         private static bool IsParamNode(SyntaxKind nodeType)
