@@ -404,8 +404,7 @@ namespace Veldevik.Editor.Roslyn
                     {
                         var parameterNode = (ParameterSyntax)child;
                         string attString = string.Empty;
-                        string paramTypeName = string.Empty;
-                        paramTypeName = parameterNode.Type.ToString();
+                        string paramTypeName = parameterNode.Type.ToString();
                         string paramInfo = JoinWithSpace(new string[] {
                                         attString, paramTypeName, GetNodeName(child) });
                         paramText = paramText != string.Empty ? paramText + ", " + paramInfo : paramInfo;
