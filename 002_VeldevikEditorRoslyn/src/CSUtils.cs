@@ -174,17 +174,17 @@ namespace Veldevik.Editor.Roslyn
 
         public static void ProcessMethodParams(SyntaxNode node, IList<string> paramTypes, IList<string> paramNames)
         {
-            var celem = node;
+            var currParent = node;
             // Searches upward for the enclosing method, constructor or destructor and collects
             // only its parameters, in declaration order.
-            while (celem != null)
+            while (currParent != null)
             {
-                SyntaxKind kind = celem.Kind();
+                SyntaxKind kind = currParent.Kind();
                 if (kind == SyntaxKind.ConstructorDeclaration ||
                     kind == SyntaxKind.DestructorDeclaration ||
                     kind == SyntaxKind.MethodDeclaration)
                 {
-                    var childNodes = celem.ChildNodes();
+                    var childNodes = currParent.ChildNodes();
                     foreach (var cnode in childNodes)
                     {
                         if (cnode.Kind() == SyntaxKind.ParameterList)
@@ -209,26 +209,26 @@ namespace Veldevik.Editor.Roslyn
                     break; // Method node
                 }
 
-                celem = celem.Parent;
+                currParent = currParent.Parent;
             }
         }
 
         public static string GetMethodName(SyntaxNode node)
         {
-            var celem = node;
-            while (celem != null)
+            var currParent = node;
+            while (currParent != null)
             {
-                SyntaxKind kind = celem.Kind();
+                SyntaxKind kind = currParent.Kind();
                 if (kind == SyntaxKind.ConstructorDeclaration ||
                     kind == SyntaxKind.DestructorDeclaration ||
                     kind == SyntaxKind.MethodDeclaration)
                 {
                     // The result is "Class.Method", using only the innermost class or struct name;
                     // an empty class name gives ".Method".
-                    var className = ClassNodeName(celem);
-                    return string.Format("{0}.{1}", className, GetNodeName(celem));
+                    var className = ClassNodeName(currParent);
+                    return string.Format("{0}.{1}", className, GetNodeName(currParent));
                 }
-                celem = celem.Parent;
+                currParent = currParent.Parent;
             }
             return string.Empty;
         }
