@@ -263,10 +263,8 @@ namespace Veldevik.Editor.Roslyn
                     }
                     break;
                 case VB.SyntaxKind.EnumBlock:
-                    var defEnum = (EnumBlockSyntax)snode;
                     break;
                 case VB.SyntaxKind.EventBlock:
-                    var defEvent = (EventBlockSyntax)snode;
                     break;
                 case VB.SyntaxKind.FieldDeclaration:
                     var defField = (FieldDeclarationSyntax)snode;
@@ -306,7 +304,6 @@ namespace Veldevik.Editor.Roslyn
                     }
                     break;
                 case VB.SyntaxKind.NamespaceBlock:
-                    var ns = (NamespaceBlockSyntax)snode;
                     break;
                 case VB.SyntaxKind.PropertyBlock:
                     var prop = (PropertyBlockSyntax)snode;
@@ -323,7 +320,6 @@ namespace Veldevik.Editor.Roslyn
                     }
                     break;
                 case VB.SyntaxKind.UsingBlock:
-                    var usingBlock = (UsingBlockSyntax)snode;
                     break;
             }
             // Enum, event, namespace and Using blocks, and any other kind, fall through to an
