@@ -482,8 +482,7 @@ namespace Veldevik.Editor.Roslyn
             // A zero-length span at the offset makes FindNode return the innermost node containing
             // that point.
             var span = new Microsoft.CodeAnalysis.Text.TextSpan(pos, 0);
-            var result = node.FindNode(span);
-            return result;
+            return node.FindNode(span);
         }
 
         private static Microsoft.CodeAnalysis.Text.SourceText GetDocumentText(Document document)
