@@ -442,7 +442,7 @@ namespace Syrerio.Genesys.Connector.Excel.TableDefinition
                 // Every column value in the row text must be followed by this terminal. For
                 // example, "a'__'b'__'" yields "a" and "b", and the loop ends when nothing is left
                 // after the last terminal.
-                string terminal = "'__'";
+                string terminal = TableDefConstants.ROW_DATA_DELIMITER;
                 bool isStartLoop = false;
                 int nextStepSIndex = 0;
                 int nextStepLength = rowData.Length;
