@@ -372,7 +372,7 @@ namespace Syrerio.Genesys.Connector.Excel.TableDefinition
 
                 // The cell list is the column element's first child, since ChildNodes is also
                 // 1-based.
-                var cellList = (CustomXMLNode)gsxColumn.ChildNodes[1];
+                var cellList = gsxColumn.ChildNodes[1];
                 foreach (CustomXMLNode gsxCell in cellList.ChildNodes)
                 {
                     int columnNumber = Convert.ToInt32(gsxCell.Attributes[1].Text);
