@@ -6,9 +6,9 @@ namespace Syrerio.Genesys.Connector.Excel.TableDefinition
 	/// </summary>
 	internal class TableDefinitionTargetInserter
     {
-		public TableDefinitionTargetInserter(TableDefinitionExcelCell tableDefinitionExcel, TableDefinitionExcelColumn columnDef)
+		public TableDefinitionTargetInserter(TableDefinitionExcelCell excelCell, TableDefinitionExcelColumn columnDef)
 		{
-			this.ExcelCell = tableDefinitionExcel;
+			this.ExcelCell = excelCell;
 			this.ColumnDef = columnDef;
 		}
 

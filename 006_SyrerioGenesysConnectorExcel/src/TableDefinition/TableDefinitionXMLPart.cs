@@ -98,32 +98,32 @@ namespace Syrerio.Genesys.Connector.Excel.TableDefinition
             // Reads the full text of the part, including its root element.
             using (TextReader reader = new StringReader(XMLPart.XML))
             {
-                TableDefinitionXMLPart tableDefinitionData = null;
+                TableDefinitionXMLPart storedDefinition = null;
                 try
                 {
                     XmlSerializer serializer = new XmlSerializer(typeof(TableDefinitionXMLPart));
                     // Only a part the serializer cannot read (a root element or layout it rejects)
                     // sends parsing to the legacy path below; a later error is thrown as it is.
-                    tableDefinitionData = serializer.Deserialize(reader) as TableDefinitionXMLPart;
+                    storedDefinition = serializer.Deserialize(reader) as TableDefinitionXMLPart;
 
-                    this.Repository = tableDefinitionData.Repository;
-                    this.TableDefinitionExcelProject = tableDefinitionData.TableDefinitionExcelProject;
+                    this.Repository = storedDefinition.Repository;
+                    this.TableDefinitionExcelProject = storedDefinition.TableDefinitionExcelProject;
                     this.TableDefinitionExcelProject.Project = project;
-                    this.FilterId = tableDefinitionData.FilterId;
-                    this.SortBlockId = tableDefinitionData.SortBlockId;
-                    this.DefaultClass = tableDefinitionData.DefaultClass;
-                    this.QueryBy = tableDefinitionData.QueryBy;
-                    this.ToSheet = tableDefinitionData.ToSheet;
-                    this.IsAutoFormat = tableDefinitionData.IsAutoFormat;
-                    this.AllowTransformEntities = tableDefinitionData.AllowTransformEntities;
-                    this.SelectedFoldersList = tableDefinitionData.SelectedFoldersList;
-                    this.SelectedPackagesList = tableDefinitionData.SelectedPackagesList;
-                    this.TableDefinitionExcelColumnList = tableDefinitionData.TableDefinitionExcelColumnList;
-                    this.TableDefinitionExcelRowList = tableDefinitionData.TableDefinitionExcelRowList;
+                    this.FilterId = storedDefinition.FilterId;
+                    this.SortBlockId = storedDefinition.SortBlockId;
+                    this.DefaultClass = storedDefinition.DefaultClass;
+                    this.QueryBy = storedDefinition.QueryBy;
+                    this.ToSheet = storedDefinition.ToSheet;
+                    this.IsAutoFormat = storedDefinition.IsAutoFormat;
+                    this.AllowTransformEntities = storedDefinition.AllowTransformEntities;
+                    this.SelectedFoldersList = storedDefinition.SelectedFoldersList;
+                    this.SelectedPackagesList = storedDefinition.SelectedPackagesList;
+                    this.TableDefinitionExcelColumnList = storedDefinition.TableDefinitionExcelColumnList;
+                    this.TableDefinitionExcelRowList = storedDefinition.TableDefinitionExcelRowList;
 
-                    this.SetTableDefinitionData(tableDefinitionData);
+                    this.SetTableDefinitionData(storedDefinition);
                 }
-                catch when (tableDefinitionData == null)
+                catch when (storedDefinition == null)
                 {
                     // fall back to legacy deserializer
 
@@ -146,9 +146,9 @@ namespace Syrerio.Genesys.Connector.Excel.TableDefinition
 
                     this.DefaultClass = new Guid(XMLPart.SelectSingleNode("GENESYSTableDefinition/DefaultClass").Attributes[1].Text);
 
-                    var tableDefVal = XMLPart.SelectSingleNode("GENESYSTableDefinition/QueryBy").Attributes[1].Text;
+                    var queryByVal = XMLPart.SelectSingleNode("GENESYSTableDefinition/QueryBy").Attributes[1].Text;
 
-                    this.QueryBy = (TableDefinitionQueryBy)Enum.Parse(typeof(TableDefinitionQueryBy), tableDefVal, true);
+                    this.QueryBy = (TableDefinitionQueryBy)Enum.Parse(typeof(TableDefinitionQueryBy), queryByVal, true);
 
                     var toSheetVal = XMLPart.SelectSingleNode("GENESYSTableDefinition/ToSheet").Attributes[1].Text;
 
@@ -375,13 +375,13 @@ namespace Syrerio.Genesys.Connector.Excel.TableDefinition
                 var cellList = gsxColumn.ChildNodes[1];
                 foreach (CustomXMLNode gsxCell in cellList.ChildNodes)
                 {
-                    int columnNumber = Convert.ToInt32(gsxCell.Attributes[1].Text);
+                    int rowIdentifier = Convert.ToInt32(gsxCell.Attributes[1].Text);
 
                     // The constructor takes (columnNumber, rowNumber). The column's Position + 1
                     // becomes the cell's column, and the cell's own number + 1 becomes its row.
                     // For example, Position 1 and attribute value 3 give ColumnNumber 2 and
                     // RowNumber 4.
-                    TableDefinitionExcelCell legacyCell = new TableDefinitionExcelCell(column.Position + 1, columnNumber + 1);
+                    TableDefinitionExcelCell legacyCell = new TableDefinitionExcelCell(column.Position + 1, rowIdentifier + 1);
 
                     if (!string.IsNullOrEmpty(gsxCell.Attributes[2].Text))
                     {
