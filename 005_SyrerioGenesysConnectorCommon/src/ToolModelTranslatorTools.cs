@@ -78,7 +78,7 @@ namespace Syrerio.Genesys.Connector.Common
                     StringBuilder stringBuilder = new StringBuilder();
                     // Newest entries come first, one per line, so the exported text reads in
                     // reverse chronological order.
-                    foreach (IAuditLog auditLog in ((IEnumerable<IAuditLog>) entity.AuditLog).OrderByDescending<IAuditLog, DateTime>((Func<IAuditLog, DateTime>) (log => log.Created)))
+                    foreach (IAuditLog auditLog in ((IEnumerable<IAuditLog>) entity.AuditLog).OrderByDescending(log => log.Created))
                         stringBuilder.AppendLine(auditLog.LogEntryFull);
                     tuple = new Tuple<object, DataType>(stringBuilder.ToString(), DataType.String);
                     break;
