@@ -446,7 +446,7 @@ namespace Syrerio.Genesys.Connector.PowerPoint
 
             foreach (LocalizedEnum<EntityDiagramType> selected in selectedDiagramsList)
             {
-                var diagramType = ((LocalizedEnum<EntityDiagramType>)selected).Value;
+                var diagramType = selected.Value;
                 // Only the first element of the returned tuple decides support.
                 if (!OpenEntityDiagramAction.IsSupportedBySchema(Project, diagramType).Item1)
                 {
