@@ -129,9 +129,7 @@ namespace Syrerio.Genesys.Connector.PowerPoint
                     {
                         diagramTypes.Add(diagramType);
                     }
-                    List<LocalizedEnum<EntityDiagramType>> list = SyrerioEnumValueConverter.GetLocalizedEnumListForSpecifiedType(diagramTypes, true);
-
-                    this.listDiagram.DataSource = list;
+                    this.listDiagram.DataSource = SyrerioEnumValueConverter.GetLocalizedEnumListForSpecifiedType(diagramTypes, true);
                     this.listDiagram.ValueMember = "Value";
                     this.listDiagram.DisplayMember = "DisplayValue";
                 }
