@@ -129,9 +129,7 @@ namespace Syrerio.Genesys.Connector.PowerPoint
                     {
                         diagramTypes.Add(diagramType);
                     }
-                    List<LocalizedEnum<EntityDiagramType>> list = SyrerioEnumValueConverter.GetLocalizedEnumListForSpecifiedType(diagramTypes, true);
-
-                    this.listDiagram.DataSource = list;
+                    this.listDiagram.DataSource = SyrerioEnumValueConverter.GetLocalizedEnumListForSpecifiedType(diagramTypes, true);
                     this.listDiagram.ValueMember = "Value";
                     this.listDiagram.DisplayMember = "DisplayValue";
                 }
@@ -446,7 +444,7 @@ namespace Syrerio.Genesys.Connector.PowerPoint
 
             foreach (LocalizedEnum<EntityDiagramType> selected in selectedDiagramsList)
             {
-                var diagramType = ((LocalizedEnum<EntityDiagramType>)selected).Value;
+                var diagramType = selected.Value;
                 // Only the first element of the returned tuple decides support.
                 if (!OpenEntityDiagramAction.IsSupportedBySchema(Project, diagramType).Item1)
                 {
