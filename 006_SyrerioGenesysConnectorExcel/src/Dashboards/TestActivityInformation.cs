@@ -211,9 +211,9 @@ namespace Syrerio.Genesys.Connector.Excel.Dashboards
 
                 // An activity counts as accomplished once it has at least one verification event,
                 // so the two rows always add up to TotalCount.
-                int tempInt = TotalCount - Accomplishes;
-                m_extendedWorksheet.Cells[19, 2] = String.Format("Not Accomplished ({0} / {1})", tempInt, Helpers.GetPercOfTotalStr(tempInt, TotalCount));
-                m_extendedWorksheet.Cells[19, 3] = tempInt;
+                int notAccomplishedCount = TotalCount - Accomplishes;
+                m_extendedWorksheet.Cells[19, 2] = String.Format("Not Accomplished ({0} / {1})", notAccomplishedCount, Helpers.GetPercOfTotalStr(notAccomplishedCount, TotalCount));
+                m_extendedWorksheet.Cells[19, 3] = notAccomplishedCount;
 
                 //Get the range of data that is used to build the chart
                 range = Helpers.GetRange(m_extendedWorksheet, 18, 2, 19, 3);
