@@ -410,18 +410,18 @@ namespace Syrerio.Genesys.Connector.Excel.Dashboards
 				int row = 76;
 				if (this.InProgress.Count > 0)
 				{
-					IEntity requirementsVerificationMethodsEntity;
+					IEntity verificationEventEntity;
 					string element_number, verificationEvent;
 					foreach (EntityStartDate verificationEventStartDate in this.InProgress.OrderBy(ve => ve.StartDate))
 					{
 						row++;
-						requirementsVerificationMethodsEntity = verificationEventStartDate.Entity;
+						verificationEventEntity = verificationEventStartDate.Entity;
 
-						element_number = requirementsVerificationMethodsEntity.GetAttributeValueString(EntityAttributeDefinitionConstants.Element_number);
+						element_number = verificationEventEntity.GetAttributeValueString(EntityAttributeDefinitionConstants.Element_number);
 						// With an element number the text reads "3.1 - Name", otherwise just the
 						// display name.
 						verificationEvent = (string.IsNullOrEmpty(element_number)
-							? requirementsVerificationMethodsEntity.DisplayName : element_number + " - " + requirementsVerificationMethodsEntity.DisplayName);
+							? verificationEventEntity.DisplayName : element_number + " - " + verificationEventEntity.DisplayName);
 						extendedWorksheet.Cells[row, 2] = verificationEvent;
 						extendedWorksheet.Cells[row, 5] = verificationEventStartDate.StartDate.ToShortDateString();
 					}
