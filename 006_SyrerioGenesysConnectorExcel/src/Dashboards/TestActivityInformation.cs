@@ -196,7 +196,7 @@ namespace Syrerio.Genesys.Connector.Excel.Dashboards
         /// Writes the accomplished and not accomplished counts into rows 18 and 19 and builds a
         /// stacked bar chart over them; call only after construction so the counts are filled in.
         /// </summary>
-        internal void WriteSectionAccomplishes(Worksheet m_extendedWorksheet)
+        internal void WriteSectionAccomplishes(Worksheet extendedWorksheet)
         {
             Microsoft.Office.Interop.Excel.Range range = null;
             Microsoft.Office.Interop.Excel.Range chartrange = null;
@@ -206,24 +206,24 @@ namespace Syrerio.Genesys.Connector.Excel.Dashboards
             try
             {
                 //Write out the data to cells                
-                m_extendedWorksheet.Cells[18, 2] = String.Format("Accomplished ({0} / {1})", Accomplishes, Helpers.GetPercOfTotalStr(Accomplishes, TotalCount));
-                m_extendedWorksheet.Cells[18, 3] = Accomplishes;
+                extendedWorksheet.Cells[18, 2] = String.Format("Accomplished ({0} / {1})", Accomplishes, Helpers.GetPercOfTotalStr(Accomplishes, TotalCount));
+                extendedWorksheet.Cells[18, 3] = Accomplishes;
 
                 // An activity counts as accomplished once it has at least one verification event,
                 // so the two rows always add up to TotalCount.
                 int notAccomplishedCount = TotalCount - Accomplishes;
-                m_extendedWorksheet.Cells[19, 2] = String.Format("Not Accomplished ({0} / {1})", notAccomplishedCount, Helpers.GetPercOfTotalStr(notAccomplishedCount, TotalCount));
-                m_extendedWorksheet.Cells[19, 3] = notAccomplishedCount;
+                extendedWorksheet.Cells[19, 2] = String.Format("Not Accomplished ({0} / {1})", notAccomplishedCount, Helpers.GetPercOfTotalStr(notAccomplishedCount, TotalCount));
+                extendedWorksheet.Cells[19, 3] = notAccomplishedCount;
 
                 //Get the range of data that is used to build the chart
-                range = Helpers.GetRange(m_extendedWorksheet, 18, 2, 19, 3);
+                range = Helpers.GetRange(extendedWorksheet, 18, 2, 19, 3);
                 //Get the range of the cells where the chart will exist.
-                chartrange = Helpers.GetRange(m_extendedWorksheet, 18, 2, 30, 7);
+                chartrange = Helpers.GetRange(extendedWorksheet, 18, 2, 30, 7);
                 //Give the chart a name
                 string chartName = DashboardTestAndEvalStatus.DASHBOARD_ABBREV + "Accomplished";
 
                 //Create the chart on the extended worksheet
-                Microsoft.Office.Tools.Excel.Chart chart = m_extendedWorksheet.Controls.AddChart(chartrange, chartName);
+                Microsoft.Office.Tools.Excel.Chart chart = extendedWorksheet.Controls.AddChart(chartrange, chartName);
                 chart.ChartType = Microsoft.Office.Interop.Excel.XlChartType.xl3DBarStacked;
                 //Set the chart's source data with the range, and what is the data in the range (Rows or columns).
                 chart.SetSourceData(range);

@@ -408,8 +408,8 @@ namespace Syrerio.Genesys.Connector.Excel.Dashboards
         /// <summary>
         /// Write Chart Three - Verification Requirements Fulfilled By
         /// </summary>
-        /// <param name="m_extendedWorksheet"></param>
-        internal void WriteSectionFulfilledBy(Microsoft.Office.Tools.Excel.Worksheet m_extendedWorksheet)
+        /// <param name="extendedWorksheet"></param>
+        internal void WriteSectionFulfilledBy(Microsoft.Office.Tools.Excel.Worksheet extendedWorksheet)
         {
             Excel.Range chartRange = null;
             Excel.Range chartLocation = null;
@@ -420,21 +420,21 @@ namespace Syrerio.Genesys.Connector.Excel.Dashboards
             {
                 // The fulfilled section sits below the method chart, in rows 18 to 19, columns 2
                 // and 3.
-                m_extendedWorksheet.Cells[18, 2] = $"Fulfilled ({this.FullfilledByVerificationEvent} / {this.FullfilledByVerificationEvent.GetPercOfTotalStr(this.TotalCount)})";
-                m_extendedWorksheet.Cells[18, 3] = this.FullfilledByVerificationEvent;
+                extendedWorksheet.Cells[18, 2] = $"Fulfilled ({this.FullfilledByVerificationEvent} / {this.FullfilledByVerificationEvent.GetPercOfTotalStr(this.TotalCount)})";
+                extendedWorksheet.Cells[18, 3] = this.FullfilledByVerificationEvent;
                 // Not fulfilled is derived rather than counted. With 12 requirements and 9
                 // fulfilled, this row shows 3. It relies on each requirement adding at most one to
                 // the fulfilled count.
                 var notFulfilled = this.TotalCount - this.FullfilledByVerificationEvent;
-                m_extendedWorksheet.Cells[19, 2] = $"Not Fulfilled ({notFulfilled.ToString()} / {notFulfilled.GetPercOfTotalStr(this.TotalCount)})";
-                m_extendedWorksheet.Cells[19, 3] = notFulfilled.ToString();
+                extendedWorksheet.Cells[19, 2] = $"Not Fulfilled ({notFulfilled.ToString()} / {notFulfilled.GetPercOfTotalStr(this.TotalCount)})";
+                extendedWorksheet.Cells[19, 3] = notFulfilled.ToString();
 
-                chartRange = m_extendedWorksheet.GetRange(18, 2, 19, 3);
+                chartRange = extendedWorksheet.GetRange(18, 2, 19, 3);
                 // The fulfilled chart covers rows 18 to 30, columns 2 to 7.
-                chartLocation = m_extendedWorksheet.GetRange(18, 2, 30, 7);
+                chartLocation = extendedWorksheet.GetRange(18, 2, 30, 7);
                 
                 string chartName = DashboardTestAndEvalStatus.DASHBOARD_ABBREV + "FulfilledBy";
-                Microsoft.Office.Tools.Excel.Chart chart3 = m_extendedWorksheet.Controls.AddChart(chartLocation, chartName);
+                Microsoft.Office.Tools.Excel.Chart chart3 = extendedWorksheet.Controls.AddChart(chartLocation, chartName);
                 chart3.ChartType = Excel.XlChartType.xl3DBarStacked;
                 
                 chart3.SetSourceData(chartRange);
