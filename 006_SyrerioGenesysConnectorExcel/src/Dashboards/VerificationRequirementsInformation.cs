@@ -227,7 +227,7 @@ namespace Syrerio.Genesys.Connector.Excel.Dashboards
         /// <param name="extendedWorksheet"></param>
         internal void WriteSectionVerificationRequirementsByMethod(Microsoft.Office.Tools.Excel.Worksheet extendedWorksheet)
         {
-            Excel.Range chartRange = null;
+            Excel.Range dataRange = null;
             Excel.Range chartLocation = null;
             Excel.Legend chartLegend1 = null;
             Excel.Axis axis1 = null;
@@ -256,7 +256,7 @@ namespace Syrerio.Genesys.Connector.Excel.Dashboards
 
                 // The range grows to row 9 only when there is an Other row to chart. Otherwise any
                 // leftover text in row 9 would be pulled into the chart.
-                chartRange = (this.MethodOtherCount == 0) ? extendedWorksheet.GetRange(4, 2, 8, 3) : extendedWorksheet.GetRange(4, 2, 9, 3);
+                dataRange = (this.MethodOtherCount == 0) ? extendedWorksheet.GetRange(4, 2, 8, 3) : extendedWorksheet.GetRange(4, 2, 9, 3);
                 // The chart is placed over rows 4 to 16, columns 2 to 7, so it sits on top of the
                 // tally cells it reads.
                 chartLocation = extendedWorksheet.GetRange(4, 2, 16, 7);
@@ -267,7 +267,7 @@ namespace Syrerio.Genesys.Connector.Excel.Dashboards
                 Microsoft.Office.Tools.Excel.Chart chart1 = extendedWorksheet.Controls.AddChart(chartLocation, chartName);
                 chart1.ChartType = Excel.XlChartType.xl3DColumnClustered;
                 
-                chart1.SetSourceData(chartRange);
+                chart1.SetSourceData(dataRange);
                 chartLegend1 = chart1.Legend;
                 // With a single series the legend adds nothing, because the category labels
                 // already carry each count and share.
@@ -295,9 +295,9 @@ namespace Syrerio.Genesys.Connector.Excel.Dashboards
                 {
                     Helpers.ReleaseComObject(chartLegend1);
                 }
-                if (chartRange != null)
+                if (dataRange != null)
                 {
-                    Helpers.ReleaseComObject(chartRange);
+                    Helpers.ReleaseComObject(dataRange);
                 }
                 if (chartLocation != null)
                 {
@@ -312,7 +312,7 @@ namespace Syrerio.Genesys.Connector.Excel.Dashboards
         /// <param name="extendedWorksheet"></param>
         internal void WriteSectionVerificationRequirementsByStatus(Microsoft.Office.Tools.Excel.Worksheet extendedWorksheet)
         {
-            Excel.Range chartRange = null;
+            Excel.Range dataRange = null;
             Excel.Range chartLocation = null;
             Excel.Legend chartLegend1 = null;
             Excel.ChartFormat chartFormat1 = null;
@@ -348,7 +348,7 @@ namespace Syrerio.Genesys.Connector.Excel.Dashboards
 
                 // Same rule as the method chart: row 10 is included only when Other was written,
                 // so the status chart has six or seven bars.
-                chartRange = (this.StatusOtherCount == 0) ? extendedWorksheet.GetRange(4, 9, 9, 10) : extendedWorksheet.GetRange(4, 9, 10, 10);
+                dataRange = (this.StatusOtherCount == 0) ? extendedWorksheet.GetRange(4, 9, 9, 10) : extendedWorksheet.GetRange(4, 9, 10, 10);
                 // The status chart covers rows 4 to 16, columns 9 to 14.
                 chartLocation = extendedWorksheet.GetRange(4, 9, 16, 14);
 
@@ -356,7 +356,7 @@ namespace Syrerio.Genesys.Connector.Excel.Dashboards
                 Microsoft.Office.Tools.Excel.Chart chart2 = extendedWorksheet.Controls.AddChart(chartLocation, chartName);
                 chart2.ChartType = Excel.XlChartType.xl3DBarStacked;
 
-                chart2.SetSourceData(chartRange);
+                chart2.SetSourceData(dataRange);
                 chartLegend1 = chart2.Legend;
                 chartLegend1.Delete();
 
@@ -394,9 +394,9 @@ namespace Syrerio.Genesys.Connector.Excel.Dashboards
                 {
                     Helpers.ReleaseComObject(font21);
                 }
-                if (chartRange != null)
+                if (dataRange != null)
                 {
-                    Helpers.ReleaseComObject(chartRange);
+                    Helpers.ReleaseComObject(dataRange);
                 }
                 if (chartLocation != null)
                 {
@@ -411,7 +411,7 @@ namespace Syrerio.Genesys.Connector.Excel.Dashboards
         /// <param name="extendedWorksheet"></param>
         internal void WriteSectionFulfilledBy(Microsoft.Office.Tools.Excel.Worksheet extendedWorksheet)
         {
-            Excel.Range chartRange = null;
+            Excel.Range dataRange = null;
             Excel.Range chartLocation = null;
             Excel.Legend chartLegend1 = null;
             Excel.Axis axis1 = null;
@@ -429,7 +429,7 @@ namespace Syrerio.Genesys.Connector.Excel.Dashboards
                 extendedWorksheet.Cells[19, 2] = $"Not Fulfilled ({notFulfilled.ToString()} / {notFulfilled.GetPercOfTotalStr(this.TotalCount)})";
                 extendedWorksheet.Cells[19, 3] = notFulfilled.ToString();
 
-                chartRange = extendedWorksheet.GetRange(18, 2, 19, 3);
+                dataRange = extendedWorksheet.GetRange(18, 2, 19, 3);
                 // The fulfilled chart covers rows 18 to 30, columns 2 to 7.
                 chartLocation = extendedWorksheet.GetRange(18, 2, 30, 7);
                 
@@ -437,7 +437,7 @@ namespace Syrerio.Genesys.Connector.Excel.Dashboards
                 Microsoft.Office.Tools.Excel.Chart chart3 = extendedWorksheet.Controls.AddChart(chartLocation, chartName);
                 chart3.ChartType = Excel.XlChartType.xl3DBarStacked;
                 
-                chart3.SetSourceData(chartRange);
+                chart3.SetSourceData(dataRange);
                 chartLegend1 = chart3.Legend;
                 chartLegend1.Delete();
 
@@ -459,9 +459,9 @@ namespace Syrerio.Genesys.Connector.Excel.Dashboards
                 {
                     Helpers.ReleaseComObject(chartLegend1);
                 }
-                if (chartRange != null)
+                if (dataRange != null)
                 {
-                    Helpers.ReleaseComObject(chartRange);
+                    Helpers.ReleaseComObject(dataRange);
                 }
                 if (chartLocation != null)
                 {
@@ -476,7 +476,7 @@ namespace Syrerio.Genesys.Connector.Excel.Dashboards
         /// <param name="extendedWorksheet"></param>
         internal void WriteSectionExecutedBy(Microsoft.Office.Tools.Excel.Worksheet extendedWorksheet)
         {
-            Excel.Range chartRange = null;
+            Excel.Range dataRange = null;
             Excel.Range chartLocation = null;
             Excel.Legend chartLegend1 = null;
             Excel.Axis axis1 = null;
@@ -493,7 +493,7 @@ namespace Syrerio.Genesys.Connector.Excel.Dashboards
                 extendedWorksheet.Cells[19, 9] = $"Not Executed ({notExecuted.ToString()} / {notExecuted.GetPercOfTotalStr(this.TotalCount)})";
                 extendedWorksheet.Cells[19, 10] = notExecuted.ToString();
 
-                chartRange = extendedWorksheet.GetRange(18, 9, 19, 10);
+                dataRange = extendedWorksheet.GetRange(18, 9, 19, 10);
                 // The executed chart covers rows 18 to 30, columns 9 to 14.
                 chartLocation = extendedWorksheet.GetRange(18, 9, 30, 14);
 
@@ -501,7 +501,7 @@ namespace Syrerio.Genesys.Connector.Excel.Dashboards
                 Microsoft.Office.Tools.Excel.Chart chart4 = extendedWorksheet.Controls.AddChart(chartLocation, chartName);
                 chart4.ChartType = Excel.XlChartType.xl3DBarClustered;
 
-                chart4.SetSourceData(chartRange);
+                chart4.SetSourceData(dataRange);
                 chartLegend1 = chart4.Legend;
                 chartLegend1.Delete();
 
@@ -523,9 +523,9 @@ namespace Syrerio.Genesys.Connector.Excel.Dashboards
                 {
                     Helpers.ReleaseComObject(chartLegend1);
                 }
-                if (chartRange != null)
+                if (dataRange != null)
                 {
-                    Helpers.ReleaseComObject(chartRange);
+                    Helpers.ReleaseComObject(dataRange);
                 }
                 if (chartLocation != null)
                 {
@@ -540,7 +540,7 @@ namespace Syrerio.Genesys.Connector.Excel.Dashboards
         /// <param name="extendedWorksheet"></param>
         internal void WriteSectionBasisOf(Microsoft.Office.Tools.Excel.Worksheet extendedWorksheet)
         {
-            Excel.Range chartRange = null;
+            Excel.Range dataRange = null;
             Excel.Range chartLocation = null;
             Excel.Legend chartLegend1 = null;
             Excel.Axis axis1 = null;
@@ -558,14 +558,14 @@ namespace Syrerio.Genesys.Connector.Excel.Dashboards
                 extendedWorksheet.Cells[19, 9] = $"Not Basis Of ({notBasisOf.ToString()} / {notBasisOf.GetPercOfTotalStr(this.TotalCount)})";
                 extendedWorksheet.Cells[19, 10] = notBasisOf.ToString();
 
-                chartRange = extendedWorksheet.GetRange(18, 9, 19, 10);
+                dataRange = extendedWorksheet.GetRange(18, 9, 19, 10);
                 chartLocation = extendedWorksheet.GetRange(18, 9, 30, 14);
 
                 string chartName = DashboardTestAndEvalStatus.DASHBOARD_ABBREV + "BASISOF";
                 Microsoft.Office.Tools.Excel.Chart chart4 = extendedWorksheet.Controls.AddChart(chartLocation, chartName);
                 chart4.ChartType = Excel.XlChartType.xl3DBarClustered;
 
-                chart4.SetSourceData(chartRange);
+                chart4.SetSourceData(dataRange);
                 chartLegend1 = chart4.Legend;
                 chartLegend1.Delete();
 
@@ -587,9 +587,9 @@ namespace Syrerio.Genesys.Connector.Excel.Dashboards
                 {
                     Helpers.ReleaseComObject(chartLegend1);
                 }
-                if (chartRange != null)
+                if (dataRange != null)
                 {
-                    Helpers.ReleaseComObject(chartRange);
+                    Helpers.ReleaseComObject(dataRange);
                 }
                 if (chartLocation != null)
                 {
@@ -604,7 +604,7 @@ namespace Syrerio.Genesys.Connector.Excel.Dashboards
         /// <param name="extendedWorksheet"></param>
         internal void WriteSectionSpecifies(Microsoft.Office.Tools.Excel.Worksheet extendedWorksheet)
         {
-            Excel.Range chartRange = null;
+            Excel.Range dataRange = null;
             Excel.Range chartLocation = null;
             Excel.Legend chartLegend1 = null;
             Excel.Axis axis1 = null;
@@ -621,7 +621,7 @@ namespace Syrerio.Genesys.Connector.Excel.Dashboards
                 extendedWorksheet.Cells[5, 16] = $"Not Specified ({notSpecifies} / {notSpecifies.GetPercOfTotalStr(this.TotalCount)})";
                 extendedWorksheet.Cells[5, 17] = notSpecifies.ToString();
 
-                chartRange = extendedWorksheet.GetRange(4, 16, 5, 17);
+                dataRange = extendedWorksheet.GetRange(4, 16, 5, 17);
                 // The specifies chart covers rows 4 to 16, columns 16 to 21.
                 chartLocation = extendedWorksheet.GetRange(4, 16, 16, 21);
 
@@ -629,7 +629,7 @@ namespace Syrerio.Genesys.Connector.Excel.Dashboards
                 Microsoft.Office.Tools.Excel.Chart chart4 = extendedWorksheet.Controls.AddChart(chartLocation, chartName);
                 chart4.ChartType = Excel.XlChartType.xl3DBarClustered;
 
-                chart4.SetSourceData(chartRange);
+                chart4.SetSourceData(dataRange);
                 chartLegend1 = chart4.Legend;
                 chartLegend1.Delete();
 
@@ -651,9 +651,9 @@ namespace Syrerio.Genesys.Connector.Excel.Dashboards
                 {
                     Helpers.ReleaseComObject(chartLegend1);
                 }
-                if (chartRange != null)
+                if (dataRange != null)
                 {
-                    Helpers.ReleaseComObject(chartRange);
+                    Helpers.ReleaseComObject(dataRange);
                 }
                 if (chartLocation != null)
                 {
