@@ -868,8 +868,8 @@ namespace Syrerio.Genesys.Connector.Excel
 				// the data the chart plots.
 				range2 = Helpers.GetRange(m_extendedWorksheet, 4, 2, 16, 7);
 
-				string rangName = string.Concat(DASHBOARD_ABBREV, "OpenRisksByRating");
-				Microsoft.Office.Tools.Excel.Chart chart = m_extendedWorksheet.Controls.AddChart(range2, rangName);
+				string chartName = string.Concat(DASHBOARD_ABBREV, "OpenRisksByRating");
+				Microsoft.Office.Tools.Excel.Chart chart = m_extendedWorksheet.Controls.AddChart(range2, chartName);
 				chart.ChartType = Excel.XlChartType.xlColumnClustered;
 				chart.SetSourceData(range1, Type.Missing);
 				legend = chart.Legend as Excel.Legend;
@@ -925,8 +925,8 @@ namespace Syrerio.Genesys.Connector.Excel
 				range1 = Helpers.GetRange(m_extendedWorksheet, 4, 9, 13, 10);
 				range2 = Helpers.GetRange(m_extendedWorksheet, 4, 9, 16, 14);
 
-				string rangName = string.Concat(DASHBOARD_ABBREV, "OpenRisksByType");
-				Microsoft.Office.Tools.Excel.Chart chart = m_extendedWorksheet.Controls.AddChart(range2, rangName);
+				string chartName = string.Concat(DASHBOARD_ABBREV, "OpenRisksByType");
+				Microsoft.Office.Tools.Excel.Chart chart = m_extendedWorksheet.Controls.AddChart(range2, chartName);
 				chart.ChartType = Excel.XlChartType.xlBarClustered;
 				chart.SetSourceData(range1, Type.Missing);
 				legend = chart.Legend as Excel.Legend;
@@ -966,8 +966,8 @@ namespace Syrerio.Genesys.Connector.Excel
 				range1 = Helpers.GetRange(m_extendedWorksheet, 4, 16, 5, 17);
 				range2 = Helpers.GetRange(m_extendedWorksheet, 4, 16, 16, 21);
 
-				string rangName = string.Concat(DASHBOARD_ABBREV, "OpenRisksByMitigationPlan");
-				Microsoft.Office.Tools.Excel.Chart chart = m_extendedWorksheet.Controls.AddChart(range2, rangName);
+				string chartName = string.Concat(DASHBOARD_ABBREV, "OpenRisksByMitigationPlan");
+				Microsoft.Office.Tools.Excel.Chart chart = m_extendedWorksheet.Controls.AddChart(range2, chartName);
 				chart.ChartType = Excel.XlChartType.xlColumnClustered;
 				chart.SetSourceData(range1, Type.Missing);
 				legend = chart.Legend as Excel.Legend;
@@ -1022,8 +1022,8 @@ namespace Syrerio.Genesys.Connector.Excel
 					: Helpers.GetRange(m_extendedWorksheet, 18, 2, 23, 3);
 				range2 = Helpers.GetRange(m_extendedWorksheet, 18, 2, 30, 7);
 
-				string rangName = string.Concat(DASHBOARD_ABBREV, "OpenConcernsByImportance");
-				Microsoft.Office.Tools.Excel.Chart chart = m_extendedWorksheet.Controls.AddChart(range2, rangName);
+				string chartName = string.Concat(DASHBOARD_ABBREV, "OpenConcernsByImportance");
+				Microsoft.Office.Tools.Excel.Chart chart = m_extendedWorksheet.Controls.AddChart(range2, chartName);
 				chart.ChartType = Excel.XlChartType.xlPie;
 				chart.SetSourceData(range1, Type.Missing);
 				Helpers.SetChartTitle(chart, string.Format(ConnectorExcelStrings.DashboardProgramMgt_ConcernsImportance_Count, OpenConcernCount.ToString()), CHART_TITLE_FONT_SIZE);
@@ -1219,8 +1219,8 @@ namespace Syrerio.Genesys.Connector.Excel
 				//Set footer text color to "background"
 				range1.Font.Color = ColorTranslator.ToOle(Color.White);
 
-				string rangName = DASHBOARD_ABBREV + className + " AdditionsAndUpdates";
-				Microsoft.Office.Tools.Excel.Chart chart = m_extendedWorksheet.Controls.AddChart(range2, rangName);
+				string chartName = DASHBOARD_ABBREV + className + " AdditionsAndUpdates";
+				Microsoft.Office.Tools.Excel.Chart chart = m_extendedWorksheet.Controls.AddChart(range2, chartName);
 				chart.ChartType = Excel.XlChartType.xlLine;
 				chart.SetSourceData(range1, Type.Missing);
 				Helpers.SetChartTitle(chart, string.Format(ConnectorExcelStrings.DashboardProgramMgt_AdditionsAndUpdates, className), CHART_TITLE_FONT_SIZE);
@@ -1260,8 +1260,8 @@ namespace Syrerio.Genesys.Connector.Excel
 				range1 = Helpers.GetRange(m_extendedWorksheet, 60, 2, 61, 3);
 				range2 = Helpers.GetRange(m_extendedWorksheet, 60, 2, 72, 7);
 
-				string rangName = string.Concat(DASHBOARD_ABBREV, "AllocatedFunctions");
-				Microsoft.Office.Tools.Excel.Chart chart = m_extendedWorksheet.Controls.AddChart(range2, rangName);
+				string chartName = string.Concat(DASHBOARD_ABBREV, "AllocatedFunctions");
+				Microsoft.Office.Tools.Excel.Chart chart = m_extendedWorksheet.Controls.AddChart(range2, chartName);
 				chart.ChartType = Excel.XlChartType.xl3DColumnClustered;
 				chart.SetSourceData(range1, Type.Missing);
 				legend = chart.Legend as Excel.Legend;
@@ -1306,8 +1306,8 @@ namespace Syrerio.Genesys.Connector.Excel
 				range1 = Helpers.GetRange(m_extendedWorksheet, 88, 2, 89, 3);
 				range2 = Helpers.GetRange(m_extendedWorksheet, 88, 2, 100, 7);
 
-				string rangName = string.Concat(DASHBOARD_ABBREV, "VerifiedLeafLevelRequirements");
-				Microsoft.Office.Tools.Excel.Chart chart = m_extendedWorksheet.Controls.AddChart(range2, rangName);
+				string chartName = string.Concat(DASHBOARD_ABBREV, "VerifiedLeafLevelRequirements");
+				Microsoft.Office.Tools.Excel.Chart chart = m_extendedWorksheet.Controls.AddChart(range2, chartName);
 				chart.ChartType = Excel.XlChartType.xl3DBarClustered;
 				chart.SetSourceData(range1, Type.Missing);
 				legend = chart.Legend as Excel.Legend;
@@ -1360,8 +1360,8 @@ namespace Syrerio.Genesys.Connector.Excel
 					: Helpers.GetRange(m_extendedWorksheet, 116, 2, 121, 3);
 				range2 = Helpers.GetRange(m_extendedWorksheet, 116, 2, 128, 7);
 
-				string rangName = string.Concat(DASHBOARD_ABBREV, "VerReqsByMethod");
-				Microsoft.Office.Tools.Excel.Chart chart = m_extendedWorksheet.Controls.AddChart(range2, rangName);
+				string chartName = string.Concat(DASHBOARD_ABBREV, "VerReqsByMethod");
+				Microsoft.Office.Tools.Excel.Chart chart = m_extendedWorksheet.Controls.AddChart(range2, chartName);
 				chart.ChartType = Excel.XlChartType.xl3DColumnClustered;
 				chart.SetSourceData(range1, Type.Missing);
 				legend = chart.Legend as Excel.Legend;
