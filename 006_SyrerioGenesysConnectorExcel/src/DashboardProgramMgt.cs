@@ -838,8 +838,8 @@ namespace Syrerio.Genesys.Connector.Excel
 		/// </summary>
 		private void WriteSection_OpenRisksByRating(Microsoft.Office.Tools.Excel.Worksheet m_extendedWorksheet)
 		{
-			Excel.Range range1 = null;
-			Excel.Range range2 = null;
+			Excel.Range dataRange = null;
+			Excel.Range chartRange = null;
 			Excel.Legend legend = null;
 			Excel.Axis axis = null;
 
@@ -853,7 +853,7 @@ namespace Syrerio.Genesys.Connector.Excel
 				m_extendedWorksheet.Cells[6, 3] = OpenRiskStatusMediumCount.ToString();
 				m_extendedWorksheet.Cells[7, 2] = string.Format("High ({0} / {1})", OpenRiskStatusHighCount.ToString(), Helpers.GetPercOfTotalStr(OpenRiskStatusHighCount, OpenRiskCount));
 				m_extendedWorksheet.Cells[7, 3] = OpenRiskStatusHighCount.ToString();
-				// The Other row is written only when it is non-zero, and range1 ends at row 7 or
+				// The Other row is written only when it is non-zero, and dataRange ends at row 7 or
 				// row 8 to match, so the chart shows no empty Other bar.
 				if (OpenRiskStatusOtherCount > 0)
 				{
@@ -861,17 +861,17 @@ namespace Syrerio.Genesys.Connector.Excel
 					m_extendedWorksheet.Cells[8, 3] = OpenRiskStatusOtherCount.ToString();
 				}
 
-				range1 = (OpenRiskStatusOtherCount == 0)
+				dataRange = (OpenRiskStatusOtherCount == 0)
 					? Helpers.GetRange(m_extendedWorksheet, 4, 2, 7, 3)
 					: Helpers.GetRange(m_extendedWorksheet, 4, 2, 8, 3);
-				// range2 only sets where the chart sits, and it covers the table cells. range1 is
+				// chartRange only sets where the chart sits, and it covers the table cells. dataRange is
 				// the data the chart plots.
-				range2 = Helpers.GetRange(m_extendedWorksheet, 4, 2, 16, 7);
+				chartRange = Helpers.GetRange(m_extendedWorksheet, 4, 2, 16, 7);
 
 				string chartName = string.Concat(DASHBOARD_ABBREV, "OpenRisksByRating");
-				Microsoft.Office.Tools.Excel.Chart chart = m_extendedWorksheet.Controls.AddChart(range2, chartName);
+				Microsoft.Office.Tools.Excel.Chart chart = m_extendedWorksheet.Controls.AddChart(chartRange, chartName);
 				chart.ChartType = Excel.XlChartType.xlColumnClustered;
-				chart.SetSourceData(range1, Type.Missing);
+				chart.SetSourceData(dataRange, Type.Missing);
 				legend = chart.Legend as Excel.Legend;
 				// There is a single series, so the legend is removed and the category labels carry
 				// the names.
@@ -887,15 +887,15 @@ namespace Syrerio.Genesys.Connector.Excel
 				// when chart setup throws.
 				if (axis != null) Helpers.ReleaseComObject(axis);
 				if (legend != null) Helpers.ReleaseComObject(legend);
-				if (range1 != null) Helpers.ReleaseComObject(range1);
-				if (range2 != null) Helpers.ReleaseComObject(range2);
+				if (dataRange != null) Helpers.ReleaseComObject(dataRange);
+				if (chartRange != null) Helpers.ReleaseComObject(chartRange);
 			}
 		}
 
 		private void WriteSection_OpenRisksByType(Microsoft.Office.Tools.Excel.Worksheet m_extendedWorksheet)
 		{
-			Excel.Range range1 = null;
-			Excel.Range range2 = null;
+			Excel.Range dataRange = null;
+			Excel.Range chartRange = null;
 			Excel.Legend legend = null;
 			Excel.Axis axis = null;
 
@@ -922,13 +922,13 @@ namespace Syrerio.Genesys.Connector.Excel
 				m_extendedWorksheet.Cells[13, 9] = string.Format("Other ({0} / {1})", OpenRiskTypeOtherCount.ToString(), Helpers.GetPercOfTotalStr(OpenRiskTypeOtherCount, OpenRiskCount));
 				m_extendedWorksheet.Cells[13, 10] = OpenRiskTypeOtherCount.ToString();
 				
-				range1 = Helpers.GetRange(m_extendedWorksheet, 4, 9, 13, 10);
-				range2 = Helpers.GetRange(m_extendedWorksheet, 4, 9, 16, 14);
+				dataRange = Helpers.GetRange(m_extendedWorksheet, 4, 9, 13, 10);
+				chartRange = Helpers.GetRange(m_extendedWorksheet, 4, 9, 16, 14);
 
 				string chartName = string.Concat(DASHBOARD_ABBREV, "OpenRisksByType");
-				Microsoft.Office.Tools.Excel.Chart chart = m_extendedWorksheet.Controls.AddChart(range2, chartName);
+				Microsoft.Office.Tools.Excel.Chart chart = m_extendedWorksheet.Controls.AddChart(chartRange, chartName);
 				chart.ChartType = Excel.XlChartType.xlBarClustered;
-				chart.SetSourceData(range1, Type.Missing);
+				chart.SetSourceData(dataRange, Type.Missing);
 				legend = chart.Legend as Excel.Legend;
 				legend.Delete();
 				axis = chart.Axes(Excel.XlAxisType.xlCategory, Excel.XlAxisGroup.xlPrimary) as Excel.Axis;
@@ -940,8 +940,8 @@ namespace Syrerio.Genesys.Connector.Excel
 			{
 				if (axis != null) Helpers.ReleaseComObject(axis);
 				if (legend != null) Helpers.ReleaseComObject(legend);
-				if (range1 != null) Helpers.ReleaseComObject(range1);
-				if (range2 != null) Helpers.ReleaseComObject(range2);
+				if (dataRange != null) Helpers.ReleaseComObject(dataRange);
+				if (chartRange != null) Helpers.ReleaseComObject(chartRange);
 			}
 		}
 
@@ -951,8 +951,8 @@ namespace Syrerio.Genesys.Connector.Excel
 		/// </summary>
 		private void WriteSection_OpenRisksByMitigationPlan(Microsoft.Office.Tools.Excel.Worksheet m_extendedWorksheet)
 		{
-			Excel.Range range1 = null;
-			Excel.Range range2 = null;
+			Excel.Range dataRange = null;
+			Excel.Range chartRange = null;
 			Excel.Legend legend = null;
 			Excel.Axis axis = null;
 
@@ -963,13 +963,13 @@ namespace Syrerio.Genesys.Connector.Excel
 				m_extendedWorksheet.Cells[5, 16] = string.Format("Planned ({0} / {1})", OpenRiskMitigationPlanNotBlankCount.ToString(), Helpers.GetPercOfTotalStr(OpenRiskMitigationPlanNotBlankCount, OpenRiskCount));
 				m_extendedWorksheet.Cells[5, 17] = OpenRiskMitigationPlanNotBlankCount.ToString();
 				
-				range1 = Helpers.GetRange(m_extendedWorksheet, 4, 16, 5, 17);
-				range2 = Helpers.GetRange(m_extendedWorksheet, 4, 16, 16, 21);
+				dataRange = Helpers.GetRange(m_extendedWorksheet, 4, 16, 5, 17);
+				chartRange = Helpers.GetRange(m_extendedWorksheet, 4, 16, 16, 21);
 
 				string chartName = string.Concat(DASHBOARD_ABBREV, "OpenRisksByMitigationPlan");
-				Microsoft.Office.Tools.Excel.Chart chart = m_extendedWorksheet.Controls.AddChart(range2, chartName);
+				Microsoft.Office.Tools.Excel.Chart chart = m_extendedWorksheet.Controls.AddChart(chartRange, chartName);
 				chart.ChartType = Excel.XlChartType.xlColumnClustered;
-				chart.SetSourceData(range1, Type.Missing);
+				chart.SetSourceData(dataRange, Type.Missing);
 				legend = chart.Legend as Excel.Legend;
 				legend.Delete();
 				axis = chart.Axes(Excel.XlAxisType.xlCategory, Excel.XlAxisGroup.xlPrimary) as Excel.Axis;
@@ -981,8 +981,8 @@ namespace Syrerio.Genesys.Connector.Excel
 			{
 				if (legend != null) Helpers.ReleaseComObject(legend);
 				if (axis != null) Helpers.ReleaseComObject(axis);
-				if (range1 != null) Helpers.ReleaseComObject(range1);
-				if (range2 != null) Helpers.ReleaseComObject(range2);
+				if (dataRange != null) Helpers.ReleaseComObject(dataRange);
+				if (chartRange != null) Helpers.ReleaseComObject(chartRange);
 			}
 		}
 		
@@ -996,8 +996,8 @@ namespace Syrerio.Genesys.Connector.Excel
 		/// </summary>
 		private void WriteSection_OpenConcernsByImportance(Microsoft.Office.Tools.Excel.Worksheet m_extendedWorksheet)
 		{
-			Excel.Range range1 = null;
-			Excel.Range range2 = null;
+			Excel.Range dataRange = null;
+			Excel.Range chartRange = null;
 
 			try
 			{
@@ -1017,21 +1017,21 @@ namespace Syrerio.Genesys.Connector.Excel
 					m_extendedWorksheet.Cells[23, 3] = OpenConcernImportanceOtherCount.ToString();
 				}
 
-				range1 = (OpenConcernImportanceOtherCount == 0)
+				dataRange = (OpenConcernImportanceOtherCount == 0)
 					? Helpers.GetRange(m_extendedWorksheet, 18, 2, 22, 3)
 					: Helpers.GetRange(m_extendedWorksheet, 18, 2, 23, 3);
-				range2 = Helpers.GetRange(m_extendedWorksheet, 18, 2, 30, 7);
+				chartRange = Helpers.GetRange(m_extendedWorksheet, 18, 2, 30, 7);
 
 				string chartName = string.Concat(DASHBOARD_ABBREV, "OpenConcernsByImportance");
-				Microsoft.Office.Tools.Excel.Chart chart = m_extendedWorksheet.Controls.AddChart(range2, chartName);
+				Microsoft.Office.Tools.Excel.Chart chart = m_extendedWorksheet.Controls.AddChart(chartRange, chartName);
 				chart.ChartType = Excel.XlChartType.xlPie;
-				chart.SetSourceData(range1, Type.Missing);
+				chart.SetSourceData(dataRange, Type.Missing);
 				Helpers.SetChartTitle(chart, string.Format(ConnectorExcelStrings.DashboardProgramMgt_ConcernsImportance_Count, OpenConcernCount.ToString()), CHART_TITLE_FONT_SIZE);
 			}
 			finally
 			{
-				if (range1 != null) Helpers.ReleaseComObject(range1);
-				if (range2 != null) Helpers.ReleaseComObject(range2);
+				if (dataRange != null) Helpers.ReleaseComObject(dataRange);
+				if (chartRange != null) Helpers.ReleaseComObject(chartRange);
 			}
 		}
 
@@ -1156,8 +1156,8 @@ namespace Syrerio.Genesys.Connector.Excel
 			Dictionary<string, IncrementOfYear> creationCountPerIncrementHash, Dictionary<string, IncrementOfYear> updatedCountPerIncrementHash,
 			DateTime minimumCreationDate, DateTime maximumCreationDate, string className)
 		{
-			Excel.Range range1 = null;
-			Excel.Range range2 = null;
+			Excel.Range dataRange = null;
+			Excel.Range chartRange = null;
 
 			try
 			{
@@ -1213,22 +1213,22 @@ namespace Syrerio.Genesys.Connector.Excel
 
 				// The data range grows with the number of half-months written, so a long span runs
 				// past column N, beyond where the chart is placed.
-				range1 = Helpers.GetRange(m_extendedWorksheet, startRow, 2, (startRow + 2), columnCounter);
-				range2 = Helpers.GetRange(m_extendedWorksheet, startRow, 2, endRow, 14);
+				dataRange = Helpers.GetRange(m_extendedWorksheet, startRow, 2, (startRow + 2), columnCounter);
+				chartRange = Helpers.GetRange(m_extendedWorksheet, startRow, 2, endRow, 14);
 
 				//Set footer text color to "background"
-				range1.Font.Color = ColorTranslator.ToOle(Color.White);
+				dataRange.Font.Color = ColorTranslator.ToOle(Color.White);
 
 				string chartName = DASHBOARD_ABBREV + className + " AdditionsAndUpdates";
-				Microsoft.Office.Tools.Excel.Chart chart = m_extendedWorksheet.Controls.AddChart(range2, chartName);
+				Microsoft.Office.Tools.Excel.Chart chart = m_extendedWorksheet.Controls.AddChart(chartRange, chartName);
 				chart.ChartType = Excel.XlChartType.xlLine;
-				chart.SetSourceData(range1, Type.Missing);
+				chart.SetSourceData(dataRange, Type.Missing);
 				Helpers.SetChartTitle(chart, string.Format(ConnectorExcelStrings.DashboardProgramMgt_AdditionsAndUpdates, className), CHART_TITLE_FONT_SIZE);
 			}
 			finally
 			{
-				if (range1 != null) Helpers.ReleaseComObject(range1);
-				if (range2 != null) Helpers.ReleaseComObject(range2);
+				if (dataRange != null) Helpers.ReleaseComObject(dataRange);
+				if (chartRange != null) Helpers.ReleaseComObject(chartRange);
 			}
 		}
 		
@@ -1242,8 +1242,8 @@ namespace Syrerio.Genesys.Connector.Excel
 		/// </summary>
 		private void WriteSection_FunctionsWithAllocatedToTargets(Microsoft.Office.Tools.Excel.Worksheet m_extendedWorksheet)
 		{
-			Excel.Range range1 = null;
-			Excel.Range range2 = null;
+			Excel.Range dataRange = null;
+			Excel.Range chartRange = null;
 			Excel.Legend legend = null;
 			Excel.Axis axis = null;
 
@@ -1257,13 +1257,13 @@ namespace Syrerio.Genesys.Connector.Excel
 				m_extendedWorksheet.Cells[61, 2] = string.Format("No 'allocated to' targets  ({0} / {1})", withOutCount.ToString(), Helpers.GetPercOfTotalStr(withOutCount, TotalFunctionsCount));
 				m_extendedWorksheet.Cells[61, 3] = withOutCount.ToString();
 
-				range1 = Helpers.GetRange(m_extendedWorksheet, 60, 2, 61, 3);
-				range2 = Helpers.GetRange(m_extendedWorksheet, 60, 2, 72, 7);
+				dataRange = Helpers.GetRange(m_extendedWorksheet, 60, 2, 61, 3);
+				chartRange = Helpers.GetRange(m_extendedWorksheet, 60, 2, 72, 7);
 
 				string chartName = string.Concat(DASHBOARD_ABBREV, "AllocatedFunctions");
-				Microsoft.Office.Tools.Excel.Chart chart = m_extendedWorksheet.Controls.AddChart(range2, chartName);
+				Microsoft.Office.Tools.Excel.Chart chart = m_extendedWorksheet.Controls.AddChart(chartRange, chartName);
 				chart.ChartType = Excel.XlChartType.xl3DColumnClustered;
-				chart.SetSourceData(range1, Type.Missing);
+				chart.SetSourceData(dataRange, Type.Missing);
 				legend = chart.Legend as Excel.Legend;
 				legend.Delete();
 				axis = chart.Axes(Excel.XlAxisType.xlCategory, Excel.XlAxisGroup.xlPrimary) as Excel.Axis;
@@ -1275,8 +1275,8 @@ namespace Syrerio.Genesys.Connector.Excel
 			{
 				if (axis != null) Helpers.ReleaseComObject(axis);
 				if (legend != null) Helpers.ReleaseComObject(legend);
-				if (range1 != null) Helpers.ReleaseComObject(range1);
-				if (range2 != null) Helpers.ReleaseComObject(range2);
+				if (dataRange != null) Helpers.ReleaseComObject(dataRange);
+				if (chartRange != null) Helpers.ReleaseComObject(chartRange);
 			}
 		}
 
@@ -1290,8 +1290,8 @@ namespace Syrerio.Genesys.Connector.Excel
 		/// </summary>
 		private void WriteSection_VerifiedLeafLevelRequirements(Microsoft.Office.Tools.Excel.Worksheet m_extendedWorksheet)
 		{
-			Excel.Range range1 = null;
-			Excel.Range range2 = null;
+			Excel.Range dataRange = null;
+			Excel.Range chartRange = null;
 			Excel.Legend legend = null;
 			Excel.Axis axis = null;
 
@@ -1303,13 +1303,13 @@ namespace Syrerio.Genesys.Connector.Excel
 				m_extendedWorksheet.Cells[89, 2] = string.Format("Not Verified ({0} / {1})", notVerifiedCount.ToString(), Helpers.GetPercOfTotalStr(notVerifiedCount, TotalLeafLevelRequirementsCount));
 				m_extendedWorksheet.Cells[89, 3] = notVerifiedCount.ToString();
 
-				range1 = Helpers.GetRange(m_extendedWorksheet, 88, 2, 89, 3);
-				range2 = Helpers.GetRange(m_extendedWorksheet, 88, 2, 100, 7);
+				dataRange = Helpers.GetRange(m_extendedWorksheet, 88, 2, 89, 3);
+				chartRange = Helpers.GetRange(m_extendedWorksheet, 88, 2, 100, 7);
 
 				string chartName = string.Concat(DASHBOARD_ABBREV, "VerifiedLeafLevelRequirements");
-				Microsoft.Office.Tools.Excel.Chart chart = m_extendedWorksheet.Controls.AddChart(range2, chartName);
+				Microsoft.Office.Tools.Excel.Chart chart = m_extendedWorksheet.Controls.AddChart(chartRange, chartName);
 				chart.ChartType = Excel.XlChartType.xl3DBarClustered;
-				chart.SetSourceData(range1, Type.Missing);
+				chart.SetSourceData(dataRange, Type.Missing);
 				legend = chart.Legend as Excel.Legend;
 				legend.Delete();
 				axis = chart.Axes(Excel.XlAxisType.xlCategory, Excel.XlAxisGroup.xlPrimary) as Excel.Axis;
@@ -1321,8 +1321,8 @@ namespace Syrerio.Genesys.Connector.Excel
 			{
 				if (axis != null) Helpers.ReleaseComObject(axis);
 				if (legend != null) Helpers.ReleaseComObject(legend);
-				if (range1 != null) Helpers.ReleaseComObject(range1);
-				if (range2 != null) Helpers.ReleaseComObject(range2);
+				if (dataRange != null) Helpers.ReleaseComObject(dataRange);
+				if (chartRange != null) Helpers.ReleaseComObject(chartRange);
 			}
 		}
 
@@ -1332,8 +1332,8 @@ namespace Syrerio.Genesys.Connector.Excel
 		/// </summary>
 		private void WriteSection_VerificationRequirementsByMethod(Microsoft.Office.Tools.Excel.Worksheet m_extendedWorksheet)
 		{
-			Excel.Range range1 = null;
-			Excel.Range range2 = null;
+			Excel.Range dataRange = null;
+			Excel.Range chartRange = null;
 			Excel.Legend legend = null;
 			Excel.Axis axis = null;
 
@@ -1355,15 +1355,15 @@ namespace Syrerio.Genesys.Connector.Excel
 					m_extendedWorksheet.Cells[121, 3] = VerificationReqMethodOtherCount.ToString();
 				}
 
-				range1 = (VerificationReqMethodOtherCount == 0)
+				dataRange = (VerificationReqMethodOtherCount == 0)
 					? Helpers.GetRange(m_extendedWorksheet, 116, 2, 120, 3)
 					: Helpers.GetRange(m_extendedWorksheet, 116, 2, 121, 3);
-				range2 = Helpers.GetRange(m_extendedWorksheet, 116, 2, 128, 7);
+				chartRange = Helpers.GetRange(m_extendedWorksheet, 116, 2, 128, 7);
 
 				string chartName = string.Concat(DASHBOARD_ABBREV, "VerReqsByMethod");
-				Microsoft.Office.Tools.Excel.Chart chart = m_extendedWorksheet.Controls.AddChart(range2, chartName);
+				Microsoft.Office.Tools.Excel.Chart chart = m_extendedWorksheet.Controls.AddChart(chartRange, chartName);
 				chart.ChartType = Excel.XlChartType.xl3DColumnClustered;
-				chart.SetSourceData(range1, Type.Missing);
+				chart.SetSourceData(dataRange, Type.Missing);
 				legend = chart.Legend as Excel.Legend;
 				legend.Delete();
 				axis = chart.Axes(Excel.XlAxisType.xlCategory, Excel.XlAxisGroup.xlPrimary) as Excel.Axis;
@@ -1375,8 +1375,8 @@ namespace Syrerio.Genesys.Connector.Excel
 			{
 				if (axis != null) Helpers.ReleaseComObject(axis);
 				if (legend != null) Helpers.ReleaseComObject(legend);
-				if (range1 != null) Helpers.ReleaseComObject(range1);
-				if (range2 != null) Helpers.ReleaseComObject(range2);
+				if (dataRange != null) Helpers.ReleaseComObject(dataRange);
+				if (chartRange != null) Helpers.ReleaseComObject(chartRange);
 			}
 		}
 		
