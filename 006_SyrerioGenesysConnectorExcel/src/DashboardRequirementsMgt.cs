@@ -149,8 +149,8 @@ namespace Syrerio.Genesys.Connector.Excel
 
         public void Execute()
         {
-            Excel.Range range = null;
-            Excel.Range range1 = null;
+            Excel.Range dataRange = null;
+            Excel.Range areaRange = null;
             ProgressMeter progressMeter = null;
 
             try
@@ -265,13 +265,13 @@ namespace Syrerio.Genesys.Connector.Excel
                 {
                     progressMeter.Close();
                 }
-                if (range != null)
+                if (dataRange != null)
                 {
-                    Helpers.ReleaseComObject(range);
+                    Helpers.ReleaseComObject(dataRange);
                 }
-                if (range1 != null)
+                if (areaRange != null)
                 {
-                    Helpers.ReleaseComObject(range1);
+                    Helpers.ReleaseComObject(areaRange);
                 }
             }
         }
@@ -502,8 +502,8 @@ namespace Syrerio.Genesys.Connector.Excel
         /// </summary>
         private void WriteSection_RequirementsOverview(DataTools.Worksheet m_extendedWorksheet)
         {
-            Excel.Range range = null;
-            Excel.Range range1 = null;
+            Excel.Range dataRange = null;
+            Excel.Range areaRange = null;
             try
             {
                 // Write data
@@ -522,15 +522,15 @@ namespace Syrerio.Genesys.Connector.Excel
                 m_extendedWorksheet.Cells[8, 3] = typeOtherCount.ToString();
 
                 // Create the data range for the source data
-                range = Helpers.GetRange(m_extendedWorksheet, 4, 2, 8, 3);
+                dataRange = Helpers.GetRange(m_extendedWorksheet, 4, 2, 8, 3);
 
                 // Get the chart area on the sheet
-                range1 = Helpers.GetRange(m_extendedWorksheet, 4, 2, 16, 7);
+                areaRange = Helpers.GetRange(m_extendedWorksheet, 4, 2, 16, 7);
 
                 // Create the chart on the active worksheet
-                DataTools.Chart chart = m_extendedWorksheet.Controls.AddChart(range1, DASHBOARD_ABBREV + "ReqsOverview");
+                DataTools.Chart chart = m_extendedWorksheet.Controls.AddChart(areaRange, DASHBOARD_ABBREV + "ReqsOverview");
                 chart.ChartType = Excel.XlChartType.xlPie;
-                chart.SetSourceData(range, Type.Missing);
+                chart.SetSourceData(dataRange, Type.Missing);
 
                 // Chart title
                 Helpers.SetChartTitle(chart, string.Format(ConnectorExcelStrings.DashboardRequirementsMgt_Overview_Count, this.TotalRequirementsCount.ToString()), CHART_TITLE_FONT_SIZE);
@@ -538,13 +538,13 @@ namespace Syrerio.Genesys.Connector.Excel
             finally
             {
                 // Cleanup
-                if (range != null)
+                if (dataRange != null)
                 {
-                    Helpers.ReleaseComObject(range);
+                    Helpers.ReleaseComObject(dataRange);
                 }
-                if (range1 != null)
+                if (areaRange != null)
                 {
-                    Helpers.ReleaseComObject(range1);
+                    Helpers.ReleaseComObject(areaRange);
                 }
             }
         }
@@ -555,8 +555,8 @@ namespace Syrerio.Genesys.Connector.Excel
         /// </summary>
         private void WriteSection_AllocationStatus(DataTools.Worksheet m_extendedWorksheet)
         {
-            Excel.Range range = null;
-            Excel.Range range1 = null;
+            Excel.Range dataRange = null;
+            Excel.Range areaRange = null;
             try
             {
                 // Write data
@@ -570,15 +570,15 @@ namespace Syrerio.Genesys.Connector.Excel
                 m_extendedWorksheet.Cells[6, 10] = allocUnAllocatedCount.ToString();
 
                 // Create the data range for the source data
-                range = Helpers.GetRange(m_extendedWorksheet, 4, 9, 6, 10);
+                dataRange = Helpers.GetRange(m_extendedWorksheet, 4, 9, 6, 10);
 
                 // Get the chart area on the sheet
-                range1 = Helpers.GetRange(m_extendedWorksheet, 4, 9, 16, 14);
+                areaRange = Helpers.GetRange(m_extendedWorksheet, 4, 9, 16, 14);
 
                 // Create the chart on the active worksheet
-                DataTools.Chart chart = m_extendedWorksheet.Controls.AddChart(range1, DASHBOARD_ABBREV + "ReqsAllocation");
+                DataTools.Chart chart = m_extendedWorksheet.Controls.AddChart(areaRange, DASHBOARD_ABBREV + "ReqsAllocation");
                 chart.ChartType = Excel.XlChartType.xlPie;
-                chart.SetSourceData(range, Type.Missing);
+                chart.SetSourceData(dataRange, Type.Missing);
 
                 // Chart title
                 Helpers.SetChartTitle(chart, string.Format(ConnectorExcelStrings.DashboardRequirementsMgt_Allocation_Count, this.TotalRequirementsCount.ToString()), CHART_TITLE_FONT_SIZE);
@@ -586,13 +586,13 @@ namespace Syrerio.Genesys.Connector.Excel
             finally
             {
                 // Cleanup
-                if (range != null)
+                if (dataRange != null)
                 {
-                    Helpers.ReleaseComObject(range);
+                    Helpers.ReleaseComObject(dataRange);
                 }
-                if (range1 != null)
+                if (areaRange != null)
                 {
-                    Helpers.ReleaseComObject(range1);
+                    Helpers.ReleaseComObject(areaRange);
                 }
             }
         }
@@ -708,8 +708,8 @@ namespace Syrerio.Genesys.Connector.Excel
         /// </summary>
         private void WriteSection_DiagnosticErrors(DataTools.Worksheet m_extendedWorksheet)
         {
-            Excel.Range range = null;
-            Excel.Range range1 = null;
+            Excel.Range dataRange = null;
+            Excel.Range areaRange = null;
             try
             {
                 // Write data
@@ -722,15 +722,15 @@ namespace Syrerio.Genesys.Connector.Excel
                 m_extendedWorksheet.Cells[33, 3] = diagOkCount.ToString();
 
                 // Create the data range for the source data
-                range = Helpers.GetRange(m_extendedWorksheet, 32, 2, 33, 3);
+                dataRange = Helpers.GetRange(m_extendedWorksheet, 32, 2, 33, 3);
 
                 // Get the chart area on the sheet
-                range1 = Helpers.GetRange(m_extendedWorksheet, 32, 2, 44, 7);
+                areaRange = Helpers.GetRange(m_extendedWorksheet, 32, 2, 44, 7);
 
                 // Create the chart on the active worksheet
-                DataTools.Chart chart = m_extendedWorksheet.Controls.AddChart(range1, DASHBOARD_ABBREV + "ReqsDiagnosticErrors");
+                DataTools.Chart chart = m_extendedWorksheet.Controls.AddChart(areaRange, DASHBOARD_ABBREV + "ReqsDiagnosticErrors");
                 chart.ChartType = Excel.XlChartType.xlPie;
-                chart.SetSourceData(range, Type.Missing);
+                chart.SetSourceData(dataRange, Type.Missing);
 
                 // Chart title
                 string titleText = ConnectorExcelStrings.DashboardRequirementsMgt_Diagnostics;
@@ -756,13 +756,13 @@ namespace Syrerio.Genesys.Connector.Excel
             finally
             {
                 // Cleanup
-                if (range != null)
+                if (dataRange != null)
                 {
-                    Helpers.ReleaseComObject(range);
+                    Helpers.ReleaseComObject(dataRange);
                 }
-                if (range1 != null)
+                if (areaRange != null)
                 {
-                    Helpers.ReleaseComObject(range1);
+                    Helpers.ReleaseComObject(areaRange);
                 }
             }
         }
@@ -773,8 +773,8 @@ namespace Syrerio.Genesys.Connector.Excel
         /// </summary>
         private void WriteSection_GeneratesOpenConcernsAndChangeReqPackages(DataTools.Worksheet m_extendedWorksheet)
         {
-            Excel.Range range = null;
-            Excel.Range range1 = null;
+            Excel.Range dataRange = null;
+            Excel.Range areaRange = null;
             Excel.Legend excelLegend = null;
             Excel.Axis excelAxis = null;
             try
@@ -786,15 +786,15 @@ namespace Syrerio.Genesys.Connector.Excel
                 m_extendedWorksheet.Cells[33, 10] = this.GeneratesOpenChangeReqPackagesCount.ToString();
 
                 // Create the data range for the source data
-                range = Helpers.GetRange(m_extendedWorksheet, 32, 9, 33, 10);
+                dataRange = Helpers.GetRange(m_extendedWorksheet, 32, 9, 33, 10);
 
                 // Get the chart area on the sheet
-                range1 = Helpers.GetRange(m_extendedWorksheet, 32, 9, 44, 14);
+                areaRange = Helpers.GetRange(m_extendedWorksheet, 32, 9, 44, 14);
 
                 // Create the chart on the active worksheet
-                DataTools.Chart chart = m_extendedWorksheet.Controls.AddChart(range1, DASHBOARD_ABBREV + "ReqsConcernsAndPackages");
+                DataTools.Chart chart = m_extendedWorksheet.Controls.AddChart(areaRange, DASHBOARD_ABBREV + "ReqsConcernsAndPackages");
                 chart.ChartType = Excel.XlChartType.xlBarClustered;
-                chart.SetSourceData(range, Type.Missing);
+                chart.SetSourceData(dataRange, Type.Missing);
 
                 // Hide legend
                 excelLegend = chart.Legend;
@@ -823,13 +823,13 @@ namespace Syrerio.Genesys.Connector.Excel
                 {
                     Helpers.ReleaseComObject(excelLegend);
                 }
-                if (range != null)
+                if (dataRange != null)
                 {
-                    Helpers.ReleaseComObject(range);
+                    Helpers.ReleaseComObject(dataRange);
                 }
-                if (range1 != null)
+                if (areaRange != null)
                 {
-                    Helpers.ReleaseComObject(range1);
+                    Helpers.ReleaseComObject(areaRange);
                 }
             }
         }
@@ -839,8 +839,8 @@ namespace Syrerio.Genesys.Connector.Excel
         /// </summary>
         private void WriteSection_VerifiedRequirements(DataTools.Worksheet m_extendedWorksheet)
         {
-            Excel.Range range = null;
-            Excel.Range range1 = null;
+            Excel.Range dataRange = null;
+            Excel.Range areaRange = null;
             try
             {
                 // Write data
@@ -850,15 +850,15 @@ namespace Syrerio.Genesys.Connector.Excel
                 m_extendedWorksheet.Cells[47, 3] = this.LeafLevelAndNotVerifiedCount.ToString();
 
                 // Create the data range for the source data
-                range = Helpers.GetRange(m_extendedWorksheet, 46, 2, 47, 3);
+                dataRange = Helpers.GetRange(m_extendedWorksheet, 46, 2, 47, 3);
 
                 // Get the chart area on the sheet
-                range1 = Helpers.GetRange(m_extendedWorksheet, 46, 2, 58, 7);
+                areaRange = Helpers.GetRange(m_extendedWorksheet, 46, 2, 58, 7);
 
                 // Create the chart on the active worksheet
-                DataTools.Chart chart = m_extendedWorksheet.Controls.AddChart(range1, DASHBOARD_ABBREV + "ReqsVerified");
+                DataTools.Chart chart = m_extendedWorksheet.Controls.AddChart(areaRange, DASHBOARD_ABBREV + "ReqsVerified");
                 chart.ChartType = Excel.XlChartType.xlPie;
-                chart.SetSourceData(range, Type.Missing);
+                chart.SetSourceData(dataRange, Type.Missing);
 
                 // Chart title
                 Helpers.SetChartTitle(chart, ConnectorExcelStrings.DashboardRequirementsMgt_Verified, CHART_TITLE_FONT_SIZE);
@@ -866,13 +866,13 @@ namespace Syrerio.Genesys.Connector.Excel
             finally
             {
                 // Cleanup
-                if (range != null)
+                if (dataRange != null)
                 {
-                    Helpers.ReleaseComObject(range);
+                    Helpers.ReleaseComObject(dataRange);
                 }
-                if (range1 != null)
+                if (areaRange != null)
                 {
-                    Helpers.ReleaseComObject(range1);
+                    Helpers.ReleaseComObject(areaRange);
                 }
             }
         }
@@ -883,8 +883,8 @@ namespace Syrerio.Genesys.Connector.Excel
         /// </summary>
         private void WriteSection_VerifiedRequirementMethods(DataTools.Worksheet m_extendedWorksheet)
         {
-            Excel.Range range = null;
-            Excel.Range range1 = null;
+            Excel.Range dataRange = null;
+            Excel.Range areaRange = null;
             try
             {
                 // Initialize local variables
@@ -954,15 +954,15 @@ namespace Syrerio.Genesys.Connector.Excel
                 }
 
                 // Create the data range for the source data
-                range = (methodOtherCount == 0 ? Helpers.GetRange(m_extendedWorksheet, 46, 9, 50, 10) : Helpers.GetRange(m_extendedWorksheet, 46, 9, 51, 10));
+                dataRange = (methodOtherCount == 0 ? Helpers.GetRange(m_extendedWorksheet, 46, 9, 50, 10) : Helpers.GetRange(m_extendedWorksheet, 46, 9, 51, 10));
 
                 // Get the chart area on the sheet
-                range1 = Helpers.GetRange(m_extendedWorksheet, 46, 9, 58, 14);
+                areaRange = Helpers.GetRange(m_extendedWorksheet, 46, 9, 58, 14);
 
                 // Create the chart on the active worksheet
-                DataTools.Chart chart = m_extendedWorksheet.Controls.AddChart(range1, DASHBOARD_ABBREV + "VerReqMethods");
+                DataTools.Chart chart = m_extendedWorksheet.Controls.AddChart(areaRange, DASHBOARD_ABBREV + "VerReqMethods");
                 chart.ChartType = Excel.XlChartType.xlPie;
-                chart.SetSourceData(range, Type.Missing);
+                chart.SetSourceData(dataRange, Type.Missing);
 
                 // Chart title
                 Helpers.SetChartTitle(chart, string.Format(ConnectorExcelStrings.DashboardRequirementsMgt_Verification_Count, verReqCount.ToString()), CHART_TITLE_FONT_SIZE);
@@ -970,13 +970,13 @@ namespace Syrerio.Genesys.Connector.Excel
             finally
             {
                 // Cleanup
-                if (range != null)
+                if (dataRange != null)
                 {
-                    Helpers.ReleaseComObject(range);
+                    Helpers.ReleaseComObject(dataRange);
                 }
-                if (range1 != null)
+                if (areaRange != null)
                 {
-                    Helpers.ReleaseComObject(range1);
+                    Helpers.ReleaseComObject(areaRange);
                 }
             }
         }
