@@ -82,13 +82,13 @@ namespace Veldevik.Editor.Common
 		{
 			ListViewItem item = new ListViewItem(new string[3]
 			                                     {
-				string.Format("{0}", (object) range.FileName),
-				string.Format("{0}", (object) (range.StartPoint.Y + 1)),
-				string.Format("{0}", (object) range.SourceText.Trim())
+				string.Format("{0}", range.FileName),
+				string.Format("{0}", range.StartPoint.Y + 1),
+				string.Format("{0}", range.SourceText.Trim())
 			});
 			// The range is kept in Tag so that SelectedRange and Copy can read it back from the
 			// row.
-			item.Tag = (object)range;
+			item.Tag = range;
 			lvFindResults.Items.Add(item);
 		}
 
@@ -116,7 +116,7 @@ namespace Veldevik.Editor.Common
 			IFileRange selectedRange = SelectedRange;
 			if (selectedRange == null)
 				return;
-			FindResultClick((object)this, new FindResultClickEventArgs() {
+			FindResultClick(this, new FindResultClickEventArgs() {
 				FileRange = selectedRange
 			});
 		}
@@ -140,7 +140,7 @@ namespace Veldevik.Editor.Common
 					// A line break goes between entries but not before the first one.
 					if (stringBuilder.Length > 0)
 						stringBuilder.AppendLine();
-					stringBuilder.Append(string.Format("Code File: {0} \r\n Line: {1} \r\n Source Text: {2}", (object) fileRange.FileName, (object) (fileRange.StartPoint.Y + 1), (object) fileRange.SourceText.Trim()));
+					stringBuilder.Append(string.Format("Code File: {0} \r\n Line: {1} \r\n Source Text: {2}", fileRange.FileName, fileRange.StartPoint.Y + 1, fileRange.SourceText.Trim()));
 				}
 			}
 			Clipboard.SetText(stringBuilder.ToString());
@@ -184,7 +184,7 @@ namespace Veldevik.Editor.Common
 
 		private void InitializeComponent()
 		{
-			this.components = (IContainer) new Container();
+			this.components = new Container();
 			this.statusStrip1 = new StatusStrip();
 			this.sslFindResults = new ToolStripStatusLabel();
 			this.lvFindResults = new ListView();
@@ -203,7 +203,7 @@ namespace Veldevik.Editor.Common
 			this.statusStrip1.Enabled = false;
 			this.statusStrip1.Items.AddRange(new ToolStripItem[1]
 			                                 {
-				(ToolStripItem) this.sslFindResults
+				this.sslFindResults
 			});
 			this.statusStrip1.Location = new Point(0, 0);
 			this.statusStrip1.Name = "statusStrip1";
@@ -245,9 +245,9 @@ namespace Veldevik.Editor.Common
 
 			this.cmFindResults.Items.AddRange(new ToolStripItem[3]
 			                                  {
-				(ToolStripItem) this.cmiCopy,
-				(ToolStripItem) this.cmiGoToSymbol,
-				(ToolStripItem) this.cmiClearAll
+				this.cmiCopy,
+				this.cmiGoToSymbol,
+				this.cmiClearAll
 			});
 			this.cmFindResults.Name = "cmFindResults";
 			this.cmFindResults.Size = new Size(153, 70);
@@ -270,8 +270,8 @@ namespace Veldevik.Editor.Common
 
 			this.AutoScaleDimensions = new SizeF(6f, 13f);
 			this.AutoScaleMode = AutoScaleMode.Font;
-			this.Controls.Add((Control) this.lvFindResults);
-			this.Controls.Add((Control) this.statusStrip1);
+			this.Controls.Add(this.lvFindResults);
+			this.Controls.Add(this.statusStrip1);
 			this.Name = "FindResults";
 			this.Load += new EventHandler(this.FindResults_Load);
 			this.statusStrip1.ResumeLayout(false);

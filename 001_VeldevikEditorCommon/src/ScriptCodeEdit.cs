@@ -158,7 +158,7 @@ namespace Veldevik.Editor.Common
 				// modified.
 				return new string[3]
 				       {
-					string.Format(StringConsts.StatusText, (object) (Position.Y + 1), (object) (Position.X + 1)),
+					string.Format(StringConsts.StatusText, Position.Y + 1, Position.X + 1),
 					Source.ReadOnly ? StringConsts.StatusReadOnly : (Source.Modified ? StringConsts.StatusModified : string.Empty),
 					Source.Overwrite ? StringConsts.StatusOverwrite : string.Empty
 				};
@@ -237,7 +237,7 @@ namespace Veldevik.Editor.Common
 		{
 			// The dictionary is shared by all instances. Keys are matched against the lowercased
 			// extension including its dot, such as ".cs", so they must be lowercase.
-			ScriptCodeEdit.Parsers = (IDictionary<string, Type>) new Dictionary<string, Type>();
+			ScriptCodeEdit.Parsers = new Dictionary<string, Type>();
 		}
 
 		public ScriptCodeEdit()
@@ -304,12 +304,12 @@ namespace Veldevik.Editor.Common
 
 		public void Search()
 		{
-			SearchDialog.Execute((ISearch) this, false, false, (IWin32Window) null);
+			SearchDialog.Execute(this, false, false, null);
 		}
 
 		public void Replace()
 		{
-			SearchDialog.Execute((ISearch) this, false, true, (IWin32Window) null);
+			SearchDialog.Execute(this, false, true, null);
 		}
 
 		public void GotoLine()
@@ -317,7 +317,7 @@ namespace Veldevik.Editor.Common
 			int y = Position.Y;
 			// The dialog's result is not checked. The caret moves to whatever y holds afterwards,
 			// and y starts as the current line.
-			int num = (int) GotoLineDialog.Execute((object) this, Lines.Count, ref y);
+			int num = (int) GotoLineDialog.Execute(this, Lines.Count, ref y);
 			MoveToLine(y);
 		}
 
@@ -370,7 +370,7 @@ namespace Veldevik.Editor.Common
 				if (lexer != null)
 				{
 					lexer.Dispose();
-					this.Lexer = (ILexer) null;
+					this.Lexer = null;
 				}
 			}
 			base.Dispose(disposing);
@@ -380,7 +380,7 @@ namespace Veldevik.Editor.Common
 		{
 			if (StatusChanged == null)
 				return;
-			StatusChanged(((object) this), e);
+			StatusChanged(this, e);
 		}
 
 		protected void OnSourceStateChanged(object sender, NotifyEventArgs e)
@@ -388,17 +388,17 @@ namespace Veldevik.Editor.Common
 			// TextChanged fires only when the state includes Modified. StatusChanged fires for
 			// every state change.
 			if ((e.State & SourceState.Modified) != SourceState.None && TextChanged != null)
-				TextChanged(((object) this), (EventArgs) e);
+				TextChanged(this, e);
 			if (StatusChanged == null)
 				return;
-			StatusChanged(((object) this), (EventArgs) e);
+			StatusChanged(this, e);
 		}
 
 		protected virtual void OnParserChanged()
 		{
 			if (ParserChanged == null)
 				return;
-			ParserChanged(((object) this), EventArgs.Empty);
+			ParserChanged(this, EventArgs.Empty);
 		}
 
 		protected virtual void UpdateLexer(bool update)
@@ -410,7 +410,7 @@ namespace Veldevik.Editor.Common
 				if (lexer != null)
 				{
 					lexer.Dispose();
-					Lexer = (ILexer) null;
+					Lexer = null;
 				}
 			}
 			str = Path.GetExtension(FileName).ToLower();
@@ -419,7 +419,7 @@ namespace Veldevik.Editor.Common
 				// These extensions always get XmlParser, even if Parsers has an entry for them.
 				case ".xml":
 				case ".resx":
-					Lexer = (ILexer) new XmlParser();
+					Lexer = new XmlParser();
 					break;
 				default:
 					Type type;
@@ -438,7 +438,7 @@ namespace Veldevik.Editor.Common
 						// The outgoing parser's file name is cleared before the parser is dropped.
 						if (Lexer is ISyntaxParser)
 							((ISyntaxParser) Lexer).FileName = string.Empty;
-						Lexer = (ILexer) null;
+						Lexer = null;
 					}
 					break;
 			}
