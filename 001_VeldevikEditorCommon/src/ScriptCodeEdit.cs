@@ -317,7 +317,7 @@ namespace Veldevik.Editor.Common
 			int y = Position.Y;
 			// The dialog's result is not checked. The caret moves to whatever y holds afterwards,
 			// and y starts as the current line.
-			int num = (int) GotoLineDialog.Execute(this, Lines.Count, ref y);
+			GotoLineDialog.Execute(this, Lines.Count, ref y);
 			MoveToLine(y);
 		}
 
