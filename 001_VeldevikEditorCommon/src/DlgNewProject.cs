@@ -45,7 +45,7 @@ namespace Veldevik.Editor.Common
             // is also an index into projectItems.
             this.projectItems = ProjectTypes.ProjectItems.Where(x =>
             {
-                return supportedProjectTypes.Any(b => b.Contains(x.ProjectType));
+                return supportedProjectTypes.Any(supportedType => supportedType.Contains(x.ProjectType));
             }).ToList();
         }
 
@@ -159,18 +159,18 @@ namespace Veldevik.Editor.Common
 
         private void btProjectLocation_Click(object sender, EventArgs e)
         {
-            using (var f = new FolderBrowserDialog())
+            using (var dialog = new FolderBrowserDialog())
             {
                 // Starts at the current location if that folder exists, else at the application
                 // folder.
-                f.SelectedPath = !string.IsNullOrEmpty(this.tbLocation.Text) &&
+                dialog.SelectedPath = !string.IsNullOrEmpty(this.tbLocation.Text) &&
                     Directory.Exists(this.tbLocation.Text)
                     ? this.tbLocation.Text : Application.StartupPath;
 
-                if (f.ShowDialog() == DialogResult.OK &&
-                    !string.IsNullOrWhiteSpace(f.SelectedPath))
+                if (dialog.ShowDialog() == DialogResult.OK &&
+                    !string.IsNullOrWhiteSpace(dialog.SelectedPath))
                 {
-                    this.tbLocation.Text = f.SelectedPath;
+                    this.tbLocation.Text = dialog.SelectedPath;
                     // A typed name is kept if it is free in the new folder.
                     this.UpdateProjectName(false);
                 }
@@ -192,19 +192,19 @@ namespace Veldevik.Editor.Common
         private void FindUniqueName(string baseName, ref string newName, bool useBase)
         {
             int i = 1;
-            string temp_new_name = (string.IsNullOrEmpty(newName) || useBase)
+            string candidateName = (string.IsNullOrEmpty(newName) || useBase)
                                   ? baseName + i.ToString() : newName;
 
             // With base ConsoleApp this tries ConsoleApp1, ConsoleApp2 and so on until one is
             // free. When useBase is false, a typed name is tried first; if it is taken, the search
             // goes on from ConsoleApp2.
-            while (!this.IsNameUnique(this.tbLocation.Text, temp_new_name))
+            while (!this.IsNameUnique(this.tbLocation.Text, candidateName))
             {
                 i++;
-                temp_new_name = baseName + i.ToString();
+                candidateName = baseName + i.ToString();
             }
 
-            newName = temp_new_name;
+            newName = candidateName;
         }
 
         private bool IsNameUnique(string path, string name)

@@ -62,9 +62,9 @@ namespace Veldevik.Editor.Common
 			{
 				// Each call replaces the previous results rather than appending to them.
 				lvFindResults.Items.Clear();
-				foreach (IRange iRange in references)
+				foreach (IRange range in references)
 				{
-					IFileRange fileRange = iRange as IFileRange;
+					IFileRange fileRange = range as IFileRange;
 					if (fileRange != null)
 						AddFindResult(fileRange);
 				}

@@ -403,7 +403,7 @@ namespace Veldevik.Editor.Common
 
 		protected virtual void UpdateLexer(bool update)
 		{
-			string str;
+			string extension;
 			if (update && Lexer != null)
 			{
 				IDisposable lexer = Lexer as IDisposable;
@@ -413,8 +413,8 @@ namespace Veldevik.Editor.Common
 					Lexer = null;
 				}
 			}
-			str = Path.GetExtension(FileName).ToLower();
-			switch (str)
+			extension = Path.GetExtension(FileName).ToLower();
+			switch (extension)
 			{
 				// These extensions always get XmlParser, even if Parsers has an entry for them.
 				case ".xml":
@@ -423,7 +423,7 @@ namespace Veldevik.Editor.Common
 					break;
 				default:
 					Type type;
-					if (Parsers.TryGetValue(str, out type))
+					if (Parsers.TryGetValue(extension, out type))
 					{
 						// A factory, if set, takes precedence over Activator. Activator needs a
 						// public parameterless constructor, and a type that is not an ILexer
