@@ -539,9 +539,9 @@ namespace Veldevik.Syntax.Parsers.XAML
                 {
                     if (!nameSpaces.ContainsKey(name))
                     {
-                        NameSpaceInfo nsm = new NameSpaceInfo();
-                        if (XAMLTypeLoader.LoadNameSpaceTypesFromAssemby(nsm, name))
-                            nameSpaces.Add(name, nsm);
+                        NameSpaceInfo namespaceInfo = new NameSpaceInfo();
+                        if (XAMLTypeLoader.LoadNameSpaceTypesFromAssemby(namespaceInfo, name))
+                            nameSpaces.Add(name, namespaceInfo);
                     }
                 }
             }
@@ -567,11 +567,11 @@ namespace Veldevik.Syntax.Parsers.XAML
             }
             else
             {
-                var nms = GetNamespaceByName(name);
+                var namespaceInfo = GetNamespaceByName(name);
 
-                if (nms != null && nms.Elements.Count > 0)
+                if (namespaceInfo != null && namespaceInfo.Elements.Count > 0)
                 {
-                    foreach (var member in nms.Elements)
+                    foreach (var member in namespaceInfo.Elements)
                     {
                         if (member is TypeInfo || (member is TypeMemberInfo && ((TypeMemberInfo)member).IsStatic))
                         {
@@ -598,11 +598,11 @@ namespace Veldevik.Syntax.Parsers.XAML
             }
             else
             {
-                var nms = GetNamespaceByName(name);
+                var namespaceInfo = GetNamespaceByName(name);
 
-                if (nms != null && nms.Elements.Count > 0)
+                if (namespaceInfo != null && namespaceInfo.Elements.Count > 0)
                 {
-                    foreach (var member in nms.Elements)
+                    foreach (var member in namespaceInfo.Elements)
                     {
                         // Types are offered only if they have at least one static parameter.
                         if ((member is TypeInfo && HasStaticProperty(member.Name))
