@@ -540,7 +540,7 @@ namespace Veldevik.Syntax.Parsers.XAML
                     if (!nameSpaces.ContainsKey(name))
                     {
                         NameSpaceInfo namespaceInfo = new NameSpaceInfo();
-                        if (XAMLTypeLoader.LoadNameSpaceTypesFromAssemby(namespaceInfo, name))
+                        if (XAMLTypeLoader.LoadNameSpaceTypesFromAssembly(namespaceInfo, name))
                             nameSpaces.Add(name, namespaceInfo);
                     }
                 }

@@ -127,7 +127,7 @@ namespace Veldevik.Syntax.Parsers.XAML {
         /// assembly's short name and appends every public or nested-public type as an element with
         /// only its name set.
         /// </summary>
-        public static bool LoadNameSpaceTypesFromAssemby(XAMLRepository.NameSpaceInfo spaceInfo, string fullName)
+        public static bool LoadNameSpaceTypesFromAssembly(XAMLRepository.NameSpaceInfo spaceInfo, string fullName)
         {
             // Loads types from <assemblyname;assembly="XXX">
             Assembly myAssembly = ResolveAssembly(fullName);
