@@ -367,9 +367,7 @@ namespace Veldevik.Syntax.Parsers.XAML {
                 // A static method named "GetRow" is listed as a static parameter named "Row".
                 // Other static methods stay listed under their own name with all flags false.
                 if(oMethod.Name.StartsWith(ConstGet)) {
-                    string sName = oMethod.Name.Substring(ConstGet.Length);
-
-                    mInfo.Name = sName;
+                    mInfo.Name = oMethod.Name.Substring(ConstGet.Length);
                     mInfo.IsStatic = true;
                     mInfo.IsStaticParam = true;
                 }
