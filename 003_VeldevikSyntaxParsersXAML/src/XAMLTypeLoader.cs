@@ -127,7 +127,7 @@ namespace Veldevik.Syntax.Parsers.XAML {
         /// assembly's short name and appends every public or nested-public type as an element with
         /// only its name set.
         /// </summary>
-        public static bool LoadNameSpaceTypesFromAssemby(XAMLRepository.NameSpaceInfo spaceInfo, string fullName)
+        public static bool LoadNameSpaceTypesFromAssembly(XAMLRepository.NameSpaceInfo spaceInfo, string fullName)
         {
             // Loads types from <assemblyname;assembly="XXX">
             Assembly myAssembly = ResolveAssembly(fullName);
@@ -367,9 +367,7 @@ namespace Veldevik.Syntax.Parsers.XAML {
                 // A static method named "GetRow" is listed as a static parameter named "Row".
                 // Other static methods stay listed under their own name with all flags false.
                 if(oMethod.Name.StartsWith(ConstGet)) {
-                    string sName = oMethod.Name.Substring(ConstGet.Length);
-
-                    mInfo.Name = sName;
+                    mInfo.Name = oMethod.Name.Substring(ConstGet.Length);
                     mInfo.IsStatic = true;
                     mInfo.IsStaticParam = true;
                 }
