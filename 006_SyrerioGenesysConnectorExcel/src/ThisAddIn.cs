@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.Windows.Forms;
 using Microsoft.Office.Tools.Ribbon;
 using Syrerio.Genesys.Client;
+using Syrerio.Genesys.Logging;
 
 namespace Syrerio.Genesys.Connector.Excel
 {
@@ -133,11 +134,7 @@ namespace Syrerio.Genesys.Connector.Excel.Globals
         /// </summary>
         public static void Log(string message, bool flush, EventLogEntryType entryType)
         {
-            Trace.WriteLine(string.Format("{0:u} {1} [Excel] {2}", DateTime.Now, entryType, message));
-            if (flush)
-            {
-                Trace.Flush();
-            }
+            Logger.Write(entryType.ToString(), "Excel", message, flush);
         }
 
         /// <summary>

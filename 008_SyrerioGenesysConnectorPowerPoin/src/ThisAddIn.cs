@@ -11,6 +11,7 @@ using Microsoft.Office.Tools;
 using Syrerio.Genesys.Client;
 using Syrerio.Genesys.Common;
 using Syrerio.Genesys.Connector.Common;
+using Syrerio.Genesys.Logging;
 using Syrerio.Genesys.Windows.Common.Actions;
 
 namespace Syrerio.Genesys.Connector.PowerPoint.Globals
@@ -115,11 +116,7 @@ namespace Syrerio.Genesys.Connector.PowerPoint.Globals
         /// </summary>
         public static void Log(string message, bool flush, EventLogEntryType entryType)
         {
-            Trace.WriteLine(string.Format("{0:u} {1} [PowerPoint] {2}", DateTime.Now, entryType, message));
-            if (flush)
-            {
-                Trace.Flush();
-            }
+            Logger.Write(entryType.ToString(), "PowerPoint", message, flush);
         }
 
         /// <summary>

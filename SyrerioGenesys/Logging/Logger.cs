@@ -55,10 +55,16 @@ namespace Syrerio.Genesys.Logging
             return text.ToString();
         }
 
-        private static void Write(string level, string source, string message)
+        /// <summary>
+        /// Writes one entry: the time, its level, the part it comes from and the message; flush sends it on at once.
+        /// </summary>
+        public static void Write(string level, string source, string message, bool flush = true)
         {
             Trace.WriteLine(string.Format("{0:u} {1} [{2}] {3}", DateTime.Now, level, source, message));
-            Trace.Flush();
+            if (flush)
+            {
+                Trace.Flush();
+            }
         }
     }
 }
